@@ -1,0 +1,10 @@
+namespace BelveTro.ControlPanel.Opcije
+{
+    public partial class CalneRaForm : PanelBaseForm
+    {
+        public CalneRaForm()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace BelveTro.Common.UI
+{
+}

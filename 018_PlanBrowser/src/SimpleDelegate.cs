@@ -1,0 +1,7 @@
+namespace PlanBrowser
+{
+    /// <summary>
+    ///     Description for SimpleDelegate.
+    /// </summary>
+    public delegate void SimpleDelegate();
+}
