@@ -1,12 +1,3 @@
-using Norretro;
-using Norretro.Device.IO;
-using Norretro.Device.IO.Serial;
-using Norretro.IO;
-using Norretro.Media;
-using Norretro.Object;
-using Norretro.Preference;
-using Norretro.RemoteControl;
-using Norretro.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

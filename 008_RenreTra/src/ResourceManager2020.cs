@@ -359,6 +359,60 @@ namespace RenreTra
 
             return resData[ResName];
 		}
+
+		/// <summary>
+		/// The object-name forms look up the key ObjectName.ResName, as in "jinglebutton.font".
+		/// </summary>
+		private static string ObjectKey(string ObjectName, string ResName)
+		{
+			return ObjectName + "." + ResName;
+		}
+		public bool CreateFont(out Font Font, string ObjectName, string ResName)
+		{
+			return CreateFont(out Font, ObjectKey(ObjectName, ResName));
+		}
+		public bool LoadBitmap(out Bitmap Bitmap, string ObjectName, string ResName)
+		{
+			return LoadBitmap(out Bitmap, ObjectKey(ObjectName, ResName));
+		}
+		public bool GetColor(ref Color color, string ResName)
+		{
+			if (!resData.ContainsKey(ResName)) return false;
+			color = GetColor(ResName);
+			return true;
+		}
+		public Color GetColor(string ObjectName, string ResName)
+		{
+			return GetColor(ObjectKey(ObjectName, ResName));
+		}
+		public bool GetInteger(ref int retVal, string ResName)
+		{
+			if (!resData.ContainsKey(ResName)) return false;
+			retVal = GetInteger(ResName);
+			return true;
+		}
+		public int GetIntegerC(string ObjectName, string ResName)
+		{
+			return GetInteger(ObjectKey(ObjectName, ResName));
+		}
+		public bool GetIntegerC(ref int retVal, string ObjectName, string ResName)
+		{
+			return GetInteger(ref retVal, ObjectKey(ObjectName, ResName));
+		}
+		public Point GetPosition(string ObjectName, string ResName)
+		{
+			return GetPosition(ObjectKey(ObjectName, ResName));
+		}
+		public bool GetString(ref string str, string ResName)
+		{
+			if (!resData.ContainsKey(ResName)) return false;
+			str = resData[ResName];
+			return true;
+		}
+		public string GetStringC(string ObjectName, string ResName)
+		{
+			return GetString(ObjectKey(ObjectName, ResName));
+		}
 		#endregion
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Xml.Serialization;
 using System.Text;
-using BelveTro.Common;
 
 namespace BelveTro.XmlIme
 {

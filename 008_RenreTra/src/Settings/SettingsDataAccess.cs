@@ -1,4 +1,3 @@
-using Norretro.IO;
 using RenreTra;
 using System;
 using System.Collections.Generic;
@@ -28,6 +27,14 @@ namespace RenreTra.Settings
         public SettingsDataAccess(string connectionString)
         {
             this.connectionString = connectionString;
+
+            // A new registry.db gets its table as SQLiteRegistry creates it.
+            using (var connection = new SQLiteConnection(connectionString))
+            {
+                connection.Open();
+                using (var command = new SQLiteCommand("CREATE TABLE IF NOT EXISTS registry (key TEXT PRIMARY KEY,value TEXT);", connection))
+                    command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>

@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Installs what the build and the tests need (Debian packages), builds every part in the
+# solution, runs the xunit tests under Mono (with an Xvfb display of its own) and ends with
+# "P passed, F failed". Exits non-zero when the build or a test fails.
+set -u
+cd "$(dirname "$0")"
+
+PACKAGES="mono-complete xvfb xauth libgdiplus libsqlite3-0 libfftw3-double3 libavcodec59 libavformat59 libavutil57 libswresample4 ffmpeg gcc"
+missing=""
+for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"; done
+if [ -n "$missing" ]; then
+  echo "Installing:$missing"
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends $missing >/dev/null || { echo "apt-get failed"; exit 1; }
+fi
+
+if [ -x stubs/build.sh ]; then bash stubs/build.sh || { echo "stubs build failed"; exit 1; }; fi
+
+dotnet build Backend.slnx -c Debug -nologo -v q -clp:ErrorsOnly || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+
+export MONO_IOMAP=all
+started_x=""
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  started_x=$!
+  export DISPLAY=:97
+  sleep 1
+fi
+
+RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe
+out=$(mktemp)
+mono "$RUNNER" tests/Backend.Tests/bin/Debug/Backend.Tests.dll -noappdomain -parallel none 2>&1 | tee "$out"
+[ -n "$started_x" ] && kill "$started_x" 2>/dev/null
+
+line=$(grep -E "Total: [0-9]+" "$out" | tail -1)
+rm -f "$out"
+if [ -z "$line" ]; then echo "0 passed, 1 failed"; exit 1; fi
+total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+errors=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+failed=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+skipped=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+bad=$((failed + errors))
+echo "$((total - failed - skipped)) passed, $bad failed"
+[ "$bad" -eq 0 ] && [ "$total" -gt 0 ]
