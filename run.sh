@@ -14,10 +14,14 @@ if ! grep -q "$(basename "$proj")" Backend.slnx; then
   echo "$prog is not built yet: its part is not in the build (see README.md)."; exit 3
 fi
 [ -f "$exe" ] || dotnet build "$proj" -nologo -v q -clp:ErrorsOnly || exit 1
+bash stubs/build.sh || exit 1
 export MONO_IOMAP=all
+export LD_LIBRARY_PATH="$PWD/stubs/native/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 if [ -z "${DISPLAY:-}" ]; then
-  Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 &
-  xpid=$!; export DISPLAY=:98; sleep 1
-  trap 'kill $xpid 2>/dev/null' EXIT
+  dfd=$(mktemp)
+  Xvfb -displayfd 1 -screen 0 1280x1024x24 >"$dfd" 2>/dev/null &
+  xpid=$!; trap 'kill $xpid 2>/dev/null' EXIT
+  for i in $(seq 50); do [ -s "$dfd" ] && break; sleep 0.1; done
+  export DISPLAY=":$(head -1 "$dfd")"; rm -f "$dfd"
 fi
 mono "$exe" "$@"

@@ -13,17 +13,20 @@ if [ -n "$missing" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends $missing >/dev/null || { echo "apt-get failed"; exit 1; }
 fi
 
-if [ -x stubs/build.sh ]; then bash stubs/build.sh || { echo "stubs build failed"; exit 1; }; fi
+if [ -f stubs/build.sh ]; then bash stubs/build.sh || { echo "stubs build failed"; exit 1; }; fi
 
 dotnet build Backend.slnx -c Debug -nologo -v q -clp:ErrorsOnly || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 
 export MONO_IOMAP=all
 started_x=""
+export LD_LIBRARY_PATH="$PWD/stubs/native/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 if [ -z "${DISPLAY:-}" ]; then
-  Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  dfd=$(mktemp)
+  Xvfb -displayfd 1 -screen 0 1280x1024x24 >"$dfd" 2>/dev/null &
   started_x=$!
-  export DISPLAY=:97
-  sleep 1
+  for i in $(seq 50); do [ -s "$dfd" ] && break; sleep 0.1; done
+  export DISPLAY=":$(head -1 "$dfd")"
+  rm -f "$dfd"
 fi
 
 RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe
