@@ -3,6 +3,7 @@
 # stubs/native/lib/libNAME.so, which Mono finds for DllImport("NAME.dll") through LD_LIBRARY_PATH
 # (set by test.sh and run.sh).
 set -e
+mkdir -p "$(dirname "$0")/native"
 cd "$(dirname "$0")/native"
 mkdir -p lib
 for n in $(ls *.c 2>/dev/null | sed 's/\..*//' | sort -u); do
