@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Numerics;
 using AudioEngineNet;
+using Complex = System.Numerics.Complex;
 using fftwlib;
 using NLog;
 
