@@ -206,7 +206,7 @@ namespace MilaRo {
 						}
 
 						WaveInfo infoSetFile1 = new WaveInfo();
-						audioFile.GetInfo(ref infoSetFile1);
+						audioFile.GetInfo(out infoSetFile1);
 
 						WavFileWriter extractWriter = null;
 						string extractTargetPath = null;

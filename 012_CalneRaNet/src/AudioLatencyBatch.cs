@@ -154,7 +154,7 @@ namespace CalneRaNet
             row.SrcChannels = wfx.Channels;
 
             WaveInfo info = new WaveInfo();
-            decoder.GetInfo(ref info);
+            decoder.GetInfo(out info);
             // The container duration comes in whole seconds plus milliseconds; for example 125 and
             // 400 give 125.4 s.
             row.DurationSec = info.Seconds + info.Milliseconds / 1000.0;

@@ -459,7 +459,7 @@ namespace CalneRaNet
             }
 
             WaveInfo info = new WaveInfo();
-            decoder.GetInfo(ref info);
+            decoder.GetInfo(out info);
 
             byte[] rawData = ReadAllBytes(decoder);
             decoder.Close();

@@ -21,6 +21,12 @@ namespace AudioEngineNet
         /// </summary>
         static AudioDecoder()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                // Linux (Mono): kernel32 does not exist; the system's FFmpeg libraries are used.
+                UseSystemLibraries();
+                return;
+            }
             string dllPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Adds the assembly folder to the native DLL search path so FFmpeg's own dependencies
             // resolve.
@@ -54,6 +60,52 @@ namespace AudioEngineNet
                 throw; // Rethrow the exception after logging
             }
 
+        }
+
+        /// <summary>
+        /// FFmpeg libraries from the system library path (Debian 12: FFmpeg 5.1, avcodec 59,
+        /// avformat 59, avutil 57, swresample 4), which the 7.1 bindings call by the same prototypes.
+        /// </summary>
+        public static void UseSystemLibraries()
+        {
+            ffmpeg.RootPath = string.Empty;
+            ffmpeg.LibraryVersionMap["avcodec"] = 59;
+            ffmpeg.LibraryVersionMap["avformat"] = 59;
+            ffmpeg.LibraryVersionMap["avutil"] = 57;
+            ffmpeg.LibraryVersionMap["swresample"] = 4;
+            DynamicallyLoadedBindings.ThrowErrorIfFunctionNotFound = true;
+            Console.WriteLine("FFmpeg version: " + ffmpeg.av_version_info());
+        }
+
+        /// <summary>
+        /// Decodes the whole file to 16-bit interleaved PCM at sampleRate, keeping the source's
+        /// channel count (at most 2). The memory stream is sized from the estimated duration so the
+        /// data is not copied while it grows.
+        /// </summary>
+        public static byte[] DecodeAudioTo16BitSamplesResampleSmartMem(string path, int sampleRate, out int numChannels)
+        {
+            var decoder = new FfmpegStreamingDecoder();
+            decoder.SetFreq(sampleRate);
+            if (decoder.Open(path) <= 0)
+                throw new InvalidOperationException("Cannot decode " + path);
+            try
+            {
+                decoder.GetFormat(out WaveFormatEx format);
+                numChannels = format.Channels;
+                long estimate = (long)(decoder.GetEstimatedDurationSeconds() * format.AvgBytesPerSec) + format.AvgBytesPerSec;
+                using (var ms = new MemoryStream((int)Math.Min(Math.Max(estimate, 0), int.MaxValue / 2)))
+                {
+                    byte[] chunk = new byte[65536];
+                    int read;
+                    while ((read = decoder.Read(chunk, (uint)chunk.Length)) > 0)
+                        ms.Write(chunk, 0, read);
+                    return ms.Length == ms.Capacity ? ms.GetBuffer() : ms.ToArray();
+                }
+            }
+            finally
+            {
+                decoder.Close();
+            }
         }
 
         /// <summary>

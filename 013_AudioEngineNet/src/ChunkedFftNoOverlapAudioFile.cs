@@ -137,8 +137,8 @@ namespace AudioEngineNet
 		}
 
 		#region Forwarding methods
-		public int Open(string path) => _innerFile.Open(path);
-		public int Close()
+		public override int Open(string path) => _innerFile.Open(path);
+		public override int Close()
 		{
 			// The plans are destroyed here, so the object cannot run transforms after Close.
 			fftw.destroy_plan(_planFwd.Handle);
@@ -146,8 +146,8 @@ namespace AudioEngineNet
 			return _innerFile.Close();
 		}
 		public override bool Seek(float whereTo) => _innerFile.Seek(whereTo);
-		public int GetInfo(out WaveInfo waveInfo) => _innerFile.GetInfo(out waveInfo);
-		public bool IsOpened => _innerFile.IsOpened;
+		public override int GetInfo(out WaveInfo waveInfo) => _innerFile.GetInfo(out waveInfo);
+		public override bool IsOpened => _innerFile.IsOpened;
 		#endregion
 	}
 }

@@ -48,11 +48,11 @@ namespace AudioEngineNet
 		}
 
 		#region Forwarding to inner file
-		public int Open(string path) => _innerFile.Open(path);
-		public int Close() => _innerFile.Close();
+		public override int Open(string path) => _innerFile.Open(path);
+		public override int Close() => _innerFile.Close();
 		public override bool Seek(float whereTo) => _innerFile.Seek(whereTo);
-		public int GetInfo(out WaveInfo waveInfo) => _innerFile.GetInfo(out waveInfo);
-		public bool IsOpened => _innerFile.IsOpened;
+		public override int GetInfo(out WaveInfo waveInfo) => _innerFile.GetInfo(out waveInfo);
+		public override bool IsOpened => _innerFile.IsOpened;
 		#endregion
 	}
 }

@@ -297,12 +297,12 @@ namespace AudioEngineNet
             Array.Copy(_synthesisWindow, samplesToProcess, _overlapWeight, channel * _windowSize, overlapRemainder);
         }
 
-        public int Open(string path)
+        public override int Open(string path)
         {
             return _innerFile.Open(path);
         }
 
-        public int Close()
+        public override int Close()
         {
             // Clean up
             fftwlib.fftw.destroy_plan(_fftPlan.Handle);
@@ -318,11 +318,11 @@ namespace AudioEngineNet
             return _innerFile.Seek(whereTo);
         }
 
-        public int GetInfo(out WaveInfo waveInfo)
+        public override int GetInfo(out WaveInfo waveInfo)
         {
             return _innerFile.GetInfo(out waveInfo);
         }
 
-        public bool IsOpened => _innerFile.IsOpened;
+        public override bool IsOpened => _innerFile.IsOpened;
     }
 }

@@ -256,9 +256,9 @@ namespace AudioEngineNet
                 return false;
             }
 
-            // whereTo is in seconds; rounding down to BlockAlign keeps position on a frame
-            // boundary, e.g. 1.5 s stereo gives 264600.
-            int seekPosition = (int)(_waveFormat.AvgBytesPerSec * whereTo); // Ensure byte alignment
+            // whereTo is in milliseconds; rounding down to BlockAlign keeps position on a frame
+            // boundary, e.g. 1500 ms stereo gives 264600.
+            int seekPosition = (int)(_waveFormat.AvgBytesPerSec * (whereTo / 1000.0)); // Ensure byte alignment
             seekPosition = (seekPosition / _waveFormat.BlockAlign) * _waveFormat.BlockAlign;
 
             // Seeking to exactly the end is rejected as well as past it.

@@ -1,5 +1,4 @@
 using System;
-using AudioEngineNetVMD;
 
 namespace AudioEngineNet
 {
@@ -228,12 +227,12 @@ namespace AudioEngineNet
         }
 
         // Otvori fajl
-        public int Open(string path)
+        public override int Open(string path)
         {
             return _innerFile.Open(path);
         }
         // Zatvori fajl i oslobodi FFTW planove
-        public int Close()
+        public override int Close()
         {
             // The plans are destroyed here, so this instance cannot transform audio after Close.
             fftwlib.fftw.destroy_plan(_planFwd.Handle);
@@ -250,13 +249,13 @@ namespace AudioEngineNet
         }
 
         // Informacije o fajlu
-        public int GetInfo(out WaveInfo waveInfo)
+        public override int GetInfo(out WaveInfo waveInfo)
         {
             return _innerFile.GetInfo(out waveInfo);
         }
 
         // Da li je fajl otvoren
-        public bool IsOpened
+        public override bool IsOpened
         {
             get { return _innerFile.IsOpened; }
         }

@@ -1,5 +1,4 @@
 using System;
-using AudioEngineNetVMD;
 
 namespace AudioEngineNet
 {
@@ -141,13 +140,13 @@ namespace AudioEngineNet
 
 
         // Open the file
-        public int Open(string path)
+        public override int Open(string path)
         {
             return _innerFile.Open(path);
         }
 
         // Close the file and release FFTW resources
-        public int Close()
+        public override int Close()
         {
             // After the plans are destroyed this instance cannot transform audio any more.
             fftwlib.fftw.destroy_plan(_planFwd.Handle);
@@ -165,13 +164,13 @@ namespace AudioEngineNet
         }
 
         // Get information about the file
-        public int GetInfo(out WaveInfo waveInfo)
+        public override int GetInfo(out WaveInfo waveInfo)
         {
             return _innerFile.GetInfo(out waveInfo);
         }
 
         // Indicates if the file is opened
-        public bool IsOpened
+        public override bool IsOpened
         {
             get { return _innerFile.IsOpened; }
         }

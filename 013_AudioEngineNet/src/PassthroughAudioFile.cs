@@ -25,13 +25,13 @@ namespace AudioEngineNet
         }
 
         // Open, Close, Seek and GetInfo are passed through to the inner file.
-        public int Open(string path)
+        public override int Open(string path)
         {
             // Open, Close, GetInfo and IsOpened act directly on the inner file.
             return _innerFile.Open(path);
         }
 
-        public int Close()
+        public override int Close()
         {
             return _innerFile.Close();
         }
@@ -41,12 +41,12 @@ namespace AudioEngineNet
             return _innerFile.Seek(whereTo);
         }
 
-        public int GetInfo(out WaveInfo waveInfo)
+        public override int GetInfo(out WaveInfo waveInfo)
         {
             return _innerFile.GetInfo(out waveInfo);
         }
 
-        public bool IsOpened
+        public override bool IsOpened
         {
             get { return _innerFile.IsOpened; }
         }

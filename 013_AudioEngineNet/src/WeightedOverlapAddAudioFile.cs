@@ -458,13 +458,13 @@ namespace AudioEngineNet
             return complexSpectrum;
         }
 
-        public int Open(string path)
+        public override int Open(string path)
         {
             _isOpened = true;
             return 0;
         }
 
-        public int Close()
+        public override int Close()
         {
             if (_traceWriter != null)
             {
@@ -496,11 +496,11 @@ namespace AudioEngineNet
             return true;
         }
 
-        public int GetInfo(out WaveInfo waveInfo)
+        public override int GetInfo(out WaveInfo waveInfo)
         {
             return _innerFile.GetInfo(out waveInfo);
         }
 
-        public bool IsOpened => _innerFile.IsOpened;
+        public override bool IsOpened => _innerFile.IsOpened;
     }
 }

@@ -70,7 +70,7 @@ namespace BrimeTra.Analysis.Pipeline
                 }
 
                 AudioEngineNet.WaveInfo info = default(AudioEngineNet.WaveInfo);
-                int infoResult = file.GetInfo(ref info);
+                int infoResult = file.GetInfo(out info);
                 if (infoResult <= 0)
                 {
                     file.Close();

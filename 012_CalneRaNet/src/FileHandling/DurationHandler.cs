@@ -52,7 +52,7 @@ namespace CalneRaNet.FileHandling
             WaveInfo info = default(WaveInfo);
             try
             {
-                int result = ffmpegFile.GetInfo(ref info);
+                int result = ffmpegFile.GetInfo(out info);
                 if (result <= 0)
                 {
                     throw new InvalidOperationException(
