@@ -154,7 +154,7 @@ namespace AudioEngineNet
                 {
                     // The envelope is indexed by the same byte-offset scale used to build its
                     // points; the stereo branch reuses one factor for both samples of a frame.
-                    int position = (int)_originalPosition + i / 2;
+                    int position = (int)_originalPosition + i;
                     int factor = _envelope.GetValue(position);
                     byte[] adjustedValue = System.BitConverter.GetBytes((short)(System.BitConverter.ToInt16(buffer, i) * factor / 65536));
                     buffer[i] = adjustedValue[0];
