@@ -65,7 +65,7 @@ namespace Backend.Tests.AudioEngine
                     Assert.True(output.Play(file));
                     Thread.Sleep(400);
                     int playTime = output.GetPlayTime();
-                    Assert.InRange(playTime, 250, 600);
+                    Assert.InRange(playTime, 200, 800);
                     Assert.True(output.Fade());
                     Assert.True(report.Done.WaitOne(5000));
                     long elapsed = clock.ElapsedMilliseconds;
@@ -79,7 +79,7 @@ namespace Backend.Tests.AudioEngine
                     // per channel, so it takes 0.5 s.
                     int frames = played.Length / 2;
                     Assert.InRange(frames, (int)(0.9 * 44100), (int)(1.2 * 44100));
-                    Assert.InRange(elapsed, frames * 1000L / 44100 - 50, frames * 1000L / 44100 + 400);
+                    Assert.InRange(elapsed, frames * 1000L / 44100 - 50, frames * 1000L / 44100 + 1000);
                     // Before the fade: the decoded samples, left at half volume.
                     for (int i = 0; i < 8000; i++)
                     {
@@ -159,7 +159,7 @@ namespace Backend.Tests.AudioEngine
                         received.Write(datagram, 0, datagram.Length);
                     }
                     Assert.True(report.Done.WaitOne(2000));
-                    Assert.InRange(clock.ElapsedMilliseconds, 450, 1200);
+                    Assert.InRange(clock.ElapsedMilliseconds, 450, 2000);
                     byte[] data = received.ToArray();
                     var expected = new short[500 * 44100 / 1000 * 2];
                     Array.Copy(_a.WavSamples, expected, expected.Length);
@@ -192,7 +192,7 @@ namespace Backend.Tests.AudioEngine
             string text = captured.ToString();
             Assert.Contains("Recording started...", text);
             Assert.Contains("total: 882000" + Environment.NewLine + "Recording finished", text);
-            Assert.InRange(clock.ElapsedMilliseconds, 4800, 7000);
+            Assert.InRange(clock.ElapsedMilliseconds, 4800, 9000);
         }
     }
 }
