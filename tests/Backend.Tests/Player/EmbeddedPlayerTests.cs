@@ -1,0 +1,144 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AudioEngineNet;
+using AudioEngineNet.Utilities;
+using MilaRo;
+using Xunit;
+
+namespace Backend.Tests.Player
+{
+    /// <summary>The pre-listen player in a shown form, on audio the test writes.</summary>
+    public sealed class PlayerHost : IDisposable
+    {
+        public const int Rate = 44100;
+        public readonly TempDir Dir = new TempDir();
+        public readonly Form Form = new Form();
+        public readonly EmbeddedPlayerControl Player = new EmbeddedPlayerControl();
+        public WaveformControl Wave => Player.Controls.OfType<WaveformControl>().Single();
+
+        public PlayerHost()
+        {
+            Form.Controls.Add(Player);
+            Form.Show();
+        }
+
+        /// <summary>Stereo 16-bit sine WAV of the given length.</summary>
+        public string WriteWav(string name, int millis)
+        {
+            int frames = Rate * millis / 1000;
+            var data = new byte[frames * 4];
+            for (int i = 0; i < frames; i++)
+            {
+                short v = (short)(8000 * Math.Sin(2 * Math.PI * 440 * i / Rate));
+                BitConverter.GetBytes(v).CopyTo(data, i * 4);
+                BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
+            }
+            string path = Dir.File(name);
+            WaveFileWriter.WriteToWave(path, data, Rate, 2);
+            return path;
+        }
+
+        /// <summary>Runs the UI message loop until the condition holds or the time is up.</summary>
+        public static bool Pump(Func<bool> done, int timeoutMs = 15000)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < timeoutMs)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+            return done();
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+            Dir.Dispose();
+        }
+    }
+
+    public class EmbeddedPlayerTests
+    {
+        [Fact]
+        public void SetFile_BuildsSidecarAndReadsAnalysis_ThenLoadsTheSidecar()
+        {
+            using (var h = new PlayerHost())
+            {
+                string wav = h.WriteWav("song.wav", 2000);
+                File.WriteAllText(wav + ".analysis.json",
+                    "{\"Success\":true,\"Bpm\":120,\"BeatTimesSeconds\":[0.5,1.0,9.0]}");
+
+                h.Player.SetFile(wav);
+                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Assert.False(h.Wave.IsLoading);
+                Assert.Equal(200, h.Wave.AudioIndex.Samples.Length);      // one per 10 ms
+                Assert.True(AudioIndex.CheckFile(wav + ".soundx"));
+                // Beats past the end of the track (plus 0.5 s) are dropped.
+                Assert.Equal(new[] { 0.5, 1.0 }, h.Wave.BeatTimesSeconds);
+
+                // A sidecar newer than the file is taken as it is; the hook is clamped to its length.
+                var samples = Enumerable.Repeat(new SampleInfo { Energy = 7 }, 50).ToArray();
+                new AudioIndex(0, 0, 0, 50, 7, 500, samples).SaveToFile(wav + ".soundx");
+                File.SetLastWriteTimeUtc(wav + ".soundx", DateTime.UtcNow.AddMinutes(1));
+                h.Player.Hook = new HookDefinition { CueInMs = 100, FadeInMs = 200, EOMMs = 300, CueOutMs = 1500 };
+
+                h.Player.SetFile(wav);
+                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Assert.Equal(50, h.Wave.AudioIndex.Samples.Length);
+                Assert.Equal(7, h.Wave.AudioIndex.Samples[0].Energy);
+                Assert.Equal(500, h.Player.Hook.CueOutMs);
+                Assert.Same(h.Player.Hook, h.Wave.Hook);
+            }
+        }
+
+        private static void Mouse(Control c, string method, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        private static void Drag(Control c, int x0, int y0, int x1, int y1)
+        {
+            Mouse(c, "OnMouseDown", MouseButtons.Left, x0, y0);
+            Mouse(c, "OnMouseMove", MouseButtons.Left, x1, y1);
+            Mouse(c, "OnMouseUp", MouseButtons.Left, x1, y1);
+        }
+
+        [Fact]
+        public void DraggingHookGripsRaisesHookChanged_ClickingTheWaveSeeks()
+        {
+            using (var h = new PlayerHost())
+            {
+                // 10 s in 860 px: 0.86 px per 10 ms sample.
+                h.Wave.AudioIndex = new AudioIndex(0, 0, 0, 1000, 100, 10000,
+                    Enumerable.Repeat(new SampleInfo { Energy = 100 }, 1000).ToArray());
+                h.Player.Hook = new HookDefinition { CueInMs = 1000, FadeInMs = 2000, EOMMs = 8000, CueOutMs = 9000 };
+                HookDefinition changed = null;
+                h.Player.HookChanged += (s, hook) => changed = hook;
+
+                // The EOM grip stands on the time scale at x = 688; dragged to x = 430 it is 5 s.
+                Drag(h.Wave, 688, 100, 430, 100);
+                Assert.NotNull(changed);
+                Assert.Equal(new[] { 1000, 2000, 5000, 9000 }, new[] { changed.CueInMs, changed.FadeInMs, changed.EOMMs, changed.CueOutMs });
+                Assert.Same(changed, h.Player.Hook);
+
+                // The cue-in grip hangs from the top at x = 86; it cannot pass fade-in.
+                changed = null;
+                Drag(h.Wave, 86, 5, 500, 5);
+                Assert.Equal(2000, changed.CueInMs);
+
+                // A click away from the grips moves the playback pointer there.
+                changed = null;
+                Mouse(h.Wave, "OnMouseDown", MouseButtons.Left, 344, 50);
+                Mouse(h.Wave, "OnMouseUp", MouseButtons.Left, 344, 50);
+                Assert.Null(changed);
+                Assert.Equal(4000, h.Player.PlaybackPositionMillis, 0);
+            }
+        }
+    }
+}
