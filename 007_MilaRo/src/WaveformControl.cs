@@ -109,7 +109,7 @@ namespace MilaRo
         public bool IsPlaying
         {
             get { return _isPlaying; }
-            set { _isPlaying = value; Invalidate(); }
+            set { _isPlaying = value; }
         }
 
         /// <summary>Beat times in seconds (from the analysis); null draws the beat flags of the index.</summary>

@@ -96,6 +96,29 @@ namespace Backend.Tests.Player
             }
         }
 
+        [Fact]
+        public void SetFile_OnVideoWritesItsWavExtract()
+        {
+            using (var h = new PlayerHost())
+            {
+                string wav = h.WriteWav("clip-audio.wav", 1000);
+                string video = h.Dir.File("clip.mp4");
+                var psi = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i color=c=black:s=16x16:d=1 -i \"" + wav +
+                    "\" -shortest -c:v mpeg4 -c:a aac \"" + video + "\"") { UseShellExecute = false };
+                using (var p = Process.Start(psi)) { p.WaitForExit(); Assert.Equal(0, p.ExitCode); }
+
+                h.Player.SetFile(video);
+                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Assert.False(File.Exists(video + ".wav.tmp"));
+                Assert.Equal(video + ".wav", VideoFileTypes.ResolvePlaybackPath(video));
+                var extract = new FfmpegDecodedFile();
+                Assert.Equal(1, extract.Open(video + ".wav"));
+                extract.GetInfo(out WaveInfo info);
+                extract.Close();
+                Assert.InRange(info.TotalDuration, 950, 1100);
+            }
+        }
+
         private static void Mouse(Control c, string method, MouseButtons button, int x, int y)
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
