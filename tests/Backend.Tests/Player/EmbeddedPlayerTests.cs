@@ -119,6 +119,82 @@ namespace Backend.Tests.Player
             }
         }
 
+        /// <summary>Frames of the one WAV the winmm stand-in wrote into dir.</summary>
+        private static int PlayedFrames(string dir)
+        {
+            string[] files = Directory.GetFiles(dir, "waveout-*.wav");
+            Assert.Single(files);
+            return BitConverter.ToInt32(File.ReadAllBytes(files[0]), 40) / 4;
+        }
+
+        [Fact]
+        public void PlayHook_PlaysExactlyCueInToCueOut_OnTheChosenDevice()
+        {
+            using (var h = new PlayerHost())
+            using (var outDir = new TempDir())
+            {
+                string wav = h.WriteWav("hook.wav", 2000);
+                Environment.SetEnvironmentVariable("WINMM_OUT_DIR", outDir.Path);
+                try
+                {
+                    h.Player.SetOutputDevice("waveOut:Stand-in Output (High Definition Audio)", 0);
+                    h.Player.SetFile(wav);
+                    h.Player.Hook = new HookDefinition { CueInMs = 500, FadeInMs = 600, EOMMs = 900, CueOutMs = 1000 };
+                    h.Player.PlayHook();
+                    Assert.True(h.Player.IsPlaying);
+                    Assert.True(h.Wave.IsPlaying);
+                    Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 700));
+                    // The spectrum is fed from the playing audio.
+                    var spectrum = h.Player.Controls.OfType<SpectrumControl>().Single();
+                    var fft = (Array)typeof(SpectrumControl).GetField("_smoothedFft", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spectrum);
+                    Assert.NotEqual(0, fft.Length);
+
+                    Assert.True(PlayerHost.Pump(() => !h.Player.IsPlaying && !h.Wave.IsPlaying, 5000));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("WINMM_OUT_DIR", null);
+                }
+                // Cue-in to cue-out is 500 ms; the overlap-add stage ends on whole 512-frame hops.
+                Assert.InRange(PlayedFrames(outDir.Path), 500 * Rate / 1000 - 512, 500 * Rate / 1000);
+            }
+        }
+
+        private const int Rate = PlayerHost.Rate;
+
+        [Fact]
+        public void PlayPauseSeekStop_MoveThePositionThroughTheDevice()
+        {
+            using (var h = new PlayerHost())
+            {
+                string wav = h.WriteWav("song.wav", 3000);
+                // An unknown device falls back to the wave mapper.
+                h.Player.SetOutputDevice("waveOut:Nepostojeci", 3);
+                h.Player.SetFile(wav);
+                h.Player.Play();
+                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis >= 300));
+                Assert.True(h.Player.IsPlaying);
+
+                h.Player.Pause();
+                double paused = h.Player.PlaybackPositionMillis;
+                Assert.False(h.Player.IsPlaying);
+                Assert.InRange(paused, 300, 1500);
+                PlayerHost.Pump(() => false, 100);
+                Assert.Equal(paused, h.Player.PlaybackPositionMillis);
+
+                // Play resumes from the pause; a seek while playing restarts there.
+                h.Player.Play();
+                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > paused + 100));
+                h.Player.SeekAbsolute(2500);
+                Assert.True(h.Player.IsPlaying);
+                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 2600));
+
+                h.Player.Stop();
+                Assert.False(h.Player.IsPlaying);
+                Assert.Equal(0, h.Player.PlaybackPositionMillis);
+            }
+        }
+
         private static void Mouse(Control c, string method, MouseButtons button, int x, int y)
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
