@@ -139,24 +139,24 @@ namespace Backend.Tests.Player
                 {
                     h.Player.SetOutputDevice("waveOut:Stand-in Output (High Definition Audio)", 0);
                     h.Player.SetFile(wav);
-                    h.Player.Hook = new HookDefinition { CueInMs = 500, FadeInMs = 600, EOMMs = 900, CueOutMs = 1000 };
+                    h.Player.Hook = new HookDefinition { CueInMs = 500, FadeInMs = 600, EOMMs = 1400, CueOutMs = 1500 };
                     h.Player.PlayHook();
                     Assert.True(h.Player.IsPlaying);
                     Assert.True(h.Wave.IsPlaying);
-                    Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 700));
+                    Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 600));
                     // The spectrum is fed from the playing audio.
                     var spectrum = h.Player.Controls.OfType<SpectrumControl>().Single();
                     var fft = (Array)typeof(SpectrumControl).GetField("_smoothedFft", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spectrum);
                     Assert.NotEqual(0, fft.Length);
 
-                    Assert.True(PlayerHost.Pump(() => !h.Player.IsPlaying && !h.Wave.IsPlaying, 5000));
+                    Assert.True(PlayerHost.Pump(() => !h.Player.IsPlaying && !h.Wave.IsPlaying, 6000));
                 }
                 finally
                 {
                     Environment.SetEnvironmentVariable("WINMM_OUT_DIR", null);
                 }
-                // Cue-in to cue-out is 500 ms; the overlap-add stage ends on whole 512-frame hops.
-                Assert.InRange(PlayedFrames(outDir.Path), 500 * Rate / 1000 - 512, 500 * Rate / 1000);
+                // Cue-in to cue-out is 1 s; the overlap-add stage ends on whole 512-frame hops.
+                Assert.InRange(PlayedFrames(outDir.Path), Rate - 512, Rate);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Backend.Tests.Player
         {
             using (var h = new PlayerHost())
             {
-                string wav = h.WriteWav("song.wav", 3000);
+                string wav = h.WriteWav("song.wav", 4000);
                 // An unknown device falls back to the wave mapper.
                 h.Player.SetOutputDevice("waveOut:Nepostojeci", 3);
                 h.Player.SetFile(wav);
