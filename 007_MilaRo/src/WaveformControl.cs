@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using AudioEngineNet.Utilities;
+using MilaRo.Properties;
 
 namespace MilaRo
 {
@@ -60,6 +61,9 @@ namespace MilaRo
             DoubleBuffered = true;
             ResizeRedraw = true;
             SetStyle(ControlStyles.Selectable, true);
+            // The player's own grips until the host sets others through SetHookGrips.
+            SetHookGrips(Resources.cuein, Resources.fadein, Resources.fadeout, Resources.cueout,
+                Resources.cuein_disabled, Resources.fadein_disabled, Resources.fadeout_disabled, Resources.cueout_disabled);
         }
 
         #region Properties
