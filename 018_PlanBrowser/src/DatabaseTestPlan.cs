@@ -1,4 +1,3 @@
-using FireAdder;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Configuration;
 using System.Drawing; 
-using Common;
 using NLog;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -15,6 +14,7 @@ namespace PlanBrowser
     /// </summary>
     internal class PlanBrowserServer : IDisposable
     {
+        private static readonly Logger Log = LogManager.GetCurrentClassLogger();
         private bool _disposed;
         private bool _initialised = false;
         private bool _closed;

@@ -1,3 +1,4 @@
+using PlanEmitiranja.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using PlanEmitiranja.Model;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
