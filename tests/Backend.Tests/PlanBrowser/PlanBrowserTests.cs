@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using PlanBrowser;
+using PlanEmitiranja.Model;
+using Xunit;
+
+namespace Backend.Tests.PlanBrowser
+{
+    public class PlanBrowserTests
+    {
+        /// <summary>Plan for today: one slot over the whole day with blocks at minute 30 and 90.</summary>
+        private static void WritePlan(TempDir dir)
+        {
+            WriteWav(dir.File("start.wav"), 1000);
+            WriteWav(dir.File("kraj.wav"), 1250);
+            WriteWav(dir.File("a.wav"), 2000);
+            WriteWav(dir.File("b.wav"), 3000);
+            File.WriteAllText(dir.File("plan.xml"),
+@"<testplan company='7' datum='danas' jingleStart='start.wav' jingleKraj='kraj.wav'>
+  <termin od='00:00' do='24:00' naziv='Dan'>
+    <blok minuta='30'>
+      <stavka id='11' naslov='A' audio='a.wav' trajanje='2000' narucitelj='Klijent A' agencija='Agencija' />
+      <stavka id='12' naslov='B' audio='b.wav' trajanje='3000' narucitelj='Klijent B' />
+      <stavka id='13' naslov='Bez datoteke' audio='nema.wav' trajanje='1000' />
+    </blok>
+    <blok minuta='90'>
+      <stavka id='14' naslov='A' audio='a.wav' trajanje='2000' />
+    </blok>
+  </termin>
+</testplan>");
+            DatabaseTestPlan plan = DatabaseTestPlan.Load(dir.File("plan.xml"));
+            Program.Database = plan;
+            Program.CompanyID = plan.CompanyID;
+        }
+
+        private static void WriteWav(string path, int ms)
+        {
+            int n = 8 * ms;
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + n); w.Write("WAVEfmt ".ToCharArray());
+                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+                w.Write("data".ToCharArray()); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
+            }
+        }
+
+        [Fact]
+        public void Loader_GivesSlotsBlocksAndSpotsOfTheTestPlan()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                var loader = new PlanEmitiranjaLoader(Program.Database);
+                PlanEmitiranjaModel model = loader.LoadPlanForDate(DateTime.Today);
+
+                Assert.True(model.HasPlan);
+                TerminDto dan = Assert.Single(model.GetTerminiForActiveCjenik(7));
+                Assert.Equal("Dan", dan.Naziv);
+                var stavke = model.GetStavkePlanaForTermin(dan.TerminID);
+                Assert.Equal(new[] { 11, 12, 13, 14 }, stavke.Select(s => s.StavkaPlanaID));
+                Assert.Equal(2, model.GetIsplaniranihBlokovaZaTermin(dan.TerminID));
+                Assert.Equal(3, model.GetReklamaUBloku(dan.TerminID, 1));
+                Assert.Equal(8000, model.GetTrajanjeStavkiZaTermin(dan.TerminID));
+                Assert.Equal(DateTime.Today.AddMinutes(30).AddSeconds(2), stavke[1].Vrijeme);
+                Assert.Equal(stavke[1].Vrijeme.AddSeconds(3), stavke[1].EndTime);
+
+                StavkaTerminskogDto st = model.GetStavkaTerminskogById(model.GetPodstavkaById(stavke[0].PodStavkaID).StavkaTerminskogID);
+                Assert.Equal("A", model.Spotovi[st.SpotID].SpotTitle);
+                Assert.Equal(dir.File("a.wav"), model.Spotovi[st.SpotID].PathName);
+                TerminskiUgovorDto ugovor = model.TerminskiUgovori[st.TerminskiUgovorID];
+                Assert.Equal("Klijent A", model.Partneri[ugovor.KlijentID.Value].Naziv);
+                Assert.Equal("Agencija", model.Partneri[ugovor.AgencijaID.Value].Naziv);
+
+                Assert.False(loader.LoadPlanForDate(DateTime.Today.AddDays(1)).HasPlan);
+                Assert.Empty(model.GetTerminiForActiveCjenik(8));
+            }
+        }
+
+        [Fact]
+        public void BlockClick_WritesJinglesAroundSpotsNotYetAired()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                var viewer = new PlanEmitiranjaViewer();
+                try
+                {
+                    viewer.Initialize();
+                    viewer.RunWithoutBelveTro = true;
+                    viewer.InitializeIPC();
+                    string ipcFile = RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"));
+                    File.Delete(ipcFile);
+                    viewer.Show();
+                    viewer.MarkPlayed(11, DateTime.Today.AddMinutes(30));
+
+                    var blokContainer = (Control)typeof(PlanEmitiranjaViewer).GetField("blokContainer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                    var prvi = blokContainer.Controls.Cast<Control>().Single(c => ((BlokControl)c).Blok == 1);
+                    Assert.Equal(1, ((BlokControl)prvi).OdradjenihSpotova);
+                    Assert.Single(((BlokControl)prvi).SpotoviBezDatoteke);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(prvi, new object[] { EventArgs.Empty });
+
+                    XNamespace ns = "http://tempuri.org/BlokReklama.xsd";
+                    var rows = XDocument.Load(ipcFile).Root.Elements(ns + "Emitiranje").ToList();
+                    Assert.Equal(new[] { "-1", "12", "-1" }, rows.Select(r => (string)r.Element(ns + "EmitiranjeID")));
+                    Assert.Equal(new[] { "start.wav", "B", "kraj.wav" }, rows.Select(r => (string)r.Element(ns + "NazivReklame")));
+                    Assert.Equal(new[] { "1000", "3000", "1250" }, rows.Select(r => (string)r.Element(ns + "Trajanje")));
+                    Assert.Equal(new[] { "0x00000065", "0x00000012", "0x00000065" }, rows.Select(r => (string)r.Element(ns + "Kategorije")));
+                    Assert.Equal("Klijent B", (string)rows[1].Element(ns + "Narucitelj"));
+                    Assert.Equal(dir.File("b.wav"), (string)rows[1].Element(ns + "FileName"));
+                }
+                finally
+                {
+                    viewer.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void Http_PlaybackMarksSpotAired_ShowtimeAnswersOk_BadRequestAnswersError()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                PlanBrowserServer server = new PlanBrowserServer(true, true);
+                var started = new ManualResetEvent(false);
+                Exception error = null;
+                var ui = new Thread(() =>
+                {
+                    try { server.Start(); } catch (Exception ex) { error = ex; }
+                    started.Set();
+                    if (error == null) Application.Run((Form)server.UI);
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                try
+                {
+                    Assert.True(started.WaitOne(30000));
+                    Assert.Null(error);
+                    var viewer = (PlanEmitiranjaViewer)server.UI;
+                    string danas = DateTime.Today.ToString("yyyy.MM.dd");
+                    using (var web = new WebClient())
+                    {
+                        Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/playback?id=12&time=" + danas + ".00.30.00"));
+                        var model = (PlanEmitiranjaModel)typeof(PlanEmitiranjaViewer).GetField("_planModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                        Assert.True(model.GetStavkaPlanaById(12).Emitirana);
+                        Assert.False(model.GetStavkaPlanaById(11).Emitirana);
+
+                        Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/showtime?time=" + danas + ".06.10.00"));
+                        Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/addtolist?id=11"));
+                        Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/deletefromlist?id=11"));
+                        Assert.StartsWith("<Error>", web.DownloadString("http://127.0.0.1:4569/playback?id=12&time=" + danas));
+                        Assert.StartsWith("<Error>", web.DownloadString("http://127.0.0.1:4569/addtolist?id=x"));
+                    }
+                }
+                finally
+                {
+                    server.UI?.Terminate();
+                    ui.Join(10000);
+                    server.Dispose();
+                }
+            }
+        }
+    }
+}
