@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CarlosAg.ExcelXmlWriter;
 using System.Windows.Forms;
 
 namespace BelveTro.Reports
