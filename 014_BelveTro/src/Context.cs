@@ -248,26 +248,26 @@ namespace BelveTro
 
         switch (User.Status)
         {
-            case User.UserStatus.NoUser:
+            case BelveTro.User.User.UserStatus.NoUser:
             MessageBox.Show(@"U sustavu ne postoji to korisničko ime.", @"Pogreška u prijavi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             break;
 
-            case User.UserStatus.BadPassword:
+            case BelveTro.User.User.UserStatus.BadPassword:
             MessageBox.Show(@"Lozinka koju ste unijeli nije ispravna. Pokušajte ponovno.", @"Pogreška u prijavi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             sUser = login.txtLogin.Text;
             break;
 
-            case User.UserStatus.MaximumUserCount:
+            case BelveTro.User.User.UserStatus.MaximumUserCount:
             MessageBox.Show(@"Dostignut je najveći mogući broj korisnika sustava. Pokušajte ponovno kasnije.", @"", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             break;
 
-            case User.UserStatus.InActive:
+            case BelveTro.User.User.UserStatus.InActive:
             MessageBox.Show(@"Korisnički račun nije aktivan. Obratite se administratoru ili probajte sa drugim podacima.", @"Neaktivan korisnički račun", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             sUser = login.txtLogin.Text;
             break;
         }
       }
-      while (User.Status != User.UserStatus.UserOK);
+      while (User.Status != BelveTro.User.User.UserStatus.UserOK);
       return true;
     }
 

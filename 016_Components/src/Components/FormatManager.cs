@@ -1,4 +1,4 @@
-namespace Components
+namespace BelveTro.ControlPanel.Components
 {
 	using System;
 	using System.Collections;

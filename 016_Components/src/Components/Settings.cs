@@ -1,4 +1,4 @@
-namespace Components
+namespace BelveTro.ControlPanel.Components
 {
 	/// <summary>
 	/// ThemeName is null until assigned, and formatters match it by exact string.

@@ -1,4 +1,4 @@
-namespace Components.BuiltInFormatters
+namespace BelveTro.ControlPanel.Components.BuiltInFormatters
 {
 	using Infragistics.Win.Misc;
 	using FormatterInterfaces;

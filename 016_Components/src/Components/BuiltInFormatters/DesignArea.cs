@@ -1,4 +1,4 @@
-namespace Components.BuiltInFormatters
+namespace BelveTro.ControlPanel.Components.BuiltInFormatters
 {
 	using System;
 	using System.Drawing;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Components.BuiltInFormatters
+namespace BelveTro.ControlPanel.Components.BuiltInFormatters
 {
 	using BelveTro.UI.TrackerControl;
 	using FormatterInterfaces;
