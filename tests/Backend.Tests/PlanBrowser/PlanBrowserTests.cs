@@ -94,7 +94,7 @@ namespace Backend.Tests.PlanBrowser
                     viewer.Initialize();
                     viewer.RunWithoutBelveTro = true;
                     viewer.InitializeIPC();
-                    string ipcFile = RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"));
+                    string ipcFile = global::RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"));
                     File.Delete(ipcFile);
                     viewer.Show();
                     viewer.MarkPlayed(11, DateTime.Today.AddMinutes(30));
