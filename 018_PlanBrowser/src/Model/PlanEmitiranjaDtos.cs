@@ -8,7 +8,6 @@ namespace PlanEmitiranja.Model
         public int PlanEmitiranjaID;
         public DateTime Datum;
         public int CompanyID;
-        public int VrstaPlana;
         public DateTime? PosljednjaIzmjena;
     }
 
@@ -32,11 +31,9 @@ namespace PlanEmitiranja.Model
     public class StavkaPlanaDto
     {
         public int StavkaPlanaID;
-        public int PlanEmitiranjaID;
         public DateTime Vrijeme;
         public int PodStavkaID;
         public byte Blok;
-        public int? ObjektID;
         /// <summary>Trajanje spota u ms.</summary>
         public int SpotDuration;
         public bool Emitirana;
@@ -53,11 +50,6 @@ namespace PlanEmitiranja.Model
         public int PodStavkaID;
         public int StavkaTerminskogID;
         public int TerminID;
-        public DateTime Datum;
-        public int BrojEmitiranja;
-        public string Komentar;
-        public bool PosebnoPozicioniranje;
-        public int? PozicioniranjeTip;
         public DateTime TerminStartTime;
         public DateTime TerminEndTime;
         public bool Prvi;
@@ -72,8 +64,6 @@ namespace PlanEmitiranja.Model
         public int StavkaTerminskogID;
         public int TerminskiUgovorID;
         public int SpotID;
-        public DateTime DatumOd;
-        public DateTime DatumDo;
     }
 
     /// <summary>Spot (comm_SPOTOVI).</summary>
@@ -91,7 +81,6 @@ namespace PlanEmitiranja.Model
     public class TerminskiUgovorDto
     {
         public int TerminskiUgovorID;
-        public int CompanyID;
         public int? KlijentID;
         public int? AgencijaID;
     }

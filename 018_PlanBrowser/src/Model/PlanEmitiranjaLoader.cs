@@ -32,7 +32,7 @@ namespace PlanEmitiranja.Model
             int companyId = Program.CompanyID;
             PlanEmitiranjaModel model = new PlanEmitiranjaModel();
 
-            DataTable plan = _db.ExecuteQuery("SELECT PlanEmitiranjaID, Datum, CompanyID, VrstaPlana, PosljednjaIzmjena FROM dbo.comm_PLAN_EMITIRANJA WHERE Datum=@Datum AND CompanyID=@CompanyID",
+            DataTable plan = _db.ExecuteQuery("SELECT PlanEmitiranjaID, Datum, CompanyID, PosljednjaIzmjena FROM dbo.comm_PLAN_EMITIRANJA WHERE Datum=@Datum AND CompanyID=@CompanyID",
                 "@Datum", datum, "@CompanyID", companyId);
             if (plan.Rows.Count == 0)
             {
@@ -46,7 +46,6 @@ namespace PlanEmitiranja.Model
                 PlanEmitiranjaID = Int(p["PlanEmitiranjaID"]),
                 Datum = Convert.ToDateTime(p["Datum"]),
                 CompanyID = Int(p["CompanyID"]),
-                VrstaPlana = Int(p["VrstaPlana"]),
                 PosljednjaIzmjena = p["PosljednjaIzmjena"] is DBNull ? (DateTime?)null : Convert.ToDateTime(p["PosljednjaIzmjena"])
             };
             int planId = model.Plan.PlanEmitiranjaID;
@@ -83,20 +82,16 @@ namespace PlanEmitiranja.Model
                 {
                     PodStavkaID = Int(r["PodStavkaID"]),
                     StavkaTerminskogID = Int(r["StavkaTerminskogID"]),
-                    TerminID = Int(r["TerminID"]),
-                    Datum = Convert.ToDateTime(r["Datum"]),
-                    BrojEmitiranja = Int(r["BrojEmitiranja"]),
-                    Komentar = Str(r["Komentar"]),
-                    PosebnoPozicioniranje = Bool(r["PosebnoPozicioniranje"]),
-                    PozicioniranjeTip = IntOrNull(r["PozicioniranjeTip"])
+                    TerminID = Int(r["TerminID"])
                 };
+                DateTime dan = Convert.ToDateTime(r["Datum"]).Date;
                 TerminDto termin;
                 if (termini.TryGetValue(pod.TerminID, out termin))
                 {
-                    pod.TerminStartTime = pod.Datum.Date + termin.VrijemeOd.TimeOfDay;
-                    pod.TerminEndTime = pod.Datum.Date + termin.VrijemeDo.TimeOfDay;
+                    pod.TerminStartTime = dan + termin.VrijemeOd.TimeOfDay;
+                    pod.TerminEndTime = dan + termin.VrijemeDo.TimeOfDay;
                 }
-                int tip = pod.PosebnoPozicioniranje ? pod.PozicioniranjeTip ?? 0 : 0;
+                int tip = Bool(r["PosebnoPozicioniranje"]) ? IntOrNull(r["PozicioniranjeTip"]) ?? 0 : 0;
                 pod.Prvi = (tip & PozPrvi) != 0;
                 pod.Zadnji = (tip & PozZadnji) != 0;
                 pod.Jedini = (tip & PozJedini) != 0;
@@ -110,9 +105,7 @@ namespace PlanEmitiranja.Model
                 {
                     StavkaTerminskogID = Int(r["StavkaTerminskogID"]),
                     TerminskiUgovorID = Int(r["TerminskiUgovorID"]),
-                    SpotID = Int(r["SpotID"]),
-                    DatumOd = Convert.ToDateTime(r["DatumOd"]),
-                    DatumDo = Convert.ToDateTime(r["DatumDo"])
+                    SpotID = Int(r["SpotID"])
                 };
                 model.StavkeTerminskog[st.StavkaTerminskogID] = st;
             }
@@ -122,7 +115,6 @@ namespace PlanEmitiranja.Model
                 TerminskiUgovorDto u = new TerminskiUgovorDto
                 {
                     TerminskiUgovorID = Int(r["TerminskiUgovorID"]),
-                    CompanyID = Int(r["CompanyID"]),
                     KlijentID = IntOrNull(r["KlijentID"]),
                     AgencijaID = IntOrNull(r["AgencijaID"])
                 };
@@ -161,11 +153,9 @@ namespace PlanEmitiranja.Model
                 StavkaPlanaDto sp = new StavkaPlanaDto
                 {
                     StavkaPlanaID = Int(r["StavkaPlanaID"]),
-                    PlanEmitiranjaID = Int(r["PlanEmitiranjaID"]),
                     Vrijeme = Convert.ToDateTime(r["Vrijeme"]),
                     PodStavkaID = Int(r["PodStavkaID"]),
-                    Blok = Convert.ToByte(r["Blok"], CultureInfo.InvariantCulture),
-                    ObjektID = IntOrNull(r["ObjektID"])
+                    Blok = Convert.ToByte(r["Blok"], CultureInfo.InvariantCulture)
                 };
                 sp.Emitirana = emitirano.Contains(sp.StavkaPlanaID);
                 PodstavkaDto pod = model.GetPodstavkaById(sp.PodStavkaID);
