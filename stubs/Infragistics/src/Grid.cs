@@ -146,6 +146,20 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation CellActivation { get; set; }
         public CellClickAction CellClickAction { get; set; }
         public ValueList ValueList { get; set; }
+        /// <summary>Control that edits the cells: an UltraCombo gives the values to pick from.</summary>
+        public Control EditorControl { get; set; }
+        public InvalidValueBehavior InvalidValueBehavior { get; set; }
+
+        /// <summary>The list whose texts the cells show: ValueList, else the rows of an UltraCombo editor.</summary>
+        internal ValueList EffectiveValueList
+        {
+            get
+            {
+                if (ValueList != null) return ValueList;
+                if (EditorControl is UltraCombo combo) return combo.ToValueList();
+                return null;
+            }
+        }
         public Type DataType { get { return Property?.PropertyType ?? _dataType ?? typeof(object); } set { _dataType = value; } }
         Type _dataType;
         public string Format { get; set; }
@@ -325,7 +339,8 @@ namespace Infragistics.Win.UltraWinGrid
             get
             {
                 object v = Value;
-                if (Column.ValueList != null) return Column.ValueList.GetText(v);
+                ValueList vl = Column.EffectiveValueList;
+                if (vl != null) return vl.GetText(v);
                 return v == null || v is DBNull ? "" : v.ToString();
             }
         }
@@ -672,7 +687,16 @@ namespace Infragistics.Win.UltraWinGrid
                                 || DisplayLayout.Override.AllowUpdate == DefaultableBoolean.False;
                 foreach (var c in _shown)
                 {
-                    DataGridViewColumn vc = c.IsCheckBox ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                    ValueList vl = c.IsCheckBox ? null : c.EffectiveValueList;
+                    DataGridViewColumn vc;
+                    if (c.IsCheckBox) vc = new DataGridViewCheckBoxColumn();
+                    else if (vl != null)
+                    {
+                        var cc = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
+                        foreach (ValueListItem item in vl.ValueListItems) if (!cc.Items.Contains(item.DisplayText)) cc.Items.Add(item.DisplayText);
+                        vc = cc;
+                    }
+                    else vc = new DataGridViewTextBoxColumn();
                     vc.HeaderText = c.Header.Caption;
                     vc.Name = c.Key;
                     vc.ReadOnly = readOnly || c.CellActivation == Activation.NoEdit || c.CellActivation == Activation.Disabled || c.CellActivation == Activation.ActivateOnly;
@@ -741,7 +765,11 @@ namespace Infragistics.Win.UltraWinGrid
             var col = _shown[e.ColumnIndex];
             object v = Rows[e.RowIndex].Cells[col].Value;
             if (col.IsCheckBox) e.Value = v is bool b ? b : (v != null && !(v is DBNull) && Convert.ToBoolean(v));
-            else e.Value = col.ValueList != null ? col.ValueList.GetText(v) : v;
+            else
+            {
+                ValueList vl = col.EffectiveValueList;
+                e.Value = vl != null ? vl.GetText(v) : v;
+            }
         }
 
         void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -761,9 +789,10 @@ namespace Infragistics.Win.UltraWinGrid
             var col = _shown[e.ColumnIndex];
             var cell = Rows[e.RowIndex].Cells[col];
             object v = e.Value;
-            if (col.ValueList != null && v is string text)
+            ValueList list = col.EffectiveValueList;
+            if (list != null && v is string text)
             {
-                foreach (ValueListItem item in col.ValueList.ValueListItems)
+                foreach (ValueListItem item in list.ValueListItems)
                     if (item.DisplayText == text) { v = item.DataValue; break; }
             }
             cell.Value = v;
@@ -914,6 +943,16 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public UltraGridRow ActiveRow { get { return SelectedRow; } set { SelectedRow = value; } }
+
+        /// <summary>The rows as value/text pairs (ValueMember / DisplayMember), for a grid column that edits through this combo.</summary>
+        internal ValueList ToValueList()
+        {
+            var list = new ValueList();
+            var valueCol = ColumnOf(_valueMember);
+            if (valueCol == null) return list;
+            foreach (var r in Rows) list.ValueListItems.Add(r.Cells[valueCol].Value, DisplayTextOf(r));
+            return list;
+        }
 
         /// <summary>ValueMember cell of the selected row; setting it picks the row holding that value.</summary>
         [Bindable(true)]

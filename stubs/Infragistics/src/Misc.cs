@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-    public enum GroupBoxBorderStyle { Default, None, Rectangle3D, RectangleInset, RectangleSolid, RectangleBorderSolid, RectangleRaised, Rounded2, Rounded4, Rounded7, Rounded2Square, Rounded4Square, Rounded7Square, HeaderDoubleSolid, HeaderSolid }
+    public enum GroupBoxBorderStyle { Default, None, Rectangle3D, RectangleInset, RectangleSolid, RectangleBorderSolid, RectangleRaised, Rounded2, Rounded4, Rounded7, Rounded2Square, Rounded4Square, Rounded7Square, RoundedSolid, HeaderDoubleSolid, HeaderSolid }
     public enum GroupBoxHeaderPosition { Default, TopInsideBorder, TopOnBorder, TopOutsideBorder, TopCenter, BottomInsideBorder, BottomOnBorder, BottomOutsideBorder, LeftInsideBorder, LeftOnBorder, LeftOutsideBorder, RightInsideBorder, RightOnBorder, RightOutsideBorder }
     public enum GroupBoxViewStyle { Default, Standard, XP, Office2003, VisualStudio2005, Office2007 }
 
@@ -30,6 +30,14 @@ namespace Infragistics.Win.Misc
         }
 
         public Size ImageSize { get; set; } = Size.Empty;
+
+        /// <summary>Space around the text: Width left and right, Height above and below.</summary>
+        public new Size Padding
+        {
+            get { return new Size(base.Padding.Left, base.Padding.Top); }
+            set { base.Padding = new System.Windows.Forms.Padding(value.Width, value.Height, value.Width, value.Height); }
+        }
+
         public UIElementBorderStyle BorderStyleOuter { get; set; }
         public UIElementBorderStyle BorderStyleInner { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
