@@ -472,8 +472,8 @@ namespace Infragistics.Win.UltraWinGrid
             List = null;
             if (dataSource != null)
             {
-                List = ListBindingHelper.GetList(dataSource, DataMember) as IList;
-                PropertyDescriptorCollection props = ListBindingHelper.GetListItemProperties(dataSource, DataMember, null);
+                List = ResolveList(dataSource, DataMember);
+                PropertyDescriptorCollection props = ItemProperties(List);
                 UltraGridBand band = Band;
                 foreach (PropertyDescriptor p in props)
                 {
@@ -494,6 +494,31 @@ namespace Infragistics.Win.UltraWinGrid
                 if (_hooked != null) _hooked.ListChanged += OnListChanged;
             }
             RebuildRows();
+        }
+
+        /// <summary>The list DataSource and DataMember name: a table of a DataSet, a DataTable's view, or the list itself.</summary>
+        static IList ResolveList(object source, string member)
+        {
+            string[] path = string.IsNullOrEmpty(member) ? new string[0] : member.Split('.');
+            int i = 0;
+            if (source is DataSet set && path.Length > 0) { source = set.Tables[path[0]]; i = 1; }
+            for (; i < path.Length && source != null; i++)
+            {
+                PropertyDescriptor p = TypeDescriptor.GetProperties(source)[path[i]];
+                source = p?.GetValue(source);
+            }
+            if (source is DataTable table) return table.DefaultView;
+            if (source is IListSource ls) return ls.GetList();
+            return source as IList;
+        }
+
+        static PropertyDescriptorCollection ItemProperties(IList list)
+        {
+            if (list is ITypedList typed) return typed.GetItemProperties(null);
+            if (list == null) return new PropertyDescriptorCollection(null);
+            if (list.Count > 0 && list[0] != null) return TypeDescriptor.GetProperties(list[0]);
+            var indexer = list.GetType().GetProperty("Item", new[] { typeof(int) });
+            return indexer != null && indexer.PropertyType != typeof(object) ? TypeDescriptor.GetProperties(indexer.PropertyType) : new PropertyDescriptorCollection(null);
         }
 
         void OnListChanged(object sender, ListChangedEventArgs e)

@@ -68,7 +68,7 @@ namespace BelveTro.Common.LanguageManager
         public static string Text(string Key)
         {
             // A '|' in the stored text becomes a line break. Unknown keys give an empty string.
-            if (_stringMap.ContainsKey(Key))
+            if (_stringMap != null && _stringMap.ContainsKey(Key))
                 return ((string) _stringMap[Key]).Replace('|', '\n');
             else
                 return "";
