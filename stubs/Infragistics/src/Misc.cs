@@ -23,10 +23,13 @@ namespace Infragistics.Win.Misc
             set { _appearance = value ?? new Appearance(); ApplyAppearance(); }
         }
 
+        ImageList _imageList;
+
+        /// <summary>The pictures Appearance.Image may name by index or key (kept apart: setting Label/Button.Image clears the base ImageList).</summary>
         public new ImageList ImageList
         {
-            get { return base.ImageList; }
-            set { base.ImageList = value; ApplyAppearance(); }
+            get { return _imageList; }
+            set { _imageList = value; ApplyAppearance(); }
         }
 
         public Size ImageSize { get; set; } = Size.Empty;
@@ -50,10 +53,10 @@ namespace Infragistics.Win.Misc
         /// <summary>Shows the picture Appearance.Image names (again when it is changed later).</summary>
         void SyncImage()
         {
-            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(base.ImageList, _shownList)) return;
+            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(_imageList, _shownList)) return;
             _shownSource = _appearance.Image;
-            _shownList = base.ImageList;
-            Image img = _appearance.GetImage(base.ImageList);
+            _shownList = _imageList;
+            Image img = _appearance.GetImage(_imageList);
             if (img != null && !ImageSize.IsEmpty && img.Size != ImageSize) img = new Bitmap(img, ImageSize);
             Image = img;
         }
@@ -105,10 +108,13 @@ namespace Infragistics.Win.Misc
         public bool UseAppStyling { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
 
+        ImageList _imageList;
+
+        /// <summary>The pictures Appearance.Image may name by index or key (kept apart: setting Label/Button.Image clears the base ImageList).</summary>
         public new ImageList ImageList
         {
-            get { return base.ImageList; }
-            set { base.ImageList = value; ApplyAppearance(); }
+            get { return _imageList; }
+            set { _imageList = value; ApplyAppearance(); }
         }
 
         object _shownSource;
@@ -116,10 +122,10 @@ namespace Infragistics.Win.Misc
 
         void SyncImage()
         {
-            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(base.ImageList, _shownList)) return;
+            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(_imageList, _shownList)) return;
             _shownSource = _appearance.Image;
-            _shownList = base.ImageList;
-            Image img = _appearance.GetImage(base.ImageList);
+            _shownList = _imageList;
+            Image img = _appearance.GetImage(_imageList);
             if (img != null && !ImageSize.IsEmpty && img.Size != ImageSize) img = new Bitmap(img, ImageSize);
             Image = img;
         }
