@@ -34,7 +34,6 @@ namespace CalneRaNet
             GlobalDiagnosticsContext.Set("datadir", DataPaths.GetDataDir());
 
             SetProcessDPIAware();
-            Console.WriteLine("All tests passed!");
 
             try
             {

@@ -1013,7 +1013,7 @@ namespace CalneRaNet.Controls
                 return;
             }
 
-            if (change.Kind == PlayItemSourceChangeKind.RefreshRange)
+            if (change.Kind == PlayItemSourceChangeKind.ItemRangeChanged)
             {
                 RefreshVisibleIntersection(change.StartIndex, change.EndIndex);
                 return;

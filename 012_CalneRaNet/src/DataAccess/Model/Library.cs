@@ -1,5 +1,4 @@
 using Dapper.FluentMap.Mapping;
-using CalneRaNet.DataAccess.Mapping;
 using System;
 using System.IO;
 using System.Xml.Serialization;

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using AudioEngineNet;
+using AudioEngineNet.Output;
+using AudioEngineNet.Utilities;
+using NLog;
+
+namespace CalneRaNet
+{
+    /// <summary>
+    /// --test-hook-clipboard. Kod ne sadrži ništa što bi se ovdje testiralo: nema klase koja
+    /// gradi sadržaj clipboarda za hookove, ni poziva clipboarda u programu. Test to zapisuje u
+    /// izvještaj i vraća 1, da se ne bi čitao kao prolaz.
+    /// </summary>
+    internal static class ClipboardBuilderTest
+    {
+        private const string ResultFileName = "hook-clipboard-test-result.txt";
+
+        public static int Run()
+        {
+            var report = new StringBuilder();
+            report.AppendLine("=== Hook clipboard self-test ===");
+            report.AppendLine("Nema predmeta testa: u kodu ne postoji graditelj clipboarda za hookove.");
+            report.AppendLine("RESULT: NOT RUN");
+            File.WriteAllText(ResultFileName, report.ToString());
+            LogManager.GetCurrentClassLogger().Warn("--test-hook-clipboard: nema predmeta testa (ClipboardBuilder ne postoji)");
+            return 1;
+        }
+    }
+
+    /// <summary>
+    /// --audition-stall-test FILE: datoteka se presluša zadani broj sekundi kroz isti lanac kao
+    /// u playeru (FfmpegStreamingDecoder, BufferedAudioFile, WeightedOverlapAddAudioFile, izlaz iz
+    /// AudioOutFactory / CFinalWaveOut), a svako čitanje izlaza iz lanca se mjeri. Zastoj je, kao
+    /// u AudioLatencyBatch, čitanje dulje od realnog trajanja pročitanog dijela, i posebno
+    /// čitanje dulje od 100 ms. Izvještaj ide u audition-stall-test-result.txt; 0 znači da je
+    /// zvuk išao i da zastoja nije bilo.
+    /// </summary>
+    internal static class AuditionStallTest
+    {
+        private static readonly Logger Log = LogManager.GetCurrentClassLogger();
+        private const string ResultFileName = "audition-stall-test-result.txt";
+
+        public static int Run(string path, int seconds)
+        {
+            if (seconds <= 0)
+                seconds = 30;
+            var report = new StringBuilder();
+            report.AppendLine("=== Audition stall test ===");
+            report.AppendLine("Datoteka: " + path);
+            report.AppendLine("Sekundi: " + seconds);
+            int result = 1;
+            try
+            {
+                result = Measure(path, seconds, report);
+            }
+            catch (Exception ex)
+            {
+                report.AppendLine("UNHANDLED EXCEPTION: " + ex);
+                Log.Error(ex, "--audition-stall-test nije uspio");
+            }
+            report.AppendLine(result == 0 ? "RESULT: PASS" : "RESULT: FAIL");
+            File.WriteAllText(ResultFileName, report.ToString());
+            return result;
+        }
+
+        private static int Measure(string path, int seconds, StringBuilder report)
+        {
+            if (!File.Exists(path))
+            {
+                report.AppendLine("Datoteka ne postoji.");
+                return 1;
+            }
+            var decoder = new FfmpegStreamingDecoder();
+            if (decoder.Open(VideoFileTypes.ResolvePlaybackPath(path)) <= 0)
+            {
+                report.AppendLine("FfmpegStreamingDecoder.Open nije uspio.");
+                return 1;
+            }
+            var buffered = new BufferedAudioFile(16384, 16);
+            buffered.Attach(decoder);
+            buffered.Open(string.Empty);
+            var wola = new WeightedOverlapAddAudioFile(buffered, 1024, 0.5, FftTools.GenerateWindow(FftTools.hammingWindow, 1024), null);
+            wola.Open(string.Empty);
+            var meter = new ReadTimingAudioFile(wola);
+
+            AudioOutCreation creation = AudioOutFactory.Create(string.Empty);
+            IAudioOut output = creation.Output ?? new CFinalWaveOut();
+            report.AppendLine("Izlaz: " + (creation.Output != null ? creation.Decision : "WAVE_MAPPER"));
+            if (!output.Play(meter))
+            {
+                report.AppendLine("Play nije uspio.");
+                wola.Close();
+                return 1;
+            }
+            var watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < seconds && output.IsPlaying())
+            {
+                Thread.Sleep(50);
+            }
+            output.Stop();
+            wola.Close();
+
+            report.AppendLine(string.Format(CultureInfo.InvariantCulture,
+                "Čitanja: {0}, pročitano {1:F1} s zvuka, avg {2:F2} ms, max {3:F2} ms (na {4:F1} s)",
+                meter.ReadCount, meter.SecondsRead, meter.AverageMs, meter.MaxMs, meter.MaxAtSec));
+            report.AppendLine("Zastoji dulji od trajanja čitanja: " + meter.StallsOverChunk);
+            report.AppendLine("Zastoji dulji od 100 ms: " + meter.StallsOver100ms);
+            Log.Info("--audition-stall-test: {0} čitanja, {1} zastoja, {2} preko 100 ms", meter.ReadCount, meter.StallsOverChunk, meter.StallsOver100ms);
+            return meter.ReadCount > 0 && meter.StallsOverChunk == 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Propušta čitanja izlaza prema lancu preslušavanja i mjeri svako od njih.
+        /// </summary>
+        private sealed class ReadTimingAudioFile : AudioFileBase
+        {
+            private readonly IAudioFile _inner;
+            private long _bytes;
+            private double _totalMs;
+
+            public ReadTimingAudioFile(IAudioFile inner)
+            {
+                _inner = inner;
+                _isOpened = true;
+            }
+
+            public int ReadCount { get; private set; }
+            public int StallsOverChunk { get; private set; }
+            public int StallsOver100ms { get; private set; }
+            public double MaxMs { get; private set; }
+            public double MaxAtSec { get; private set; }
+            public double AverageMs => ReadCount > 0 ? _totalMs / ReadCount : 0;
+            public double SecondsRead => BytesPerSec > 0 ? (double)_bytes / BytesPerSec : 0;
+
+            private uint BytesPerSec
+            {
+                get
+                {
+                    _inner.GetFormat(out WaveFormatEx format);
+                    return format?.AvgBytesPerSec ?? 0;
+                }
+            }
+
+            public override int Open(string path) => 1;
+            public override int Close() => _inner.Close();
+            public override bool Seek(float whereTo) => _inner.Seek(whereTo);
+            public override int GetFormat(out WaveFormatEx format) => _inner.GetFormat(out format);
+            public override int GetInfo(out WaveInfo waveInfo) => _inner.GetInfo(out waveInfo);
+
+            public override int Read(byte[] buffer, uint count)
+            {
+                double at = SecondsRead;
+                long t0 = Stopwatch.GetTimestamp();
+                int read = _inner.Read(buffer, count);
+                double ms = (Stopwatch.GetTimestamp() - t0) * 1000.0 / Stopwatch.Frequency;
+                if (read > 0)
+                {
+                    uint bps = BytesPerSec;
+                    ReadCount++;
+                    _totalMs += ms;
+                    _bytes += read;
+                    if (ms > MaxMs)
+                    {
+                        MaxMs = ms;
+                        MaxAtSec = at;
+                    }
+                    if (bps > 0 && ms > count * 1000.0 / bps)
+                        StallsOverChunk++;
+                    if (ms > 100.0)
+                        StallsOver100ms++;
+                }
+                return read;
+            }
+        }
+    }
+}
