@@ -185,7 +185,7 @@ namespace CalneRaNet
                 return;
             }
 
-            string dbPath = DataPaths.ResolveSettingPath("BelveTroDb", _settings.FileLocations.BelveTroDb);
+            string dbPath = SettingPath("BelveTroDb", _settings.FileLocations.BelveTroDb);
             if (string.IsNullOrEmpty(dbPath) || !File.Exists(dbPath))
             {
                 Log.Error("Baza pjesama ne postoji: '{0}'", dbPath);
@@ -218,6 +218,15 @@ namespace CalneRaNet
         }
 
         /// <summary>
+        /// Relativna putanja iz postavki ide u direktorij profila; ukorijenjena (i "/..." na
+        /// Linuxu) ostaje kakva jest.
+        /// </summary>
+        private static string SettingPath(string settingName, string path)
+        {
+            return string.IsNullOrEmpty(path) || Path.IsPathRooted(path) ? path : DataPaths.ResolveSettingPath(settingName, path);
+        }
+
+        /// <summary>
         /// FireExplorer izvor: direktoriji i datoteke od početnog direktorija.
         /// </summary>
         private IPlayItemSource CreateFileSystemSource()
@@ -237,7 +246,7 @@ namespace CalneRaNet
 
         private IMetadataCache CreateMetadataCache()
         {
-            string cacheDb = DataPaths.ResolveSettingPath("FireExplorerCacheDb", _settings.FileLocations.FireExplorerCacheDb);
+            string cacheDb = SettingPath("FireExplorerCacheDb", _settings.FileLocations.FireExplorerCacheDb);
             if (string.IsNullOrEmpty(cacheDb))
             {
                 return new MemoryMetadataCache();

@@ -642,7 +642,8 @@ namespace CalneRaNet
             var result = new System.Collections.Generic.List<string>();
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i].StartsWith("/"))
+                // An existing path such as "/home/music" (Linux) is a value, not a legacy switch.
+                if (args[i].StartsWith("/") && !System.IO.Directory.Exists(args[i]) && !System.IO.File.Exists(args[i]))
                 {
                     // Transform argument from "/device:dev/dvd" to "--device" "dev/dvd"
                     string[] kvp = args[i].Split(new[] { ':' }, 2);

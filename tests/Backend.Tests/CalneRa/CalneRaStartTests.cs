@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CalneRaNet;
+using CommandLine;
+using Xunit;
+
+namespace Backend.Tests.CalneRa
+{
+    public class CalneRaStartTests
+    {
+        private static Options Parse(params string[] args)
+        {
+            Options parsed = null;
+            Parser.Default.ParseArguments<Options>(args).WithParsed(o => parsed = o);
+            return parsed;
+        }
+
+        [Fact]
+        public void OptionsParseEveryModeAndTheProfile()
+        {
+            Assert.Equal("a.mp3", Parse("--test-soundx", "a.mp3").TestSoundx);
+            var alb = Parse("--audio-latency-batch", "dir", "--alb-out", "o.csv", "--alb-max-files", "3", "--alb-sustain-sec", "5");
+            Assert.Equal(("dir", "o.csv", 3, 5), (alb.AudioLatencyBatch, alb.AlbOut, alb.AlbMaxFiles, alb.AlbSustainSec));
+            var ast = Parse("--audition-stall-test", "b.mp3", "--ast-seconds", "4");
+            Assert.Equal(("b.mp3", 4), (ast.AuditionStallTest, ast.AstSeconds));
+            Assert.True(Parse("--test-hook-clipboard").TestHookClipboard);
+            var fe = Parse("--profile", "Main", "--fireexplorer", "--startingdir", "/m", "--limitdir", "/");
+            Assert.True(fe.FireExplorer);
+            Assert.Equal(("/m", "/"), (fe.StartingDir, fe.LimitDir));
+            Assert.Equal("r.db", Parse("--config", "r.db").Config);
+            Assert.Null(Parse("--no-such-option"));
+        }
+
+        [Fact]
+        public void MainShowsCategoriesAndListsASongsSortedAndFiltered()
+        {
+            using (var profile = new CalneRaProfile())
+            {
+                profile.Song(1, "Zebra", "Ana", 1, 200, null);
+                profile.Song(2, "Alfa", "Marko", 1, 180, null);
+                profile.Song(3, "Mjesec", "Ivo", 1, 190, null);
+                profile.Song(4, "Kamen", "Zoran", 2, 210, null);
+                using (var main = new Main(new Options()))
+                {
+                    main.Show();
+                    var buttons = main.Categories.Controls.OfType<Button>().Where(b => b.Text != "").ToList();
+                    Assert.Equal(new[] { "Pop", "Rock", "Devedesete" }, buttons.Select(b => b.Text));
+
+                    Ui.Click(buttons[0]);
+                    Ui.WaitFor(() => main.Source.HasAnyItemAtOrAfter(2));
+                    Assert.Equal(new[] { "Alfa", "Mjesec", "Zebra" }, Titles(main));
+                    Assert.True(main.PlayItems.Visible);
+
+                    Ui.Click(Toolbar(main, "sort_artist_az"));
+                    Ui.WaitFor(() => main.Source.GetItem(0)?.Author == "Ana");
+                    Assert.Equal(new[] { "Zebra", "Mjesec", "Alfa" }, Titles(main));
+
+                    var search = Toolbar(main).OfType<TextBox>().Single();
+                    search.Text = ".ar";
+                    Assert.Equal(new[] { "Alfa" }, Titles(main));
+                    search.Text = "ar";
+                    Assert.Equal(3, Titles(main).Length);
+                }
+            }
+        }
+
+        [Fact]
+        public void SecondStartHandsItsArgumentsToTheFirstInstance()
+        {
+            using (var profile = new CalneRaProfile())
+            {
+                string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                Main first = null;
+                var thread = new Thread(() => new SingleInstanceManager(new Options(), new string[0], name).Execute());
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                Ui.WaitFor(() => (first = Application.OpenForms.OfType<Main>().FirstOrDefault(m => m.IsHandleCreated)) != null);
+                try
+                {
+                    string dir = profile.Dir.Path;
+                    new SingleInstanceManager(new Options { StartingDir = dir }, new[] { "--startingdir", dir }, name).Execute();
+                    Assert.Equal(dir, first.CurrentOptions.StartingDir);
+                }
+                finally
+                {
+                    first.Invoke(new Action(first.Close));
+                    Assert.True(thread.Join(10000));
+                }
+            }
+        }
+
+        private static Control.ControlCollection Toolbar(Main main)
+        {
+            return main.Controls.OfType<FlowLayoutPanel>().Single().Controls;
+        }
+
+        private static Control Toolbar(Main main, string name)
+        {
+            return Toolbar(main).OfType<Button>().Single(b => b.Name == name);
+        }
+
+        private static string[] Titles(Main main)
+        {
+            return Enumerable.Range(0, 10).Select(i => main.Source.GetItem(i)).TakeWhile(i => i != null).Select(i => i.Title).ToArray();
+        }
+    }
+}
