@@ -36,7 +36,7 @@ namespace CalneRaNet
         /// </summary>
         private readonly string _profileName;
         //Checks if application is already started or more that once is allowed
-        private readonly Mutex _mutex;
+        private readonly InstanceMutex _mutex;
 
         //Global name of pipe used for comunication between instances
         private readonly string _pipeName;
@@ -126,7 +126,7 @@ namespace CalneRaNet
 
             // Created without initial ownership; ownership is taken only through AcquireMutexNow
             // so an abandoned mutex is handled in one place.
-            _mutex = new Mutex(false, mutexName);
+            _mutex = new InstanceMutex(mutexName);
             Log.Info("Single-instance identitet: mode={0}, profile={1}, mutex={2}, pipe={3}",
                 identityMode, profileName, mutexName, _pipeName);
         }
@@ -151,7 +151,7 @@ namespace CalneRaNet
         /// <param name="optionsParameter">Global options parsed from command line</param>
         /// <param name="argsParameter"> Commandline arguments for setting up form</param>
         /// <param name="pipeServerParameter">the pipe listener created for IPC; retained by the caller</param>
-        private void ProcessInstance(Mutex mutexParameter, string pipeNameParameter, Options optionsParameter,
+        private void ProcessInstance(InstanceMutex mutexParameter, string pipeNameParameter, Options optionsParameter,
             string[] argsParameter, ref NamedPipeServerStream pipeServerParameter)
         {
             // A second instance is given a moment to take over if the first one is
@@ -265,7 +265,7 @@ namespace CalneRaNet
         /// An instance that died without releasing it is treated the same as a
         /// free mutex.
         /// </summary>
-        private static bool AcquireMutexNow(Mutex mutexParameter)
+        private static bool AcquireMutexNow(InstanceMutex mutexParameter)
         {
             try
             {
@@ -288,7 +288,7 @@ namespace CalneRaNet
         /// down in that window lets it through; every other outcome ends this
         /// instance.
         /// </summary>
-        private static bool HandOverOrWaitForFirstInstance(Mutex mutexParameter, string pipeNameParameter,
+        private static bool HandOverOrWaitForFirstInstance(InstanceMutex mutexParameter, string pipeNameParameter,
             string[] argsParameter, string appName)
         {
             var watch = Stopwatch.StartNew();
