@@ -71,6 +71,7 @@ namespace CalneRaNet
             StartCue = f.StartCue,
             EndCue = f.EndCue,
             Intro = f.Intro,
+            EOMStart = f.EomStart,
          };
     }
 

@@ -22,7 +22,7 @@ namespace CalneRaNet.DataAccess
 
         public string BuildSql(string data, IEnumerable<CalneRaNet.DataAccess.Model.Attribute> attributes, bool includeDisplayArtist)
         {
-            _WholeSELECT = "LIBRARY.Naziv, LIBRARY.Autor, LIBRARY.Duzina, LIBRARY.DuzinaMsec, LIBRARY.PjesmaID, LIBRARY.StartCue, \r\n            LIBRARY.Datum";
+            _WholeSELECT = "LIBRARY.Naziv, LIBRARY.Autor, LIBRARY.Duzina, LIBRARY.DuzinaMsec, LIBRARY.PjesmaID, LIBRARY.StartCue, \r\n            LIBRARY.Datum, LIBRARY.ServerPath, LIBRARY.Directory, LIBRARY.FileName, LIBRARY.Pocetak, LIBRARY.EndCue";
             if (includeDisplayArtist)
             {
                 _WholeSELECT += ", LIBRARY.DisplayArtist";

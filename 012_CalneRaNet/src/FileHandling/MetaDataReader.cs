@@ -175,17 +175,17 @@ namespace CalneRaNet.FileHandling
                                 break;
                             case "intro":
                                 // The "trivia" key above is stored into Album, and each time value
-                                // is converted to milliseconds.
-                                songMetadata.Intro = ParseTimeToMilliseconds(content);
+                                // is converted to seconds, the unit FileMetaData keeps.
+                                songMetadata.Intro = ParseTimeToMilliseconds(content) / 1000.0;
                             break;
                             case "eom-start":
-                                songMetadata.EomStart = ParseTimeToMilliseconds(content);
+                                songMetadata.EomStart = ParseTimeToMilliseconds(content) / 1000.0;
                                 break;
                             case "start-cue":
-                                songMetadata.StartCue = ParseTimeToMilliseconds(content);
+                                songMetadata.StartCue = ParseTimeToMilliseconds(content) / 1000.0;
                                 break;
                             case "end-cue":
-                                songMetadata.EndCue = ParseTimeToMilliseconds(content);
+                                songMetadata.EndCue = ParseTimeToMilliseconds(content) / 1000.0;
                                 break;
                             case "recorded":
                                 songMetadata.DateCreated = ParseDate(content);
@@ -303,8 +303,8 @@ namespace CalneRaNet.FileHandling
                 double start = md.StartCue.GetValueOrDefault();
                 double end = md.EndCue.HasValue ? md.EndCue.Value : md.Duration.Value;
 
-                // EOM defaults to the playable span, e.g. StartCue 2000 and EndCue 180000 give
-                // 178000; negative spans are clamped to 0.
+                // EOM defaults to the playable span, e.g. StartCue 2 and EndCue 180 give
+                // 178; negative spans are clamped to 0.
                 double eom = end - start;
                 if (eom < 0)
                     eom = 0;

@@ -22,11 +22,11 @@ namespace Backend.Tests.CalneRa
         public string BelveTroDb { get; }
         public string RegistryConn { get; }
 
-        public CalneRaProfile()
+        public CalneRaProfile(string registryDir = null)
         {
             BelveTroDb = Dir.File("BelveTro.db");
             Exec(@"CREATE TABLE Kategorija (KategorijaID INTEGER PRIMARY KEY, Naziv TEXT);
-CREATE TABLE LIBRARY (PjesmaID INTEGER PRIMARY KEY, Naziv TEXT, Autor TEXT, KategorijaID INTEGER, Duzina INTEGER,
+CREATE TABLE LIBRARY (PjesmaID INTEGER PRIMARY KEY, Naziv TEXT, Autor TEXT, DisplayArtist TEXT, KategorijaID INTEGER, Duzina INTEGER,
   DuzinaMsec INTEGER, Datum TEXT, ServerPath TEXT, Directory TEXT, FileName TEXT, Pocetak REAL, Zavrsetak TEXT,
   StartCue REAL, EndCue REAL);
 CREATE TABLE Attributes (AttributeID INTEGER PRIMARY KEY, Name TEXT, Description TEXT, AttrTypeID INTEGER, Fixed INTEGER, Multiple INTEGER);
@@ -35,7 +35,7 @@ CREATE TABLE Saved_Queries (SavedQueryId INTEGER PRIMARY KEY, Title TEXT, QueryD
 INSERT INTO Kategorija VALUES (1, 'Pop'), (2, 'Rock');
 INSERT INTO Attributes VALUES (5, 'Godina', '', 0, 0, 0);
 INSERT INTO Saved_Queries VALUES (1, 'Devedesete', '5:1990,1999', NULL);");
-            RegistryConn = "Data Source=" + Dir.File("registry.db") + ";Version=3";
+            RegistryConn = "Data Source=" + Path.Combine(registryDir ?? Dir.Path, "registry.db") + ";Version=3";
             var settings = new SettingsDataAccess(RegistryConn);
             settings.WriteSetting(new FileLocationsSettings { BelveTroDb = BelveTroDb }, "BelveTroDb");
             // The shipped skin, with its images taken from this profile's folder: the runner's base
