@@ -102,7 +102,7 @@ namespace CalneRaNet
         {
             SuspendLayout();
             Text = Mode == ProgType.FireExplorer ? "FireExplorer" : "CalneRa";
-            ClientSize = new Size(1000, 720);
+            ClientSize = new Size(1040, 720);
             StartPosition = FormStartPosition.CenterScreen;
             BackColor = Color.Black;
             KeyPreview = true;
@@ -123,7 +123,7 @@ namespace CalneRaNet
                     Text = name,
                     Tag = name,
                     Height = ToolbarHeight - 6,
-                    Width = 90,
+                    Width = 78,
                     FlatStyle = FlatStyle.Flat,
                     ForeColor = Color.White
                 };
