@@ -8,7 +8,12 @@ namespace CalneRaNet
     /// </summary>
     public class Options
     {
-        [Option("profile", HelpText = "Profil podataka (čita ga DataPaths).")]
+        /// <summary>
+        /// Profil čita DataPaths izravno iz argumenata ("-profile NAME" ili "--profile NAME").
+        /// Kratko ime 'p' je tu da parser prihvati i oblik s jednom crticom: "-profile" tada
+        /// čita kao -p s ostatkom riječi, a ime profila ostaje slobodna vrijednost.
+        /// </summary>
+        [Option('p', "profile", HelpText = "Profil podataka (čita ga DataPaths).")]
         public string Profile { get; set; }
 
         [Option("config", HelpText = "Putanja do registry.db s postavkama.")]

@@ -25,7 +25,7 @@ namespace Backend.Tests.CalneRa
             Assert.Equal(("dir", "o.csv", 3, 5), (alb.AudioLatencyBatch, alb.AlbOut, alb.AlbMaxFiles, alb.AlbSustainSec));
             var ast = Parse("--audition-stall-test", "b.mp3", "--ast-seconds", "4");
             Assert.Equal(("b.mp3", 4), (ast.AuditionStallTest, ast.AstSeconds));
-            Assert.True(Parse("--test-hook-clipboard").TestHookClipboard);
+            Assert.True(Parse("-profile", "Demo", "--test-hook-clipboard").TestHookClipboard);
             var fe = Parse("--profile", "Main", "--fireexplorer", "--startingdir", "/m", "--limitdir", "/");
             Assert.True(fe.FireExplorer);
             Assert.Equal(("/m", "/"), (fe.StartingDir, fe.LimitDir));
