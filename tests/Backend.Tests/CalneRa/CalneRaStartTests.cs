@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using AudioEngineNet;
+using AudioEngineNet.Utilities;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -31,6 +34,38 @@ namespace Backend.Tests.CalneRa
             Assert.Equal(("/m", "/"), (fe.StartingDir, fe.LimitDir));
             Assert.Equal("r.db", Parse("--config", "r.db").Config);
             Assert.Null(Parse("--no-such-option"));
+        }
+
+        [Fact]
+        public void SoundxSelfTestPassesOnAGeneratedFileWithItsSidecar()
+        {
+            using (var dir = new TempDir())
+            {
+                var data = new byte[44100 * 2 * 4];
+                for (int i = 0; i < data.Length / 4; i++)
+                {
+                    short v = (short)(7000 * Math.Sin(2 * Math.PI * 440 * i / 44100));
+                    BitConverter.GetBytes(v).CopyTo(data, i * 4);
+                    BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
+                }
+                string wav = dir.File("ton.wav");
+                WaveFileWriter.WriteToWave(wav, data, 44100, 2);
+                var info = new WaveInfo { ByteLength = data.Length, Seconds = 2, Channels = 2, SamplingFrequency = 44100 };
+                AudioIndex.CreateFromWaveData(data, info).SaveToFile(wav + ".soundx");
+                string cwd = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = dir.Path;
+                try
+                {
+                    Assert.Equal(0, SoundxTest.Run(wav));
+                    string report = File.ReadAllText("soundx-test-result.txt");
+                    Assert.Contains("parity mean-abs-diff", report);
+                    Assert.EndsWith("RESULT: PASS", report.Trim());
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = cwd;
+                }
+            }
         }
 
         [Fact]
