@@ -144,6 +144,13 @@ namespace CalneRaNet
                 SortFiles(items, fileStart, query.SortKey);
                 Commit(items, fileStart, token);
                 Enqueue(PlayItemSourceChange.FullRefresh());
+                // Imena pogona čitaju se izvan ove niti; pročitano ime osvježi svoje polje.
+                var drives = items.Where(i => i != null && i.IsRoot).Select(i => i.FileSystemItem.Path).ToList();
+                DriveNames.Request(drives, root =>
+                {
+                    int at = FindIndex(i => string.Equals(i.FileSystemItem?.Path, root, StringComparison.OrdinalIgnoreCase));
+                    if (at >= 0) Enqueue(PlayItemSourceChange.ItemRangeChanged(at, at));
+                });
                 Log.Info("FireExplorer: '{0}' {1} stavki, {2} za skeniranje", query.DirectoryPath, items.Count, toScan.Count);
 
                 var state = toScan.Count == 1 ? PlayItemSourceLoadingState.SingleScan : PlayItemSourceLoadingState.FullScan;
