@@ -76,7 +76,8 @@ namespace Backend.Tests.CalneRa
                 profile.Song(1, "Zebra", "Ana", 1, 200, null);
                 profile.Song(2, "Alfa", "Marko", 1, 180, null);
                 profile.Song(3, "Mjesec", "Ivo", 1, 190, null);
-                profile.Song(4, "Kamen", "Zoran", 2, 210, null);
+                profile.Song(4, "Kamen", "Zoran", 2, 210, "/glazba/rock/kamen.wav");
+                profile.Exec("INSERT INTO [VALUES] VALUES (4, 5, 1995, NULL), (1, 5, 2005, NULL)");
                 using (var main = new Main(new Options()))
                 {
                     main.Show();
@@ -97,6 +98,14 @@ namespace Backend.Tests.CalneRa
                     Assert.Equal(new[] { "Alfa" }, Titles(main));
                     search.Text = "ar";
                     Assert.Equal(3, Titles(main).Length);
+
+                    // A saved query lists its songs with the path the pre-listen plays.
+                    Ui.Click(Toolbar(main, "category"));
+                    Assert.True(main.Categories.Visible);
+                    Ui.Click(buttons[2]);
+                    Ui.WaitFor(() => main.Source.GetItem(0)?.Title == "Kamen");
+                    Assert.Equal(new[] { "Kamen" }, Titles(main));
+                    Assert.Equal("kamen.wav", main.Source.GetItem(0).DatabaseItem.FileName);
                 }
             }
         }
