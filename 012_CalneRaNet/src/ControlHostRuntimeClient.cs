@@ -115,7 +115,11 @@ namespace CalneRaNet
             lock (_lock)
             {
                 _disposed = true;
-                _watcher?.Dispose();
+                if (_watcher != null)
+                {
+                    _watcher.EnableRaisingEvents = false;
+                    _watcher.Dispose();
+                }
                 _watcher = null;
                 _debounce?.Dispose();
                 _debounce = null;
