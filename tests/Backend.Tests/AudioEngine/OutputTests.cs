@@ -69,7 +69,7 @@ namespace Backend.Tests.AudioEngine
                     Assert.True(output.Fade());
                     Assert.True(report.Done.WaitOne(5000));
                     long elapsed = clock.ElapsedMilliseconds;
-                    Assert.False(output.IsPlaying());
+                    Assert.True(SpinWait.SpinUntil(() => !output.IsPlaying(), 2000)); // SoundDone comes from the playback thread before it ends
                     Assert.Equal(1, report.Count);
                     Assert.False(file.IsOpened);
 
