@@ -37,6 +37,23 @@ namespace BelveTro.Common
 		/// <summary>Trajanje datoteke u ms, 0 ako se datoteka ne može otvoriti.</summary>
 		[DllImport(Dll, CharSet = CharSet.Ansi)]
 		internal static extern int AudioFileGetLengthMs(string path);
+
+		[DllImport(Dll)]
+		internal static extern CFFmpegVideoDecoder* VideoDecoderConstruct(CFFmpegVideoDecoder* ptr);
+
+		[DllImport(Dll)]
+		internal static extern void VideoDecoderDestruct(CFFmpegVideoDecoder* ptr);
+
+		[DllImport(Dll)]
+		internal static extern int VideoDecoderSetMaxOutputSize(CFFmpegVideoDecoder* ptr, int maxWidth, int maxHeight);
+
+		[DllImport(Dll)]
+		internal static extern int VideoDecoderSetInputCache(CFFmpegVideoDecoder* ptr, int inputCachingEnabled, int cacheSizeMb, int blockSizeKb, int readAheadMb);
+	}
+
+	/// <summary>Nativni video dekoder SimpleVideoPlayera; sadržaj poznaje samo nativni dio.</summary>
+	internal struct CFFmpegVideoDecoder
+	{
 	}
 
 	/// <summary>Nativni izlaz zvuka; sadržaj poznaje samo nativni dio.</summary>

@@ -22,6 +22,16 @@ int WaveOutGetPlayStartLatencyMs(CFinalWaveOut *p) { (void)p; return -1; }
 int WaveOutGetQueuedDepthMs(CFinalWaveOut *p) { (void)p; return 0; }
 void WaveOutFadeOut(CFinalWaveOut *p, double duration, int fadeMode) { p->fadeDuration = duration; p->fadeMode = fadeMode; }
 
+/* SimpleVideoPlayer's video decoder (a renderer these machines lack): it keeps its settings and
+   decodes nothing. */
+typedef struct { int maxWidth, maxHeight, cacheEnabled, cacheSizeMb, blockSizeKb, readAheadMb; } CFFmpegVideoDecoder;
+
+CFFmpegVideoDecoder *VideoDecoderConstruct(CFFmpegVideoDecoder *p) { memset(p, 0, sizeof *p); return p; }
+void VideoDecoderDestruct(CFFmpegVideoDecoder *p) { (void)p; }
+int VideoDecoderSetMaxOutputSize(CFFmpegVideoDecoder *p, int w, int h) { p->maxWidth = w; p->maxHeight = h; return 1; }
+int VideoDecoderSetInputCache(CFFmpegVideoDecoder *p, int enabled, int sizeMb, int blockKb, int aheadMb)
+{ p->cacheEnabled = enabled; p->cacheSizeMb = sizeMb; p->blockSizeKb = blockKb; p->readAheadMb = aheadMb; return 1; }
+
 /* Offset of AVFormatContext.duration (int64, AV_TIME_BASE units) in libavformat 59 (FFmpeg 5.x, 64-bit):
    av_class, iformat, oformat, priv_data, pb, ctx_flags + nb_streams, streams, url, start_time, duration. */
 #define AVFMT59_DURATION_OFFSET 72
