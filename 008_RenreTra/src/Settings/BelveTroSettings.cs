@@ -35,6 +35,7 @@ namespace RenreTra.Settings
         public OptionsSettings Options { get; set; }
         public PlayItemColors PlayItemColors { get; set; }
         public PlaylistFoldersSettings PlaylistFolders { get; set; }
+        public PoolSettings Pool { get; set; }
         public RotationSettings Rotation { get; set; }
         public SongHistorySettings SongHistory { get; set; }
         public WaveInputSettings WaveInput { get; set; }

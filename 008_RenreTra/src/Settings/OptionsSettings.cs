@@ -121,6 +121,8 @@ namespace RenreTra.Settings
 
         public int CalneRaKeepSelectionAcrossCategories { get; set; }
 
+        public string FireExplorerDateField { get; set; }
+
         public int AdvancedMixing { get; set; }
     }
 }

@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+
+namespace BelveTro.Tools
+{
+    public delegate void SimpleDelegate();
+
+    public class FormUtils
+    {
+        /// <summary>
+        /// Postavlja formu kao podređenu kontrolu na mjesto zadane kontrole (iste pozicije i
+        /// veličine, u istom roditelju), a zadanu kontrolu skriva. Kontrola ostaje u roditelju, pa
+        /// služi kao mjesto i za sljedeću formu.
+        /// </summary>
+        public static void ReplaceControl(Control control, Form form)
+        {
+            form.TopLevel = false;
+            form.FormBorderStyle = FormBorderStyle.None;
+            form.Bounds = control.Bounds;
+            control.Parent.Controls.Add(form);
+            control.Visible = false;
+            form.Show();
+            form.BringToFront();
+        }
+    }
+}

@@ -1,0 +1,159 @@
+// Stand-in for CSCore.CoreAudioAPI (CSCore is not served): Core Audio endpoint enumeration
+// (MMDeviceEnumerator, MMDeviceCollection, MMDevice) built on the waveOut / waveIn device lists of
+// winmm.dll, which on these machines is the winmm stand-in in stubs/native. Render endpoints are
+// the waveOut devices, capture endpoints the waveIn devices, all of them active.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace CSCore.CoreAudioAPI
+{
+    [Flags]
+    public enum DataFlow
+    {
+        Render = 0,
+        Capture = 1,
+        All = 2
+    }
+
+    [Flags]
+    public enum DeviceState
+    {
+        Active = 0x1,
+        Disabled = 0x2,
+        NotPresent = 0x4,
+        UnPlugged = 0x8,
+        All = 0xF
+    }
+
+    public class MMDevice : IDisposable
+    {
+        internal MMDevice(string friendlyName, string deviceId, DataFlow dataFlow)
+        {
+            FriendlyName = friendlyName;
+            DeviceID = deviceId;
+            DataFlow = dataFlow;
+        }
+
+        public string FriendlyName { get; private set; }
+        public string DeviceID { get; private set; }
+        public DataFlow DataFlow { get; private set; }
+        public DeviceState DeviceState { get { return DeviceState.Active; } }
+
+        public override string ToString()
+        {
+            return FriendlyName;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class MMDeviceCollection : IDisposable, IEnumerable<MMDevice>
+    {
+        private readonly List<MMDevice> devices;
+
+        internal MMDeviceCollection(List<MMDevice> devices)
+        {
+            this.devices = devices;
+        }
+
+        public int Count { get { return devices.Count; } }
+
+        public MMDevice this[int index] { get { return devices[index]; } }
+
+        public IEnumerator<MMDevice> GetEnumerator()
+        {
+            return devices.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return devices.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class MMDeviceEnumerator : IDisposable
+    {
+        [StructLayout(LayoutKind.Sequential, Pack = 4)]
+        private struct WaveOutCaps
+        {
+            public short wMid;
+            public short wPid;
+            public int vDriverVersion;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            public char[] szPname;
+            public uint dwFormats;
+            public short wChannels;
+            public short wReserved1;
+            public uint dwSupport;
+        }
+
+        [StructLayout(LayoutKind.Sequential, Pack = 4)]
+        private struct WaveInCaps
+        {
+            public short wMid;
+            public short wPid;
+            public int vDriverVersion;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            public char[] szPname;
+            public uint dwFormats;
+            public short wChannels;
+            public short wReserved1;
+        }
+
+        [DllImport("winmm.dll")]
+        private static extern int waveOutGetNumDevs();
+        [DllImport("winmm.dll")]
+        private static extern int waveInGetNumDevs();
+        [DllImport("winmm.dll", EntryPoint = "waveOutGetDevCaps")]
+        private static extern int waveOutGetDevCaps(int uDeviceID, ref WaveOutCaps lpCaps, int uSize);
+        [DllImport("winmm.dll", EntryPoint = "waveInGetDevCaps")]
+        private static extern int waveInGetDevCaps(int uDeviceID, ref WaveInCaps lpCaps, int uSize);
+
+        private static string Name(char[] pname)
+        {
+            string name = new string(pname);
+            int end = name.IndexOf('\0');
+            return end < 0 ? name : name.Substring(0, end);
+        }
+
+        public MMDeviceCollection EnumAudioEndpoints(DataFlow dataFlow, DeviceState stateMask)
+        {
+            List<MMDevice> devices = new List<MMDevice>();
+            // Svi uređaji winmm-a su aktivni, pa maska bez Active ne daje ništa.
+            if ((stateMask & DeviceState.Active) == 0)
+                return new MMDeviceCollection(devices);
+            if (dataFlow == DataFlow.Render || dataFlow == DataFlow.All)
+            {
+                int count = waveOutGetNumDevs();
+                for (int i = 0; i < count; i++)
+                {
+                    WaveOutCaps caps = new WaveOutCaps();
+                    if (waveOutGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveOutCaps))) == 0)
+                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.0.00000000}.waveout." + i, DataFlow.Render));
+                }
+            }
+            if (dataFlow == DataFlow.Capture || dataFlow == DataFlow.All)
+            {
+                int count = waveInGetNumDevs();
+                for (int i = 0; i < count; i++)
+                {
+                    WaveInCaps caps = new WaveInCaps();
+                    if (waveInGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveInCaps))) == 0)
+                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.1.00000000}.wavein." + i, DataFlow.Capture));
+                }
+            }
+            return new MMDeviceCollection(devices);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
