@@ -47,8 +47,8 @@ namespace BelveTro.ControlPanel
 
         /// <summary>
         /// Always adds six rows, indexed 0..5. Every 'X' in a column name is replaced by the index,
-        /// so "PathX" reads "Path3" for row 3. Missing values become 0. The rowFilter column is
-        /// then overwritten with the index.
+        /// so "PathX" reads "Path3" for row 3. Missing values become 0, and every value is empty
+        /// when there is no subkey. The rowFilter column is then overwritten with the index.
         /// </summary>
         static void LoadIndexedEntries(DataTable inputTable, string rowFilter, RegistryKey subKey)
         {
@@ -57,7 +57,7 @@ namespace BelveTro.ControlPanel
                 DataRow row = inputTable.NewRow();
                 foreach (DataColumn col in inputTable.Columns)
                 {
-                    row[col.ColumnName] = subKey.GetValue(col.ColumnName.Replace("X", i.ToString()), 0);
+                    row[col.ColumnName] = subKey == null ? DBNull.Value : subKey.GetValue(col.ColumnName.Replace("X", i.ToString()), 0);
                 }
                 row[rowFilter] = i;
                 inputTable.Rows.Add(row);
@@ -78,20 +78,21 @@ namespace BelveTro.ControlPanel
                     if (excludeTables.Contains(dt.TableName))
                         continue;
                     var subKey = rootKey.OpenSubKey(keyName + dt.TableName);
-                    // A missing subkey leaves that table without rows.
+                    // The six indexed rows are added even without a subkey (a fresh profile),
+                    // so every library button and playlist folder has its row.
+                    switch (dt.TableName)
+                    {
+                        case "LibraryButtons":
+                            LoadIndexedEntries(dt, "ButtonNo", subKey);
+                            // The continue skips the single-row load below.
+                            continue;
+                        case "PlaylistFolders":
+                            LoadIndexedEntries(dt, "PlaylistNo", subKey);
+                            continue;
+                    }
+                    // A missing subkey leaves any other table without rows.
                     if (subKey != null)
                     {
-                        switch (dt.TableName)
-                        {
-                            case "LibraryButtons":
-                                LoadIndexedEntries(dt, "ButtonNo", subKey);
-                                // The continue skips the single-row load below.
-                                continue;
-                            case "PlaylistFolders":
-                                LoadIndexedEntries(dt, "PlaylistNo", subKey);
-                                continue;
-                        }
-
                         var row = dt.NewRow();
                         foreach (DataColumn col in dt.Columns)
                         {
@@ -102,6 +103,9 @@ namespace BelveTro.ControlPanel
                     }
                 }
                 dataAccess.WriteSettings(ds, null, excludeTables);
+                // Read back, so a section without a registry subkey gets its row of defaults.
+                ds.Clear();
+                dataAccess.ReadSettings(ds);
             }
             else
             {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using System.Data;
-using Common;
 
 namespace BelveTro.ControlPanel.Audio {
   /// <summary>
@@ -937,7 +936,7 @@ namespace BelveTro.ControlPanel.Audio {
 
       string rendererBackend = optRenderer.Value as string;
       if (rendererBackend == "wasapi") {
-        Tools.WasapiDeviceInfo[] wasapiDevices = Tools.GetWasapiDevices();
+        Tools.WasapiDeviceInfo[] wasapiDevices = Tools.GetWasapiDevices().ToArray();
         for (int i = 0; i < wasapiDevices.Length; i++) {
           Tools.WasapiDeviceInfo deviceInfo = wasapiDevices[i];
           ListViewItem item = lstAudioDevices.Items.Add(deviceInfo.FriendlyName, 0);
@@ -963,8 +962,8 @@ namespace BelveTro.ControlPanel.Audio {
 
       // Any value other than "wasapi" or "realtime", including null, lists waveOut devices.
       Tools.Enumerate();
-      for (int i = 0; i < Tools.WaveOutDevices.Length; i++) {
-        string deviceName = Tools.WaveOutDevices[i];
+      for (int i = 0; i < Tools.WaveOutDevices.Count; i++) {
+        string deviceName = (string)Tools.WaveOutDevices[i];
         ListViewItem item = lstAudioDevices.Items.Add(deviceName, 0);
         item.Tag = Tools.MakeWaveOutSpec(deviceName);
       }
@@ -1399,13 +1398,13 @@ namespace BelveTro.ControlPanel.Audio {
       dt.Columns.Add("Text", typeof(string));
 
       Tools.Enumerate();
-      for (int i = 0; i < Tools.WaveOutDevices.Length; i++) {
-        string deviceName = Tools.WaveOutDevices[i];
+      for (int i = 0; i < Tools.WaveOutDevices.Count; i++) {
+        string deviceName = (string)Tools.WaveOutDevices[i];
         string deviceSpec = Tools.MakeWaveOutSpec(deviceName);
         dt.Rows.Add(new object[] { deviceSpec, "[wo] " + deviceName });
       }
 
-      Tools.WasapiDeviceInfo[] wasapiDevices = Tools.GetWasapiDevices();
+      Tools.WasapiDeviceInfo[] wasapiDevices = Tools.GetWasapiDevices().ToArray();
       for (int i = 0; i < wasapiDevices.Length; i++) {
         Tools.WasapiDeviceInfo deviceInfo = wasapiDevices[i];
         string deviceSpec = Tools.MakeWasapiSpec(deviceInfo.FriendlyName, deviceInfo.DeviceId);

@@ -1,4 +1,3 @@
-using BelveTro.ControlPanel.Common;
 
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;

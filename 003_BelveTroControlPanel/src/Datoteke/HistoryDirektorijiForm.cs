@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using BelveTro.ControlPanel.Properties;
-using BelveTro.ControlPanel.Dataset;
+using DatasetSettings = BelveTro.ControlPanel.dsSettings;
 
 namespace BelveTro.ControlPanel.Datoteke
 {
