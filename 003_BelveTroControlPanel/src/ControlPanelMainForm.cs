@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using BelveTro.UI;
 using BelveTro.Tools;
 

@@ -1,4 +1,5 @@
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using RenreTra;
 using NLog;
 using System.CodeDom.Compiler;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using System.Reflection;
 using BelveTro.UI;
 using Infragistics.Win.UltraWinScrollBar;

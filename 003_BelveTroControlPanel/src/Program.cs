@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using BelveTro.UI;
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using System.Diagnostics;
 using RenreTra;
 

@@ -112,6 +112,14 @@ namespace BelveTro.ControlPanel
                 dataAccess.ReadSettings(ds);
             }
 
+            // A section with no stored value at all (FileLocations of a fresh profile) still gets
+            // the one row the pages bind to.
+            foreach (DataTable dt in ds.Tables)
+            {
+                if (dt.Rows.Count == 0 && !excludeTables.Contains(dt.TableName) && dt.TableName != "LibraryButtons" && dt.TableName != "PlaylistFolders")
+                    dt.Rows.Add(dt.NewRow());
+            }
+
             // Always returns true; failures surface as exceptions.
             return true;
         }
