@@ -192,7 +192,9 @@ namespace BelveTro.ControlPanel.Audio
 		private void KanaliForm_Load(object sender, System.EventArgs e)
 		{
 			// Refills dsValues.WaveInDevices, so the counts below reflect the recording devices
-			// present when the form loads.
+			// present when the form loads. The rows merged in from an earlier visit are dropped
+			// first, because EnumWaveInDevices only appends.
+			this.dsValues.WaveInDevices.Clear();
 			Tools.EnumWaveInDevices(this.dsValues);
 			// Fields map to device indices in order: channel1 is device 0 and channel4 is device
 			// 3. With two devices, channel3 and channel4 are disabled.
