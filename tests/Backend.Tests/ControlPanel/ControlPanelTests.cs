@@ -1,0 +1,119 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BelveTro.ControlPanel;
+using RenreTra;
+using Xunit;
+
+namespace Backend.Tests.ControlPanel
+{
+    /// <summary>
+    /// A profile of its own under the data root (DataPaths has no other root), with the settings
+    /// database and optionally a song database made from the shipped schema. Removed afterwards;
+    /// the Main profile is made active again.
+    /// </summary>
+    public sealed class CpProfile : IDisposable
+    {
+        public string Name { get; } = "cptest_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        public string Dir { get; }
+
+        public CpProfile(bool withSongDb)
+        {
+            Dir = Path.Combine(DataPaths.GetDataRoot(), Name);
+            Directory.CreateDirectory(Dir);
+            Assert.True(DataPaths.Initialize(Name));
+            RegistryLoaderSaver.SetDbPath(File("registry.db"));
+            if (withSongDb)
+            {
+                string db = File("BelveTro.db");
+                using (var conn = new SQLiteConnection(DataPaths.SqliteConnectionString(db, "")))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BelveTro.db.sql")), conn))
+                        cmd.ExecuteNonQuery();
+                    using (var cmd = new SQLiteCommand("INSERT INTO KATEGORIJA (KategorijaID, Naziv) VALUES (7, 'Pop')", conn))
+                        cmd.ExecuteNonQuery();
+                }
+                // The Control Panel reads the song database path from the settings.
+                var ds = new dsSettings();
+                var da = new DataAccess();
+                da.LoadSettings(ds);
+                ds.FileLocations[0].BelveTroDb = db;
+                da.SaveSettings(ds);
+            }
+        }
+
+        public string File(string name) => Path.Combine(Dir, name);
+
+        public dsSettings Reload()
+        {
+            RegistryLoaderSaver.SetDbPath(File("registry.db"));
+            var ds = new dsSettings();
+            new DataAccess().LoadSettings(ds);
+            return ds;
+        }
+
+        public void Dispose()
+        {
+            DataPaths.Initialize("Main");
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
+        }
+    }
+
+    public class ControlPanelTests
+    {
+        [Fact]
+        public void FreshProfileLoadsDefaultsAndSaveWritesDatabaseAndCfgFiles()
+        {
+            using (var p = new CpProfile(false))
+            {
+                var ds = new dsSettings();
+                var da = new DataAccess();
+                Assert.True(da.LoadSettings(ds));
+                // Every section has its row, the six library buttons theirs; Pool keeps the -1
+                // defaults of PoolSettings.
+                Assert.Equal(1, ds.Options.Count);
+                Assert.Equal(1, ds.FileLocations.Count);
+                Assert.Equal("", ds.FileLocations[0].BelveTroDb);
+                Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, ds.LibraryButtons.Select(r => r.ButtonNo));
+                Assert.Equal(-1, ds.Pool[0].MaxMB);
+                Assert.Equal(0, ds.Options[0].PlaylistLimit);
+
+                da.SaveSettings(ds);
+                foreach (var f in new[] { "registry.db", "filesubstitutions.cfg", "songlist.cfg", "spotlist.cfg" })
+                    Assert.True(File.Exists(p.File(f)), f);
+            }
+        }
+
+        [Fact]
+        public void FileLoaderSaverRoundTripIsWhatCalneRaReads()
+        {
+            using (var p = new CpProfile(false))
+            {
+                var ds = new dsSettings();
+                ds.ReplaceDirPairs.Rows.Add(@"E:\NTFS\", @"F:\MEDIJI\");
+                ds.HistorySongList.Rows.Add(@"D:\Glazba");
+                ds.HistorySongList.Rows.Add(@"D:\Novo");
+                FileLoaderSaver.SaveToFile(ds, "ReplaceDirPairs", ";", "filesubstitutions.cfg");
+                FileLoaderSaver.SaveToFile(ds, "HistorySongList", ";", "songlist.cfg");
+
+                var back = new dsSettings();
+                FileLoaderSaver.LoadFromFile(back, "ReplaceDirPairs", ";", "filesubstitutions.cfg");
+                FileLoaderSaver.LoadFromFile(back, "HistorySongList", ";", "songlist.cfg");
+                FileLoaderSaver.LoadFromFile(back, "HistorySpotList", ";", "spotlist.cfg");
+                Assert.Equal(@"F:\MEDIJI\", back.ReplaceDirPairs[0].ReplacementDir);
+                Assert.Equal(new[] { @"D:\Glazba", @"D:\Novo" }, back.HistorySongList.Select(r => r.Path));
+                Assert.Equal(0, back.HistorySpotList.Count);
+
+                DirSubstitution.Clear();
+                Assert.True(DirSubstitution.LoadConfigFromFile(p.File("filesubstitutions.cfg")));
+                Assert.Equal(@"F:\MEDIJI\a.mp3", DirSubstitution.Substitute(@"e:\ntfs\a.mp3"));
+                DirSubstitution.Clear();
+            }
+        }
+    }
+}
