@@ -43,6 +43,17 @@ namespace BelveTro.ControlPanel
         private List<string> extables;
 
         /// <summary>
+        /// Vrste tipki starog MainForma (ButtonXCommandType).
+        /// </summary>
+        public enum enum_ButtonType
+        {
+            None = 0,
+            SimpleButton = 1,
+            ShowCutLists = 2,
+            ShowFilesToPlay = 3
+        }
+
+        /// <summary>
         /// Initializes a new instance of the DataAccess class.
         /// </summary>
         public DataAccess(System.ComponentModel.IContainer container)
