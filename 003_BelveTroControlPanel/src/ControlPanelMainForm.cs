@@ -1011,7 +1011,6 @@ namespace BelveTro.ControlPanel
 
 			if (_da.LoadDatabaseValues(ds, databasePath))
 			{
-				DatabaseUpdate du = new DatabaseUpdate();
 
 				((dsSettings.OptionsRow)dsSettings.Options.Rows[0]).DatabaseVersionOK = 1;
 				dsSettings.AcceptChanges();
