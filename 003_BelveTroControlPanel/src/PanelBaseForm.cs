@@ -53,7 +53,7 @@ namespace BelveTro.ControlPanel
             this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();
             this.dsValues = new BelveTro.ControlPanel.dsValues();
             this.dsSettings = new BelveTro.ControlPanel.dsSettings();
-            this.formatPainter = new Components.FormatPainter(this.components);
+            this.formatPainter = new BelveTro.ControlPanel.Components.FormatPainter(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dsValues)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dsSettings)).BeginInit();
