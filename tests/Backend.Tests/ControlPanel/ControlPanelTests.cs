@@ -117,3 +117,124 @@ namespace Backend.Tests.ControlPanel
         }
     }
 }
+
+namespace Backend.Tests.ControlPanel
+{
+    using Infragistics.Win.UltraWinExplorerBar;
+
+    /// <summary>
+    /// The main window as Program.Main sets it up (language, skin), on a profile with a valid
+    /// song database; pages are opened through the navigator and saved through OK.
+    /// </summary>
+    public class ControlPanelWindowTests
+    {
+        private static T Get<T>(object o, string field)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (fi != null)
+                    return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, field);
+        }
+
+        private static void Call(object o, string method)
+        {
+            o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        internal static ControlPanelMainForm Start()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            BelveTro.Common.LanguageManager.LM.IgnoreCroatian = false;
+            BelveTro.Common.LanguageManager.LM.LoadLanguage("hr");
+            BelveTro.ControlPanel.Components.FormatPainter.FormatSettings.ThemeName = "ControlPanel";
+            var rm = new ResourceManager2020();
+            Assert.True(rm.Init("hr_belvetroskin.fres"));
+            typeof(ControlPanelMainForm).Assembly.GetType("BelveTro.ControlPanel.Program")
+                .GetProperty("RM", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, rm);
+            var form = new ControlPanelMainForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        internal static PanelBaseForm Open(ControlPanelMainForm form, string key)
+        {
+            var navigator = Get<UltraExplorerBar>(form, "navigator");
+            navigator.Groups.Cast<UltraExplorerBarGroup>().SelectMany(g => g.Items.Cast<UltraExplorerBarItem>()).Single(i => i.Key == key).Checked = true;
+            Application.DoEvents();
+            return Get<Form>(form, "_lastForm") as PanelBaseForm;
+        }
+
+        private static Control Find(Control page, string name)
+        {
+            return page.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void NavigatorOpensEveryVisiblePage()
+        {
+            using (var p = new CpProfile(true))
+            using (var form = Start())
+            {
+                var navigator = Get<UltraExplorerBar>(form, "navigator");
+                // The first page is open after loading.
+                Assert.IsType<BelveTro.ControlPanel.Audio.KanaliForm>(Get<Form>(form, "_lastForm"));
+                int opened = 0;
+                foreach (UltraExplorerBarGroup g in navigator.Groups)
+                {
+                    foreach (UltraExplorerBarItem item in g.Items)
+                    {
+                        if (!g.Visible || !item.Visible)
+                            continue;
+                        PanelBaseForm page = Open(form, item.Key);
+                        Assert.True(page != null && page.Visible, item.Key);
+                        Assert.NotEqual("", page.Text);
+                        opened++;
+                    }
+                }
+                Assert.Equal(20, opened);
+                Assert.Equal(1, form.Controls.OfType<PanelBaseForm>().Count());
+            }
+        }
+
+        [Fact]
+        public void ValuesEditedOnPagesSurviveOkAndReload()
+        {
+            using (var p = new CpProfile(true))
+            {
+                using (var form = Start())
+                {
+                    PanelBaseForm pool = Open(form, "audio.pool");
+                    Find(pool, "txtMaxMB").Text = "512";
+
+                    PanelBaseForm zamjena = Open(form, "datoteke.zamjenadirektorija");
+                    Call(zamjena, "btnAdd_Click");
+                    Find(zamjena, "txtReplaceInDB").Text = @"E:\NTFS\";
+                    Find(zamjena, "txtReplaceWith").Text = @"F:\MEDIJI\";
+
+                    PanelBaseForm tipke = Open(form, "bazapjesama.tipke");
+                    Find(tipke, "txtButtonText").Text = "Vijesti";
+
+                    PanelBaseForm calnera = Open(form, "opcije.calnera");
+                    Find(calnera, "txtMaxID3").Text = "250";
+
+                    PanelBaseForm rotation = Open(form, "opcije.rotation");
+                    ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)Find(rotation, "numMinPlayitems")).Value = 12;
+
+                    Call(form, "cmdOK_Click");
+                }
+
+                dsSettings ds = p.Reload();
+                Assert.Equal(512, ds.Pool[0].MaxMB);
+                Assert.Equal(@"F:\MEDIJI\", ds.ReplaceDirPairs.Single(r => r.OriginalDir == @"E:\NTFS\").ReplacementDir);
+                Assert.Equal("Vijesti", ds.LibraryButtons.Single(r => r.ButtonNo == 0).ButtonXText);
+                Assert.Equal(250, ds.Options[0].FileScanLimit);
+                Assert.Equal(12, ds.Rotation[0].MinPlayitems);
+            }
+        }
+    }
+}
