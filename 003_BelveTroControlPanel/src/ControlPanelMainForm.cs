@@ -979,6 +979,10 @@ namespace BelveTro.ControlPanel
 		{
 			if (_lastForm != null)
 			{
+				// Validating the page's controls makes their bindings write the edited values
+				// into the page's rows: under Mono, EndCurrentEdit in UpdateData does not pull
+				// them from the controls as it does under .NET.
+				_lastForm.ValidateChildren();
 				((PanelBaseForm)_lastForm).UpdateData();
 				dsSettings.Clear();
 				dsSettings.Merge(((PanelBaseForm)_lastForm).dsSettings);

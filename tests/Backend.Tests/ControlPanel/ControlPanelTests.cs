@@ -13,16 +13,27 @@ namespace Backend.Tests.ControlPanel
 {
     /// <summary>
     /// A profile of its own under the data root (DataPaths has no other root), with the settings
-    /// database and optionally a song database made from the shipped schema. Removed afterwards;
-    /// the Main profile is made active again.
+    /// database and optionally a song database made from the shipped schema. The program folder
+    /// (application base, where the Control Panel finds its skin, pictures and BelveTro.exe, and
+    /// the working directory, where it finds language.dat) is the tests' folder meanwhile, as the
+    /// runner's -noappdomain leaves it at the runner's. Removed afterwards; the Main profile is
+    /// made active again.
     /// </summary>
     public sealed class CpProfile : IDisposable
     {
+        public static readonly string ProgramDir = Path.GetDirectoryName(typeof(CpProfile).Assembly.Location) + Path.DirectorySeparatorChar;
+        private readonly AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AppDomain.CurrentDomain, null);
+        private readonly string oldBase, oldCwd;
+
         public string Name { get; } = "cptest_" + Guid.NewGuid().ToString("N").Substring(0, 8);
         public string Dir { get; }
 
         public CpProfile(bool withSongDb)
         {
+            oldBase = setup.ApplicationBase;
+            oldCwd = Environment.CurrentDirectory;
+            setup.ApplicationBase = ProgramDir;
+            Environment.CurrentDirectory = ProgramDir;
             Dir = Path.Combine(DataPaths.GetDataRoot(), Name);
             Directory.CreateDirectory(Dir);
             Assert.True(DataPaths.Initialize(Name));
@@ -33,7 +44,7 @@ namespace Backend.Tests.ControlPanel
                 using (var conn = new SQLiteConnection(DataPaths.SqliteConnectionString(db, "")))
                 {
                     conn.Open();
-                    using (var cmd = new SQLiteCommand(System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BelveTro.db.sql")), conn))
+                    using (var cmd = new SQLiteCommand(System.IO.File.ReadAllText(Path.Combine(ProgramDir, "BelveTro.db.sql")), conn))
                         cmd.ExecuteNonQuery();
                     using (var cmd = new SQLiteCommand("INSERT INTO KATEGORIJA (KategorijaID, Naziv) VALUES (7, 'Pop')", conn))
                         cmd.ExecuteNonQuery();
@@ -42,7 +53,8 @@ namespace Backend.Tests.ControlPanel
                 var ds = new dsSettings();
                 var da = new DataAccess();
                 da.LoadSettings(ds);
-                ds.FileLocations[0].BelveTroDb = db;
+                // Relative to the profile folder (DataPaths takes only drive and UNC paths as absolute).
+                ds.FileLocations[0].BelveTroDb = "BelveTro.db";
                 da.SaveSettings(ds);
             }
         }
@@ -59,6 +71,8 @@ namespace Backend.Tests.ControlPanel
 
         public void Dispose()
         {
+            setup.ApplicationBase = oldBase;
+            Environment.CurrentDirectory = oldCwd;
             DataPaths.Initialize("Main");
             try { Directory.Delete(Dir, true); } catch (IOException) { }
         }
@@ -147,7 +161,6 @@ namespace Backend.Tests.ControlPanel
 
         internal static ControlPanelMainForm Start()
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             BelveTro.Common.LanguageManager.LM.IgnoreCroatian = false;
             BelveTro.Common.LanguageManager.LM.LoadLanguage("hr");
             BelveTro.ControlPanel.Components.FormatPainter.FormatSettings.ThemeName = "ControlPanel";
