@@ -249,5 +249,49 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(12, ds.Rotation[0].MinPlayitems);
             }
         }
+        [Fact]
+        public void InvalidSongDatabaseOpensTheDatabasePage()
+        {
+            using (var p = new CpProfile(false))
+            {
+                // The message about the invalid database is closed as the user would close it.
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        f.Close();
+                };
+                timer.Start();
+                using (var form = Start())
+                {
+                    timer.Stop();
+                    Assert.IsType<BelveTro.ControlPanel.Datoteke.BazaPodatakaForm>(Get<Form>(form, "_lastForm"));
+                    // Other pages stay closed until a valid database is chosen.
+                    Open(form, "audio.kanali");
+                    Assert.IsType<BelveTro.ControlPanel.Datoteke.BazaPodatakaForm>(Get<Form>(form, "_lastForm"));
+                }
+            }
+        }
+
+        [Fact]
+        public void PreviewRendererGetsTheButtonDrawnByBelveTroStandIn()
+        {
+            using (var p = new CpProfile(false))
+            {
+                var asm = typeof(ControlPanelMainForm).Assembly;
+                object request = Activator.CreateInstance(asm.GetType("BelveTro.ControlPanel.BazaPjesama.LibraryButtonPreviewRequest"),
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { 2, "red", "play_arrow", "Glazba" }, null);
+                object result = asm.GetType("BelveTro.ControlPanel.BazaPjesama.LibraryButtonPreviewRenderer").GetMethod("Render").Invoke(null, new[] { request });
+                Func<string, object> value = name => result.GetType().GetProperty(name).GetValue(result);
+                Assert.Null(value("Error"));
+                using (var image = (System.Drawing.Bitmap)value("Image"))
+                {
+                    Assert.Equal(new System.Drawing.Size(88, 84), image.Size);
+                    // The tab strip in the palette's "red".
+                    Assert.Equal(System.Drawing.Color.FromArgb(0xD6, 0x45, 0x41).ToArgb(), image.GetPixel(44, 3).ToArgb());
+                }
+                Assert.Equal(true, value("LabelFits"));
+            }
+        }
     }
 }
