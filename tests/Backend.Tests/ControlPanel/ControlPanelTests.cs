@@ -235,8 +235,27 @@ namespace Backend.Tests.ControlPanel
                     PanelBaseForm calnera = Open(form, "opcije.calnera");
                     Find(calnera, "txtMaxID3").Text = "250";
 
-                    PanelBaseForm rotation = Open(form, "opcije.rotation");
-                    ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)Find(rotation, "numMinPlayitems")).Value = 12;
+                    // The pages written for the visible navigator items, one value each.
+                    var edits = new[]
+                    {
+                        Tuple.Create("opcije.rotation", "numMinPlayitems", (object)12),
+                        Tuple.Create("audio.bufferi", "numBuffers", (object)6),
+                        Tuple.Create("bazapjesama.starostpjesme", "numHistoryInterval1", (object)30),
+                        Tuple.Create("opcije.kompatibilnost", "chkDailyLog", (object)true),
+                        Tuple.Create("opcije.userinterface", "chkAutoStart", (object)true),
+                        Tuple.Create("opcije.firestatupload", "txtApiKey", (object)"k1"),
+                        Tuple.Create("experimental.naprednomiksanje", "chkAdvancedMixing", (object)true),
+                    };
+                    foreach (var edit in edits)
+                    {
+                        Control c = Find(Open(form, edit.Item1), edit.Item2);
+                        if (c is Infragistics.Win.UltraWinEditors.UltraNumericEditor)
+                            ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)c).Value = edit.Item3;
+                        else if (c is CheckBox)
+                            ((CheckBox)c).Checked = (bool)edit.Item3;
+                        else
+                            c.Text = (string)edit.Item3;
+                    }
 
                     Call(form, "cmdOK_Click");
                 }
@@ -247,6 +266,12 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal("Vijesti", ds.LibraryButtons.Single(r => r.ButtonNo == 0).ButtonXText);
                 Assert.Equal(250, ds.Options[0].FileScanLimit);
                 Assert.Equal(12, ds.Rotation[0].MinPlayitems);
+                Assert.Equal(6, ds.Audio[0].BufferCount);
+                Assert.Equal(30, ds.SongHistory[0].SongHistoryInterval0);
+                Assert.Equal(1, ds.Compatibility[0].DailyLog);
+                Assert.Equal(1, ds.Options[0].AutoStart);
+                Assert.Equal("k1", ds.FireStatUpload[0].ApiKey);
+                Assert.Equal(1, ds.Options[0].AdvancedMixing);
             }
         }
         [Fact]
