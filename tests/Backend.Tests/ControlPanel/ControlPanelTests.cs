@@ -278,9 +278,9 @@ namespace Backend.Tests.ControlPanel
         public void InvalidSongDatabaseOpensTheDatabasePage()
         {
             using (var p = new CpProfile(false))
+            using (var timer = new Timer { Interval = 200 })
             {
                 // The message about the invalid database is closed as the user would close it.
-                var timer = new Timer { Interval = 200 };
                 timer.Tick += delegate
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
