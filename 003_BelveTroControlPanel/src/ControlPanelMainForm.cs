@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using BelveTro.UI;
 using BelveTro.Tools;
 
@@ -978,6 +979,10 @@ namespace BelveTro.ControlPanel
 		{
 			if (_lastForm != null)
 			{
+				// Validating the page's controls makes their bindings write the edited values
+				// into the page's rows: under Mono, EndCurrentEdit in UpdateData does not pull
+				// them from the controls as it does under .NET.
+				_lastForm.ValidateChildren();
 				((PanelBaseForm)_lastForm).UpdateData();
 				dsSettings.Clear();
 				dsSettings.Merge(((PanelBaseForm)_lastForm).dsSettings);
@@ -1010,7 +1015,6 @@ namespace BelveTro.ControlPanel
 
 			if (_da.LoadDatabaseValues(ds, databasePath))
 			{
-				DatabaseUpdate du = new DatabaseUpdate();
 
 				((dsSettings.OptionsRow)dsSettings.Options.Rows[0]).DatabaseVersionOK = 1;
 				dsSettings.AcceptChanges();

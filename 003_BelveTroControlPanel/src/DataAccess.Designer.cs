@@ -1,4 +1,5 @@
 using BelveTro.Common;
+using LanguageManager = BelveTro.Common.LanguageManager;
 using RenreTra;
 using NLog;
 using System.CodeDom.Compiler;
@@ -40,6 +41,17 @@ namespace BelveTro.ControlPanel
         private System.ComponentModel.Container components = null;
 
         private List<string> extables;
+
+        /// <summary>
+        /// Vrste tipki starog MainForma (ButtonXCommandType).
+        /// </summary>
+        public enum enum_ButtonType
+        {
+            None = 0,
+            SimpleButton = 1,
+            ShowCutLists = 2,
+            ShowFilesToPlay = 3
+        }
 
         /// <summary>
         /// Initializes a new instance of the DataAccess class.
