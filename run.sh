@@ -24,4 +24,6 @@ if [ -z "${DISPLAY:-}" ]; then
   for i in $(seq 50); do [ -s "$dfd" ] && break; sleep 0.1; done
   export DISPLAY=":$(head -1 "$dfd")"; rm -f "$dfd"
 fi
+# The Control Panel reads language.dat from its working directory, as when started from its folder.
+[ "$prog" = controlpanel ] && { exe="$PWD/$exe"; cd "$(dirname "$exe")"; }
 mono "$exe" "$@"

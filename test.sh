@@ -5,7 +5,7 @@
 set -u
 cd "$(dirname "$0")"
 
-PACKAGES="mono-complete xvfb xauth libgdiplus libsqlite3-0 libfftw3-double3 libavcodec59 libavformat59 libavutil57 libswresample4 ffmpeg gcc"
+PACKAGES="mono-complete xvfb xauth libgdiplus libsqlite3-0 libfftw3-double3 libavcodec59 libavformat59 libavutil57 libswresample4 ffmpeg gcc fonts-material-design-icons-iconfont"
 missing=""
 for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"; done
 if [ -n "$missing" ]; then

@@ -40,7 +40,8 @@ INSERT INTO Saved_Queries VALUES (1, 'Devedesete', '5:1990,1999', NULL);");
             settings.WriteSetting(new FileLocationsSettings { BelveTroDb = BelveTroDb }, "BelveTroDb");
             // The shipped skin, with its images taken from this profile's folder: the runner's base
             // directory is not the one beside the program.
-            string bin = Path.GetDirectoryName(typeof(CalneRaProfile).Assembly.Location);
+            // The Control Panel ships a skin of the same name, so it is taken from 012's own folder.
+            string bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(CalneRaProfile).Assembly.Location), "..", "..", "..", "..", "012_CalneRaNet", "skin"));
             Directory.CreateDirectory(Dir.File("calnera"));
             foreach (string png in Directory.GetFiles(Path.Combine(bin, "calnera")))
                 File.Copy(png, Path.Combine(Dir.File("calnera"), Path.GetFileName(png)));
