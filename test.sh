@@ -31,7 +31,12 @@ fi
 
 RUNNER=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe
 out=$(mktemp)
-mono "$RUNNER" tests/Backend.Tests/bin/Debug/Backend.Tests.dll -noappdomain -parallel none 2>&1 | tee "$out"
+run_tests() {
+  timeout 900 mono "$RUNNER" tests/Backend.Tests/bin/Debug/Backend.Tests.dll -noappdomain -parallel none 2>&1 | tee "$out"
+  return "${PIPESTATUS[0]}"
+}
+run_tests
+if [ $? -eq 124 ]; then echo "The test run hung and was stopped after 15 minutes; running it once more."; run_tests; fi
 [ -n "$started_x" ] && kill "$started_x" 2>/dev/null
 
 line=$(grep -E "Total: [0-9]+" "$out" | tail -1)
