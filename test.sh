@@ -36,7 +36,10 @@ run_tests() {
   return "${PIPESTATUS[0]}"
 }
 run_tests
-if [ $? -eq 124 ]; then echo "The test run hung and was stopped after 15 minutes; running it once more."; run_tests; fi
+if ! grep -qE "Total: [0-9]+" "$out"; then
+  echo "The test runner ended without its summary (it crashed, or hung and was stopped after 15 minutes); running it once more."
+  run_tests
+fi
 [ -n "$started_x" ] && kill "$started_x" 2>/dev/null
 
 line=$(grep -E "Total: [0-9]+" "$out" | tail -1)

@@ -409,13 +409,15 @@ namespace AudioEngineNet
             // Stop recording
             _stopRecording.Set();
 
+            // Stop and reset return all queued buffers to the callback. The stop event is set
+            // first, so those buffers are not re-added. This runs even when the recording thread
+            // has already seen the stop event and ended, since the buffers are freed below.
+            waveInStop(_hDevice);
+            waveInReset(_hDevice);
+
             // Stop recording thread
             if (_recordingThread != null && _recordingThread.IsAlive)
             {
-                // Stop and reset return all queued buffers to the callback. The stop event is set
-                // first, so those buffers are not re-added.
-                waveInStop(_hDevice);
-                waveInReset(_hDevice);
                 _recordingThread.Join();
                 _recordingThread = null;
             }
