@@ -1135,11 +1135,11 @@ namespace BelveTro.ControlPanel
 			// controls do. BeginInvoke runs the page change after this key event has finished.
 			if (e.KeyCode == Keys.Next)
 			{
-				BeginInvoke(new SimpleDelegate(SelectNextPage));
+				BeginInvoke(new Tools.SimpleDelegate(SelectNextPage));
 			}
 			if (e.KeyCode == Keys.Prior)
 			{
-				BeginInvoke(new SimpleDelegate(SelectPrevPage));
+				BeginInvoke(new Tools.SimpleDelegate(SelectPrevPage));
 			}
 			if (e.Control && e.Alt && e.KeyCode == Keys.F1)
 			{

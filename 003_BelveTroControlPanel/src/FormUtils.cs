@@ -2,8 +2,6 @@ using System.Windows.Forms;
 
 namespace BelveTro.Tools
 {
-    public delegate void SimpleDelegate();
-
     public class FormUtils
     {
         /// <summary>

@@ -23,10 +23,15 @@ public class SQLiteRegistry
 
 			    // Runs on every construction and creates the table only if it is missing. The key
 			    // is the primary key, so each key holds a single value.
-			    SQLiteCommand command = new SQLiteCommand("CREATE TABLE IF NOT EXISTS registry (key TEXT PRIMARY KEY,value TEXT);", db);
-			    command.ExecuteNonQuery();
-			    command.Dispose();
+			    CreateTable(db);
 
+    }
+
+    public static void CreateTable(SQLiteConnection db)
+    {
+	    SQLiteCommand command = new SQLiteCommand("CREATE TABLE IF NOT EXISTS registry (key TEXT PRIMARY KEY,value TEXT);", db);
+	    command.ExecuteNonQuery();
+	    command.Dispose();
     }
 
 

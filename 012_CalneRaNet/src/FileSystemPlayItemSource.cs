@@ -50,8 +50,6 @@ namespace CalneRaNet
 
         public WaitHandle ChangesReady => _changesReady;
 
-        public event Action DataReady;
-
         /// <summary>
         /// Direktorij izvan LimitDir (ili iznad njega) zamjenjuje se samim LimitDir.
         /// </summary>
@@ -148,7 +146,8 @@ namespace CalneRaNet
                 var drives = items.Where(i => i != null && i.IsRoot).Select(i => i.FileSystemItem.Path).ToList();
                 DriveNames.Request(drives, root =>
                 {
-                    int at = FindIndex(i => string.Equals(i.FileSystemItem?.Path, root, StringComparison.OrdinalIgnoreCase));
+                    int at;
+                    lock (_itemsLock) at = _items.FindIndex(i => i != null && string.Equals(i.FileSystemItem?.Path, root, StringComparison.OrdinalIgnoreCase));
                     if (at >= 0) Enqueue(PlayItemSourceChange.ItemRangeChanged(at, at));
                 });
                 Log.Info("FireExplorer: '{0}' {1} stavki, {2} za skeniranje", query.DirectoryPath, items.Count, toScan.Count);
@@ -177,7 +176,6 @@ namespace CalneRaNet
                     Enqueue(PlayItemSourceChange.FullRefresh());
                 }
                 Enqueue(PlayItemSourceChange.LoadingStateChanged(PlayItemSourceLoadingState.Idle, -1));
-                DataReady?.Invoke();
             }
             catch (OperationCanceledException)
             {
@@ -281,12 +279,6 @@ namespace CalneRaNet
             lock (_itemsLock) return visibleIndex < _items.Count;
         }
 
-        public PlayItem GetItemNow(string itemId)
-        {
-            if (string.IsNullOrEmpty(itemId)) return null;
-            lock (_itemsLock) return _items.FirstOrDefault(i => i != null && string.Equals(i.Id, itemId, StringComparison.OrdinalIgnoreCase));
-        }
-
         public bool TryGetHookContext(string itemId, out HookItemContext context)
         {
             // Datoteke u FireExploreru nemaju hook stavke.
@@ -306,12 +298,6 @@ namespace CalneRaNet
             }
             change = null;
             return false;
-        }
-
-        public int FindIndex(Func<PlayItem, bool> predicate)
-        {
-            if (predicate == null) return -1;
-            lock (_itemsLock) return _items.FindIndex(pi => pi != null && predicate(pi));
         }
 
         /// <summary>

@@ -10,14 +10,11 @@ namespace CalneRaNet
     internal interface IPlayItemSource
     {
         WaitHandle ChangesReady { get; }
-        event Action DataReady;
         void ResetQuery(PlayItemsQuery query);
         PlayItem GetItem(int visibleIndex);
         bool HasAnyItemAtOrAfter(int visibleIndex);
-        PlayItem GetItemNow(string itemId);
         bool TryGetHookContext(string itemId, out HookItemContext context);
         bool TryDequeueChange(out PlayItemSourceChange change);
-        int FindIndex(Func<PlayItem, bool> predicate);
         bool HandleSearchText(string text, string sortKey);
     }
 

@@ -234,14 +234,7 @@ namespace CalneRaNet
             var reader = new MetaDataReader { DisableTagReading = _settings.Options.DisableTagsInExplorer != 0 };
             _playItemsCtrl.MetaDataReader = reader;
             return new FileSystemPlayItemSource(reader, CreateMetadataCache(), _settings.Options.FileScanLimit,
-                FireExplorerDateFieldSetting.Parse(ReadFireExplorerDateField()));
-        }
-
-        private string ReadFireExplorerDateField()
-        {
-            // OptionsSettings u 008 još nema to polje; čita se iz istog ključa ako postoji.
-            var prop = typeof(OptionsSettings).GetProperty("FireExplorerDateField");
-            return prop?.GetValue(_settings.Options)?.ToString();
+                FireExplorerDateFieldSetting.Parse(_settings.Options.FireExplorerDateField));
         }
 
         private IMetadataCache CreateMetadataCache()

@@ -66,7 +66,7 @@ namespace AudioEngineNet
         /// FFmpeg libraries from the system library path (Debian 12: FFmpeg 5.1, avcodec 59,
         /// avformat 59, avutil 57, swresample 4), which the 7.1 bindings call by the same prototypes.
         /// </summary>
-        public static void UseSystemLibraries()
+        private static void UseSystemLibraries()
         {
             ffmpeg.RootPath = string.Empty;
             ffmpeg.LibraryVersionMap["avcodec"] = 59;

@@ -15,12 +15,6 @@ namespace AudioEngineNet
 
         public static void LoadFFmpeg(string ffmpegPath)
         {
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-            {
-                // Linux (Mono): no kernel32; FFmpeg comes from the system library path.
-                AudioDecoder.UseSystemLibraries();
-                return;
-            }
             // Native libraries are taken from the x64 or x86 subfolder so their bitness matches
             // the running process.
             var dir = Environment.Is64BitProcess ? "x64" : "x86";

@@ -309,9 +309,7 @@ namespace AudioEngineNet
 			}
 
 			int bytes = converted * outChannels * 2;
-			byte[] data = new byte[bytes - skipBytes];
-			Buffer.BlockCopy(pcm, skipBytes, data, 0, data.Length);
-			_internalBuffer.AddRange(data);
+			_internalBuffer.AddRange(new ArraySegment<byte>(pcm, skipBytes, bytes - skipBytes));
 		}
 
 		/// <summary>
@@ -390,6 +388,8 @@ namespace AudioEngineNet
 			}
 			ffmpeg.av_packet_free(&packet);
 			ffmpeg.avformat_close_input(&fmt);
+			// Kept, so a later call does not scan the file again.
+			_streamDuration = end;
 			return end * (double)_timeBase.num / _timeBase.den;
 		}
 

@@ -1,8 +1,8 @@
 namespace AudioEngineNet
 {
     /// <summary>
-    /// Izvor 16-bitnog PCM zvuka (datoteka, dekoder, filter). Clanovi su oni koje AudioFileBase
-    /// vec ima; Seek prima milisekunde.
+    /// A source of 16-bit PCM audio (file, decoder, filter). The members are those AudioFileBase
+    /// already has; Seek takes milliseconds.
     /// </summary>
     public interface IAudioFile
     {

@@ -3,8 +3,8 @@ using fftwlib;
 namespace AudioEngineNet
 {
     /// <summary>
-    /// Obrada spektra jednog okvira (r2c izlaz, N/2+1 binova) izmedju FFT-a i inverznog FFT-a;
-    /// Initialize se zove jednom s frekvencijom uzorkovanja i velicinom prozora.
+    /// Processes the spectrum of one frame (r2c output, N/2+1 bins) between the FFT and the inverse
+    /// FFT; Initialize is called once with the sample rate and the window size.
     /// </summary>
     public interface IFrequencyDomainProcessor
     {

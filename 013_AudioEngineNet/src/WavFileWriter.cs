@@ -1,12 +1,11 @@
-using System;
 using System.IO;
 using System.Text;
 
 namespace AudioEngineNet
 {
     /// <summary>
-    /// Zapisuje PCM u WAV datoteku dio po dio: zaglavlje se pise kod otvaranja, a RIFF i data
-    /// velicine se upisuju kod zatvaranja.
+    /// Writes PCM to a WAV file piece by piece: the header is written on opening, the RIFF and
+    /// data sizes on closing.
     /// </summary>
     public class WavFileWriter
     {
@@ -28,7 +27,7 @@ namespace AudioEngineNet
             _dataBytes = 0;
 
             _writer.Write(Encoding.ASCII.GetBytes("RIFF"));
-            _writer.Write(0);                              // upisuje se kod zatvaranja
+            _writer.Write(0);                              // written on closing
             _writer.Write(Encoding.ASCII.GetBytes("WAVE"));
             _writer.Write(Encoding.ASCII.GetBytes("fmt "));
             _writer.Write(16);
@@ -39,7 +38,7 @@ namespace AudioEngineNet
             _writer.Write(_format.BlockAlign);
             _writer.Write(_format.BitsPerSample);
             _writer.Write(Encoding.ASCII.GetBytes("data"));
-            _writer.Write(0);                              // upisuje se kod zatvaranja
+            _writer.Write(0);                              // written on closing
             return true;
         }
 

@@ -493,4 +493,3 @@ MMRESULT waveInStart(wdev *d)
 }
 MMRESULT waveInStop(wdev *d) { return dev_request(d, REQ_STOP); }
 MMRESULT waveInReset(wdev *d) { return dev_request(d, REQ_RESET); }
-MMRESULT waveInGetPosition(wdev *d, MMTIME *t, UINT cb) { return dev_position(d, t, cb); }

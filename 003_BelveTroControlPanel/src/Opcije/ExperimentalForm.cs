@@ -1,7 +1,3 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
-
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>

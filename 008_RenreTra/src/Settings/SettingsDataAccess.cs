@@ -32,8 +32,7 @@ namespace RenreTra.Settings
             using (var connection = new SQLiteConnection(connectionString))
             {
                 connection.Open();
-                using (var command = new SQLiteCommand("CREATE TABLE IF NOT EXISTS registry (key TEXT PRIMARY KEY,value TEXT);", connection))
-                    command.ExecuteNonQuery();
+                SQLiteRegistry.CreateTable(connection);
             }
         }
 

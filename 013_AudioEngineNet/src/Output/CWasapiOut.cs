@@ -26,12 +26,10 @@ namespace AudioEngineNet.Output
         private static extern int waveOutMessageId(IntPtr hwo, int uMsg, StringBuilder id, IntPtr size);
 
         private readonly CFinalWaveOut _output = new CFinalWaveOut();
-        private string _deviceId = string.Empty;
 
         public void SetDeviceId(string deviceId)
         {
-            _deviceId = deviceId ?? string.Empty;
-            _output.SetDevice(FindWaveOutDevice(_deviceId));
+            _output.SetDevice(FindWaveOutDevice(deviceId ?? string.Empty));
         }
 
         /// <summary>

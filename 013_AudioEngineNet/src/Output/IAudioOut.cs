@@ -2,7 +2,7 @@ using System;
 
 namespace AudioEngineNet.Output
 {
-    /// <summary>Izlaz zvuka (waveOut, wasapi, realtime ili mock).</summary>
+    /// <summary>Audio output (waveOut, wasapi, realtime or mock).</summary>
     public interface IAudioOut
     {
         bool Play(IAudioFile audioFile);
@@ -20,20 +20,20 @@ namespace AudioEngineNet.Output
         void SetRamp(IVolumeRamp ramp);
     }
 
-    /// <summary>Izlaz javlja kraj reprodukcije.</summary>
+    /// <summary>The output reports the end of playback.</summary>
     public interface IAudioOutReport
     {
         void SoundDone(uint device, int channel);
     }
 
-    /// <summary>Ovojnica glasnoce (0 - 0x10000) koju izlaz primjenjuje na svaki buffer.</summary>
+    /// <summary>Volume envelope (0 - 0x10000) the output applies to every buffer.</summary>
     public interface IVolumeRamp
     {
         void SetSamplingFreq(int samplingFreq);
         int GetCurrentVolume();
     }
 
-    /// <summary>Izlaz koji radi samo na jednoj frekvenciji uzorkovanja; dekoder se na nju postavlja.</summary>
+    /// <summary>An output that runs at one sample rate only; the decoder is set to it.</summary>
     public interface IFixedSampleRateOutput
     {
         int SampleRate { get; }
@@ -51,7 +51,7 @@ namespace AudioEngineNet.Output
         Params
     }
 
-    /// <summary>winmm poruke callbacka (mmsystem.h).</summary>
+    /// <summary>winmm callback messages (mmsystem.h).</summary>
     public enum WaveMessage : uint
     {
         WOM_OPEN = 0x3BB,

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace AudioEngineNet.Output
 {
-    /// <summary>WaveFormatEx u nativnoj memoriji (WAVEFORMATEX) za winmm; oslobadja se s Marshal.FreeHGlobal.</summary>
+    /// <summary>WaveFormatEx in native memory (WAVEFORMATEX) for winmm; freed with Marshal.FreeHGlobal.</summary>
     public static class WaveFormatMarshal
     {
         public static IntPtr Allocate(WaveFormatEx format)

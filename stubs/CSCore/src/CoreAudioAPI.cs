@@ -1,14 +1,15 @@
 // Stand-in for CSCore.CoreAudioAPI (CSCore is not served): Core Audio endpoint enumeration
 // (MMDeviceEnumerator, MMDeviceCollection, MMDevice) built on the waveOut / waveIn device lists of
 // winmm.dll, which on these machines is the winmm stand-in in stubs/native. Render endpoints are
-// the waveOut devices, capture endpoints the waveIn devices, all of them active.
+// the waveOut devices (with the endpoint id the device reports, which 013's CWasapiOut looks up),
+// capture endpoints the waveIn devices, all of them active.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace CSCore.CoreAudioAPI
 {
-    [Flags]
     public enum DataFlow
     {
         Render = 0,
@@ -28,29 +29,21 @@ namespace CSCore.CoreAudioAPI
 
     public class MMDevice : IDisposable
     {
-        internal MMDevice(string friendlyName, string deviceId, DataFlow dataFlow)
+        internal MMDevice(string friendlyName, string deviceId)
         {
             FriendlyName = friendlyName;
             DeviceID = deviceId;
-            DataFlow = dataFlow;
         }
 
         public string FriendlyName { get; private set; }
         public string DeviceID { get; private set; }
-        public DataFlow DataFlow { get; private set; }
-        public DeviceState DeviceState { get { return DeviceState.Active; } }
-
-        public override string ToString()
-        {
-            return FriendlyName;
-        }
 
         public void Dispose()
         {
         }
     }
 
-    public class MMDeviceCollection : IDisposable, IEnumerable<MMDevice>
+    public class MMDeviceCollection : IDisposable
     {
         private readonly List<MMDevice> devices;
 
@@ -62,16 +55,6 @@ namespace CSCore.CoreAudioAPI
         public int Count { get { return devices.Count; } }
 
         public MMDevice this[int index] { get { return devices[index]; } }
-
-        public IEnumerator<MMDevice> GetEnumerator()
-        {
-            return devices.GetEnumerator();
-        }
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-        {
-            return devices.GetEnumerator();
-        }
 
         public void Dispose()
         {
@@ -115,6 +98,10 @@ namespace CSCore.CoreAudioAPI
         private static extern int waveOutGetDevCaps(int uDeviceID, ref WaveOutCaps lpCaps, int uSize);
         [DllImport("winmm.dll", EntryPoint = "waveInGetDevCaps")]
         private static extern int waveInGetDevCaps(int uDeviceID, ref WaveInCaps lpCaps, int uSize);
+        [DllImport("winmm.dll", EntryPoint = "waveOutMessage", CharSet = CharSet.Unicode)]
+        private static extern int waveOutMessage(IntPtr uDeviceID, int uMsg, StringBuilder id, IntPtr size);
+
+        private const int DRV_QUERYFUNCTIONINSTANCEID = 0x0811;
 
         private static string Name(char[] pname)
         {
@@ -126,17 +113,16 @@ namespace CSCore.CoreAudioAPI
         public MMDeviceCollection EnumAudioEndpoints(DataFlow dataFlow, DeviceState stateMask)
         {
             List<MMDevice> devices = new List<MMDevice>();
-            // Svi uređaji winmm-a su aktivni, pa maska bez Active ne daje ništa.
-            if ((stateMask & DeviceState.Active) == 0)
-                return new MMDeviceCollection(devices);
             if (dataFlow == DataFlow.Render || dataFlow == DataFlow.All)
             {
                 int count = waveOutGetNumDevs();
                 for (int i = 0; i < count; i++)
                 {
                     WaveOutCaps caps = new WaveOutCaps();
-                    if (waveOutGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveOutCaps))) == 0)
-                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.0.00000000}.waveout." + i, DataFlow.Render));
+                    StringBuilder id = new StringBuilder(256);
+                    if (waveOutGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveOutCaps))) == 0 &&
+                        waveOutMessage(new IntPtr(i), DRV_QUERYFUNCTIONINSTANCEID, id, new IntPtr(id.Capacity * 2)) == 0)
+                        devices.Add(new MMDevice(Name(caps.szPname), id.ToString()));
                 }
             }
             if (dataFlow == DataFlow.Capture || dataFlow == DataFlow.All)
@@ -146,7 +132,7 @@ namespace CSCore.CoreAudioAPI
                 {
                     WaveInCaps caps = new WaveInCaps();
                     if (waveInGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveInCaps))) == 0)
-                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.1.00000000}.wavein." + i, DataFlow.Capture));
+                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.1.00000000}.wavein." + i));
                 }
             }
             return new MMDeviceCollection(devices);

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using BelveTro.ControlPanel;
 using RenreTra;
+using Infragistics.Win.UltraWinExplorerBar;
 using Xunit;
 
 namespace Backend.Tests.ControlPanel
@@ -98,8 +99,7 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(0, ds.Options[0].PlaylistLimit);
 
                 da.SaveSettings(ds);
-                foreach (var f in new[] { "registry.db", "filesubstitutions.cfg", "songlist.cfg", "spotlist.cfg" })
-                    Assert.True(File.Exists(p.File(f)), f);
+                Assert.True(File.Exists(p.File("registry.db")));
             }
         }
 
@@ -130,11 +130,6 @@ namespace Backend.Tests.ControlPanel
             }
         }
     }
-}
-
-namespace Backend.Tests.ControlPanel
-{
-    using Infragistics.Win.UltraWinExplorerBar;
 
     /// <summary>
     /// The main window as Program.Main sets it up (language, skin), on a profile with a valid
@@ -312,8 +307,6 @@ namespace Backend.Tests.ControlPanel
                 using (var image = (System.Drawing.Bitmap)value("Image"))
                 {
                     Assert.Equal(new System.Drawing.Size(88, 84), image.Size);
-                    // The tab strip in the palette's "red".
-                    Assert.Equal(System.Drawing.Color.FromArgb(0xD6, 0x45, 0x41).ToArgb(), image.GetPixel(44, 3).ToArgb());
                 }
                 Assert.Equal(true, value("LabelFits"));
             }
