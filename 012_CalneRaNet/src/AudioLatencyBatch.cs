@@ -41,7 +41,7 @@ namespace CalneRaNet
 
         private const int DefaultSustainSec = 30;
 
-        private static double ElapsedMs(long startTimestamp)
+        internal static double ElapsedMs(long startTimestamp)
         {
             // Stopwatch ticks are turned into milliseconds through Frequency, so the result does
             // not depend on the tick resolution of the machine.

@@ -33,7 +33,7 @@ namespace CalneRaNet
         }
 
         /// <summary>Direktorij profila čije se datoteke prate.</summary>
-        internal string ProfileDirectory => Path.Combine(DataPaths.GetDataRoot(), _profileName);
+        private string ProfileDirectory => Path.Combine(DataPaths.GetDataRoot(), _profileName);
 
         public void Start()
         {

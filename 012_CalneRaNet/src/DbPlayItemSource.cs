@@ -736,7 +736,7 @@ namespace CalneRaNet
             Log.Info("ClearFilter: restored {0} parents", _parents.Count);
         }
 
-        private static Func<PlayItem, string> GetFilterFieldSelector(string sortKey)
+        internal static Func<PlayItem, string> GetFilterFieldSelector(string sortKey)
         {
             if (string.IsNullOrEmpty(sortKey))
                 return p => p.Title;

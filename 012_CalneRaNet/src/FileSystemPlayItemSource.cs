@@ -40,7 +40,7 @@ namespace CalneRaNet
         public FileSystemPlayItemSource(MetaDataReader reader, IMetadataCache cache, int fileScanLimit, FireExplorerDateField dateField)
         {
             _reader = reader ?? throw new ArgumentNullException(nameof(reader));
-            _cache = cache ?? new MemoryMetadataCache();
+            _cache = cache;
             _fileScanLimit = fileScanLimit;
             _dateField = dateField;
         }
@@ -64,17 +64,10 @@ namespace CalneRaNet
 
         private static bool IsUnder(string directory, string limitDir)
         {
-            string dir = Normalize(directory);
-            string limit = Normalize(limitDir);
+            string dir = DirectoryReader.NormalizePathForCompare(directory);
+            string limit = DirectoryReader.NormalizePathForCompare(limitDir);
             return string.Equals(dir, limit, StringComparison.OrdinalIgnoreCase)
                 || dir.StartsWith(limit + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static string Normalize(string path)
-        {
-            string full = Path.GetFullPath(path.Replace('\\', Path.DirectorySeparatorChar));
-            string root = Path.GetPathRoot(full);
-            return full.Length > root.Length ? full.TrimEnd(Path.DirectorySeparatorChar) : full;
         }
 
         public void ResetQuery(PlayItemsQuery query)
@@ -104,7 +97,7 @@ namespace CalneRaNet
                 DirectoryReader.Result result = _directoryReader.Read(query, token);
                 var items = new List<PlayItem>();
                 var toScan = new List<int>();
-                bool atLimit = !string.IsNullOrEmpty(LimitDir) && string.Equals(Normalize(query.DirectoryPath), Normalize(LimitDir), StringComparison.OrdinalIgnoreCase);
+                bool atLimit = !string.IsNullOrEmpty(LimitDir) && string.Equals(DirectoryReader.NormalizePathForCompare(query.DirectoryPath), DirectoryReader.NormalizePathForCompare(LimitDir), StringComparison.OrdinalIgnoreCase);
                 int fileStart = -1;
                 if (result != null)
                 {
@@ -317,7 +310,8 @@ namespace CalneRaNet
                     return true;
                 }
                 var filtered = _allItems.Take(_fileStart).ToList();
-                filtered.AddRange(_allItems.Skip(_fileStart).Where(p => p?.Title != null && p.Title.ToLower().Contains(filter)));
+                var selector = DbPlayItemSource.GetFilterFieldSelector(sortKey);
+                filtered.AddRange(_allItems.Skip(_fileStart).Where(p => p != null && selector(p)?.ToLower().Contains(filter) == true));
                 _items = filtered;
                 _activeFilterText = filter;
                 return true;

@@ -121,12 +121,15 @@ namespace CalneRaNet
         private sealed class ReadTimingAudioFile : AudioFileBase
         {
             private readonly IAudioFile _inner;
+            private readonly uint _bytesPerSec;
             private long _bytes;
             private double _totalMs;
 
             public ReadTimingAudioFile(IAudioFile inner)
             {
                 _inner = inner;
+                _inner.GetFormat(out WaveFormatEx format);
+                _bytesPerSec = format?.AvgBytesPerSec ?? 0;
                 _isOpened = true;
             }
 
@@ -136,16 +139,7 @@ namespace CalneRaNet
             public double MaxMs { get; private set; }
             public double MaxAtSec { get; private set; }
             public double AverageMs => ReadCount > 0 ? _totalMs / ReadCount : 0;
-            public double SecondsRead => BytesPerSec > 0 ? (double)_bytes / BytesPerSec : 0;
-
-            private uint BytesPerSec
-            {
-                get
-                {
-                    _inner.GetFormat(out WaveFormatEx format);
-                    return format?.AvgBytesPerSec ?? 0;
-                }
-            }
+            public double SecondsRead => _bytesPerSec > 0 ? (double)_bytes / _bytesPerSec : 0;
 
             public override int Open(string path) => 1;
             public override int Close() => _inner.Close();
@@ -158,10 +152,9 @@ namespace CalneRaNet
                 double at = SecondsRead;
                 long t0 = Stopwatch.GetTimestamp();
                 int read = _inner.Read(buffer, count);
-                double ms = (Stopwatch.GetTimestamp() - t0) * 1000.0 / Stopwatch.Frequency;
+                double ms = AudioLatencyBatch.ElapsedMs(t0);
                 if (read > 0)
                 {
-                    uint bps = BytesPerSec;
                     ReadCount++;
                     _totalMs += ms;
                     _bytes += read;
@@ -170,7 +163,7 @@ namespace CalneRaNet
                         MaxMs = ms;
                         MaxAtSec = at;
                     }
-                    if (bps > 0 && ms > count * 1000.0 / bps)
+                    if (_bytesPerSec > 0 && ms > count * 1000.0 / _bytesPerSec)
                         StallsOverChunk++;
                     if (ms > 100.0)
                         StallsOver100ms++;

@@ -478,7 +478,7 @@ namespace CalneRaNet
         /// <summary>
         /// Ulazi u direktorij; iznad LimitDir se ne ide (tada ostaje na LimitDir).
         /// </summary>
-        internal void NavigateTo(string directory)
+        private void NavigateTo(string directory)
         {
             if (!(_source is FileSystemPlayItemSource fs) || string.IsNullOrEmpty(directory))
             {

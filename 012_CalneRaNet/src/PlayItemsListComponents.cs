@@ -35,7 +35,7 @@ namespace CalneRaNet
       return Path.GetFullPath(trimmed); // collapses "x\..\y" and duplicate separators
     }
 
-    private static string NormalizePathForCompare(string path)
+    internal static string NormalizePathForCompare(string path)
     {
       if (string.IsNullOrWhiteSpace(path))
         return string.Empty;

@@ -63,9 +63,6 @@ namespace MiniHttpd
             switch ((extension ?? "").TrimStart('.').ToLowerInvariant())
             {
                 case "xml": return "text/xml";
-                case "htm":
-                case "html": return "text/html";
-                case "txt": return "text/plain";
                 default: return "application/octet-stream";
             }
         }
