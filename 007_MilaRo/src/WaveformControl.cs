@@ -20,7 +20,7 @@ namespace MilaRo
         private const int DefaultGripWidth = 9;
         private const int DefaultGripHeight = 12;
 
-        // Redoslijed hook tocaka: cue-in, fade-in, EOM (fade-out), cue-out.
+        // Order of the hook points: cue-in, fade-in, EOM (fade-out), cue-out.
         private static readonly Color[] HookColors = { Color.Lime, Color.Yellow, Color.Orange, Color.Red };
 
         private AudioIndex _audioIndex;
@@ -165,7 +165,7 @@ namespace MilaRo
             set { _showTimelineScale = value; Invalidate(); }
         }
 
-        // Ako je true, crta se samo jednostavni crveni stup za playback pointer
+        // When true, only a plain red bar is drawn for the playback pointer
         public bool SimplePlaybackPointer
         {
             get { return _simplePlaybackPointer; }
@@ -643,11 +643,11 @@ namespace MilaRo
 
         private void RenderPlaybackPointer(Graphics g, int controlWidth, int controlHeight)
         {
-            // Pozicija izražena u chunkovima (a ne u milisekundama)
+            // Position in chunks (not in milliseconds)
             double currentChunkPosition = PlaybackPositionMillis / 10.0;
             double pointerX = currentChunkPosition * ZoomFactor - HorizontalOffset;
 
-            // Ako je pokazivač izvan vidljivog dijela, nema potrebe crtati ga.
+            // A pointer outside the visible part needs no drawing.
             if (pointerX < 0 || pointerX > controlWidth)
                 return;
 

@@ -3,8 +3,8 @@ using System.Runtime.InteropServices;
 namespace BelveTro.Common
 {
 	/// <summary>
-	/// Nativni dio SimpleAudioPlayera (izlaz zvuka i audio datoteka). Na ovim strojevima ga
-	/// daje zamjena stubs/native/BelveTroCommonNative.plan.c.
+	/// Native part of SimpleAudioPlayer (sound output and audio file). On these machines it is
+	/// given by the stand-in stubs/native/BelveTroCommonNative.plan.c.
 	/// </summary>
 	internal static unsafe class NativeMethods
 	{
@@ -34,7 +34,7 @@ namespace BelveTro.Common
 		[DllImport(Dll)]
 		internal static extern void WaveOutFadeOut(CFinalWaveOut* ptr, double duration, int fadeMode);
 
-		/// <summary>Trajanje datoteke u ms, 0 ako se datoteka ne može otvoriti.</summary>
+		/// <summary>Length of the file in ms, 0 if the file cannot be opened.</summary>
 		[DllImport(Dll, CharSet = CharSet.Ansi)]
 		internal static extern int AudioFileGetLengthMs(string path);
 
@@ -51,22 +51,22 @@ namespace BelveTro.Common
 		internal static extern int VideoDecoderSetInputCache(CFFmpegVideoDecoder* ptr, int inputCachingEnabled, int cacheSizeMb, int blockSizeKb, int readAheadMb);
 	}
 
-	/// <summary>Nativni video dekoder SimpleVideoPlayera; sadržaj poznaje samo nativni dio.</summary>
+	/// <summary>Native video decoder of SimpleVideoPlayer; only the native part knows its content.</summary>
 	internal struct CFFmpegVideoDecoder
 	{
 	}
 
-	/// <summary>Nativni izlaz zvuka; sadržaj poznaje samo nativni dio.</summary>
+	/// <summary>Native sound output; only the native part knows its content.</summary>
 	internal struct CFinalWaveOut
 	{
 	}
 
-	/// <summary>Nativna audio datoteka; sadržaj poznaje samo nativni dio.</summary>
+	/// <summary>Native audio file; only the native part knows its content.</summary>
 	internal struct CAudioFile
 	{
 	}
 
-	/// <summary>Vrsta fade-a, predaje se nativnom dijelu kao cijeli broj.</summary>
+	/// <summary>Fade kind, handed to the native part as an integer.</summary>
 	public enum FadeType
 	{
 		Exponential = 0,

@@ -6,7 +6,7 @@ namespace BelveTro.Common
 	public partial class SimpleAudioPlayer
 	{
 		/// <summary>
-		/// Trajanje datoteke postavljene sa SetFile, u milisekundama; 0 ako se ne može pročitati.
+		/// Length of the file set with SetFile, in milliseconds; 0 if it cannot be read.
 		/// </summary>
 		public int GetLength()
 		{

@@ -9,9 +9,9 @@ using RenreTra;
 namespace CalneRaNet
 {
     /// <summary>
-    /// Javlja dispatcheru kad se postavke profila promijene na disku: registry.db i .cfg
-    /// datoteke koje sprema Control Panel. Promjene unutar pola sekunde skupljaju se u jedan
-    /// RuntimeSettingsChangedEvent s popisom promijenjenih datoteka.
+    /// Tells the dispatcher when the profile's settings change on disk: registry.db and the .cfg
+    /// files the Control Panel saves. Changes within half a second are gathered into one
+    /// RuntimeSettingsChangedEvent with the list of changed files.
     /// </summary>
     internal sealed class ControlHostRuntimeClient : IDisposable
     {
@@ -32,7 +32,7 @@ namespace CalneRaNet
             _dispatcher = dispatcher ?? throw new ArgumentNullException(nameof(dispatcher));
         }
 
-        /// <summary>Direktorij profila čije se datoteke prate.</summary>
+        /// <summary>Profile directory whose files are watched.</summary>
         private string ProfileDirectory => Path.Combine(DataPaths.GetDataRoot(), _profileName);
 
         public void Start()

@@ -10,11 +10,11 @@ using NLog;
 namespace CalneRaNet
 {
     /// <summary>
-    /// FireExplorer izvor stavki: direktorij pročitan DirectoryReaderom (pogoni, "..",
-    /// direktoriji, audio/video datoteke), a datoteke dobivaju metapodatke iz MetaDataReadera,
-    /// spremljene u cache metapodataka. Prvo se prikaže popis s onim što je u cacheu
-    /// (FullRefresh), zatim se ostale datoteke skeniraju (FullScan / SingleScan) i svaka
-    /// skenirana javlja kao ItemRangeChanged.
+    /// FireExplorer item source: a directory read by DirectoryReader (drives, "..",
+    /// directories, audio/video files); files get their metadata from MetaDataReader, stored in
+    /// the metadata cache. The list is first shown with what is in the cache (FullRefresh),
+    /// then the other files are scanned (FullScan / SingleScan) and each scanned one is
+    /// reported as ItemRangeChanged.
     /// </summary>
     internal sealed class FileSystemPlayItemSource : IPlayItemSource
     {
@@ -45,13 +45,13 @@ namespace CalneRaNet
             _dateField = dateField;
         }
 
-        /// <summary>Direktorij iznad kojeg se ne ide; prazno znači bez ograničenja.</summary>
+        /// <summary>Directory above which browsing never goes; empty means no limit.</summary>
         public string LimitDir { get; set; }
 
         public WaitHandle ChangesReady => _changesReady;
 
         /// <summary>
-        /// Direktorij izvan LimitDir (ili iznad njega) zamjenjuje se samim LimitDir.
+        /// A directory outside LimitDir (or above it) is replaced by LimitDir itself.
         /// </summary>
         public static string ClampToLimit(string directory, string limitDir)
         {
@@ -104,7 +104,7 @@ namespace CalneRaNet
                     foreach (string key in result.BaseOrder)
                     {
                         var kind = key.Length == 0 ? DirectoryReader.BaseItemKind.Placeholder : result.KindByKey[key];
-                        // S ograničenjem se ne nude pogoni, a ni ".." na samom LimitDir.
+                        // With a limit, drives are not offered, nor ".." at LimitDir itself.
                         if (!string.IsNullOrEmpty(LimitDir) && (kind == DirectoryReader.BaseItemKind.Drive ||
                             (kind == DirectoryReader.BaseItemKind.LevelUp && atLimit)))
                         {
@@ -124,7 +124,7 @@ namespace CalneRaNet
                                 items.Add(FileItem(key, result, toScan, items.Count));
                                 break;
                             default:
-                                // Prazno polje do punog reda ostaje prazno.
+                                // The empty cell that fills the row stays empty.
                                 if (string.IsNullOrEmpty(LimitDir) || items.Count > 0) items.Add(null);
                                 break;
                         }
@@ -135,7 +135,7 @@ namespace CalneRaNet
                 SortFiles(items, fileStart, query.SortKey);
                 Commit(items, fileStart, token);
                 Enqueue(PlayItemSourceChange.FullRefresh());
-                // Imena pogona čitaju se izvan ove niti; pročitano ime osvježi svoje polje.
+                // Drive names are read off this thread; a name once read refreshes its cell.
                 var drives = items.Where(i => i != null && i.IsRoot).Select(i => i.FileSystemItem.Path).ToList();
                 DriveNames.Request(drives, root =>
                 {
@@ -181,8 +181,8 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Datoteka iz cachea ako je nepromijenjena od spremanja; inače samo ime, i ide na
-        /// skeniranje (do FileScanLimit datoteka po direktoriju, 0 = sve).
+        /// The file from the cache if unchanged since it was stored; otherwise only its name, and
+        /// it goes to scanning (up to FileScanLimit files per directory, 0 = all).
         /// </summary>
         private PlayItem FileItem(string path, DirectoryReader.Result result, List<int> toScan, int index)
         {
@@ -206,7 +206,7 @@ namespace CalneRaNet
             return PlayItem.FromFile(WithDate(md, path, result));
         }
 
-        /// <summary>Datum prikaza prema postavci FireExplorerDateField.</summary>
+        /// <summary>Shown date according to the FireExplorerDateField setting.</summary>
         private FileMetaData WithDate(FileMetaData md, string path, DirectoryReader.Result result)
         {
             if (_dateField == FireExplorerDateField.Modified)
@@ -274,7 +274,7 @@ namespace CalneRaNet
 
         public bool TryGetHookContext(string itemId, out HookItemContext context)
         {
-            // Datoteke u FireExploreru nemaju hook stavke.
+            // Files in FireExplorer have no hook items.
             context = null;
             return false;
         }
@@ -294,8 +294,8 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Isto pravilo kao u knjižnici: samo tekst koji počinje s "." filtrira datoteke (po
-        /// naslovu); pogoni i direktoriji ostaju.
+        /// Same rule as the library: only text starting with "." filters the files (on the field
+        /// the sort key picks); drives and directories stay.
         /// </summary>
         public bool HandleSearchText(string text, string sortKey)
         {

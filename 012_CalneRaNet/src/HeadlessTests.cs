@@ -13,9 +13,9 @@ using NLog;
 namespace CalneRaNet
 {
     /// <summary>
-    /// --test-hook-clipboard. Kod ne sadrži ništa što bi se ovdje testiralo: nema klase koja
-    /// gradi sadržaj clipboarda za hookove, ni poziva clipboarda u programu. Test to zapisuje u
-    /// izvještaj i vraća 1, da se ne bi čitao kao prolaz.
+    /// --test-hook-clipboard. The code holds nothing to test here: no class builds the
+    /// clipboard content for hooks, and the program makes no clipboard call. The test writes
+    /// that into its report and returns 1, so it is not read as a pass.
     /// </summary>
     internal static class ClipboardBuilderTest
     {
@@ -34,12 +34,12 @@ namespace CalneRaNet
     }
 
     /// <summary>
-    /// --audition-stall-test FILE: datoteka se presluša zadani broj sekundi kroz isti lanac kao
-    /// u playeru (FfmpegStreamingDecoder, BufferedAudioFile, WeightedOverlapAddAudioFile, izlaz iz
-    /// AudioOutFactory / CFinalWaveOut), a svako čitanje izlaza iz lanca se mjeri. Zastoj je, kao
-    /// u AudioLatencyBatch, čitanje dulje od realnog trajanja pročitanog dijela, i posebno
-    /// čitanje dulje od 100 ms. Izvještaj ide u audition-stall-test-result.txt; 0 znači da je
-    /// zvuk išao i da zastoja nije bilo.
+    /// --audition-stall-test FILE: the file is auditioned for the given number of seconds through
+    /// the same chain as in the player (FfmpegStreamingDecoder, BufferedAudioFile,
+    /// WeightedOverlapAddAudioFile, output from AudioOutFactory / CFinalWaveOut), and every read
+    /// of the output from the chain is timed. A stall is, as in AudioLatencyBatch, a read longer
+    /// than the real-time length of the part read, and separately a read longer than 100 ms. The
+    /// report goes to audition-stall-test-result.txt; 0 means sound went and there was no stall.
     /// </summary>
     internal static class AuditionStallTest
     {
@@ -116,7 +116,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Propušta čitanja izlaza prema lancu preslušavanja i mjeri svako od njih.
+        /// Passes the output's reads on to the audition chain and times each of them.
         /// </summary>
         private sealed class ReadTimingAudioFile : AudioFileBase
         {

@@ -4,8 +4,8 @@ using System.Threading;
 namespace CalneRaNet
 {
     /// <summary>
-    /// Izvor stavki za PlayItemsCtrl: baza pjesama (DbPlayItemSource) ili datotečni sustav
-    /// (FileSystemPlayItemSource). Promjene se stavljaju u red i javljaju kroz ChangesReady.
+    /// Item source for PlayItemsCtrl: the song database (DbPlayItemSource) or the file system
+    /// (FileSystemPlayItemSource). Changes are queued and signalled through ChangesReady.
     /// </summary>
     internal interface IPlayItemSource
     {
@@ -34,7 +34,7 @@ namespace CalneRaNet
     }
 
     /// <summary>
-    /// Način rada programa: knjižnica pjesama iz baze ili preglednik datoteka.
+    /// Program mode: song library from the database or file browser.
     /// </summary>
     public enum ProgType
     {

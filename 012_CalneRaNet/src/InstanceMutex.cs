@@ -6,9 +6,9 @@ using System.Threading;
 namespace CalneRaNet
 {
     /// <summary>
-    /// Imenovani mutex jedne instance. Na Windowsu je to sam sistemski mutex. Mono na Linuxu
-    /// imenovani mutex dijeli samo unutar jednog procesa, pa se uz njega drži i flock na
-    /// datoteci &lt;temp&gt;/NAME.lock: jezgra ga pušta kad proces završi, kao napušteni mutex.
+    /// Named single-instance mutex. On Windows it is the system mutex itself. Mono on Linux
+    /// shares a named mutex only within one process, so a flock on the file &lt;temp&gt;/NAME.lock
+    /// is held beside it: the kernel releases it when the process ends, like an abandoned mutex.
     /// </summary>
     internal sealed class InstanceMutex
     {
@@ -32,7 +32,7 @@ namespace CalneRaNet
             }
         }
 
-        /// <summary>Kao Mutex.WaitOne; AbandonedMutexException prolazi do pozivatelja.</summary>
+        /// <summary>Like Mutex.WaitOne; AbandonedMutexException reaches the caller.</summary>
         public bool WaitOne(TimeSpan timeout, bool exitContext)
         {
             if (!_mutex.WaitOne(timeout, exitContext))

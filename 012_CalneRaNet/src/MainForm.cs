@@ -17,9 +17,9 @@ using System.Windows.Forms;
 namespace CalneRaNet
 {
     /// <summary>
-    /// Glavna forma: kategorije i spremljeni upiti (CategoriesCtrl), pjesme odabrane stavke
-    /// (PlayItemsCtrl), tipke za sortiranje i listanje, polje za "." filter i player za
-    /// preslušavanje. Postavke se čitaju iz registry.db profila, skin iz ResourceManager2020.
+    /// Main form: categories and saved queries (CategoriesCtrl), songs of the chosen item
+    /// (PlayItemsCtrl), sort and paging buttons, the "." filter box and the audition player.
+    /// Settings are read from the profile's registry.db, the skin from ResourceManager2020.
     /// </summary>
     internal class Main : Form
     {
@@ -48,7 +48,7 @@ namespace CalneRaNet
         private string _sortKey = "sort_title_az";
         private CategoriesCtrlItem _currentItem;
 
-        // Preslušavanje hooka: kontekst zadnje kliknute hook stavke i pjesma čiji je info otvoren.
+        // Hook audition: context of the last clicked hook item and the song whose info is open.
         private HookItemContext _hookPreviewContext;
         private int? _sessionSongId;
         private int _sessionHookIndex = -1;
@@ -69,7 +69,7 @@ namespace CalneRaNet
             FormClosed += Main_FormClosed;
         }
 
-        /// <summary>Trenutne opcije; ResetForm ih zamjenjuje opcijama drugog pokretanja.</summary>
+        /// <summary>Current options; ResetForm replaces them with those of a second start.</summary>
         internal Options CurrentOptions => _options;
 
         internal IPlayItemSource Source => _source;
@@ -88,7 +88,7 @@ namespace CalneRaNet
         {
             var connString = (string)Settings.Default["dbSettingsConnString"];
             _settings = new SettingsDataAccess(connString).ReadSettings();
-            // Prazan registry.db ne daje sekcije, pa se koriste prazne (zadane) vrijednosti.
+            // An empty registry.db gives no sections, so empty (default) values are used.
             _settings.Options = _settings.Options ?? new OptionsSettings();
             _settings.FileLocations = _settings.FileLocations ?? new FileLocationsSettings();
             _settings.Audio = _settings.Audio ?? new AudioSettings();
@@ -166,7 +166,7 @@ namespace CalneRaNet
             _playItemsCtrl.ResourceManager = _resourceManager;
             foreach (var kv in _buttons)
             {
-                // Tipka bez slike u skinu ostaje s tekstom.
+                // A button with no image in the skin keeps its text.
                 if (_resourceManager.LoadBitmap(out Bitmap bmp, kv.Key, "normal"))
                 {
                     kv.Value.BackgroundImage = bmp;
@@ -218,8 +218,8 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Relativna putanja iz postavki ide u direktorij profila; ukorijenjena (i "/..." na
-        /// Linuxu) ostaje kakva jest.
+        /// A relative path from the settings goes under the profile directory; a rooted one (and
+        /// "/..." on Linux) stays as it is.
         /// </summary>
         private static string SettingPath(string settingName, string path)
         {
@@ -227,7 +227,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// FireExplorer izvor: direktoriji i datoteke od početnog direktorija.
+        /// FireExplorer source: directories and files from the starting directory.
         /// </summary>
         private IPlayItemSource CreateFileSystemSource()
         {
@@ -280,7 +280,7 @@ namespace CalneRaNet
 
         private void Main_Load(object sender, EventArgs e)
         {
-            // Init treba konačnu veličinu kontrola, pa se radi tek nakon rasporeda forme.
+            // Init needs the final size of the controls, so it runs only after the form is laid out.
             _playItemsCtrl.Init();
             if (Mode == ProgType.FireExplorer)
             {
@@ -402,8 +402,8 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Ponovni klik na aktivno sortiranje okreće smjer (_az / _za), osim kad je smjer
-        /// zaključan postavkom CalneRaLockSortDirection.
+        /// Clicking the active sort again reverses its direction (_az / _za), unless the
+        /// direction is locked by the CalneRaLockSortDirection setting.
         /// </summary>
         private void ApplySort(string buttonName)
         {
@@ -440,7 +440,7 @@ namespace CalneRaNet
 
         private void Main_KeyChanged(object sender, KeyEventArgs e)
         {
-            // Dok je Ctrl pritisnut, pločice pokazuju zone za preslušavanje (start / intro / EOM).
+            // While Ctrl is held, the tiles show the audition zones (start / intro / EOM).
             _playItemsCtrl.ShowOverlay = e.Control;
         }
 
@@ -476,7 +476,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Ulazi u direktorij; iznad LimitDir se ne ide (tada ostaje na LimitDir).
+        /// Enters a directory; never above LimitDir (it then stays at LimitDir).
         /// </summary>
         private void NavigateTo(string directory)
         {
@@ -497,7 +497,7 @@ namespace CalneRaNet
         #region Drugo pokretanje i postavke
 
         /// <summary>
-        /// Primjenjuje argumente drugog pokretanja (zove se na UI niti preko pipea).
+        /// Applies the arguments of a second start (called on the UI thread via the pipe).
         /// </summary>
         public void ResetForm(Options options)
         {
@@ -516,7 +516,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Ponovo čita registry.db i .cfg datoteke profila nakon promjene u Control Panelu.
+        /// Rereads the profile's registry.db and .cfg files after a change in the Control Panel.
         /// </summary>
         public void ApplyRuntimeSettingsChanged(RuntimeSettingsChangedEvent settingsEvent)
         {
@@ -550,8 +550,8 @@ namespace CalneRaNet
         #region Preslušavanje i hookovi
 
         /// <summary>
-        /// Za hook stavku (dijete pjesme, "#H1".."#H4") daje putanju roditeljske pjesme i njen
-        /// SongID, i pamti kontekst za PlayCurrentHookPreview.
+        /// For a hook item (child of a song, "#H1".."#H4") gives the path of the parent song and
+        /// its SongID, and keeps the context for PlayCurrentHookPreview.
         /// </summary>
         public bool TryResolveHookPreviewContext(PlayItem data, out string hookPath, out int? hookSongId)
         {
@@ -571,7 +571,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Otvara "sesiju" pjesme u playeru: koja pjesma svira i koji njeni hookovi postoje.
+        /// Opens a song "session" in the player: which song plays and which of its hooks exist.
         /// </summary>
         public void BeginSongInfoSession(string musicFile, string title, string performer, int? songId, int? hookSongId, string path)
         {
@@ -608,7 +608,7 @@ namespace CalneRaNet
         }
 
         /// <summary>
-        /// Hook promijenjen hvataljkama playera: sprema se u HOOKS i lista se osvježava.
+        /// A hook changed with the player's handles: it is saved to HOOKS and the list is refreshed.
         /// </summary>
         private void Player_HookChanged(object sender, HookDefinition hook)
         {

@@ -3,15 +3,15 @@ using CommandLine;
 namespace CalneRaNet
 {
     /// <summary>
-    /// Argumenti komandne linije. Program i SingleInstanceManager čitaju ih nakon
-    /// ParseArguments; druga instanca šalje ih prvoj, koja ih ponovo parsira.
+    /// Command line arguments. Program and SingleInstanceManager read them after
+    /// ParseArguments; a second instance sends them to the first, which parses them again.
     /// </summary>
     public class Options
     {
         /// <summary>
-        /// Profil čita DataPaths izravno iz argumenata ("-profile NAME" ili "--profile NAME").
-        /// Kratko ime 'p' je tu da parser prihvati i oblik s jednom crticom: "-profile" tada
-        /// čita kao -p s ostatkom riječi, a ime profila ostaje slobodna vrijednost.
+        /// DataPaths reads the profile straight from the arguments ("-profile NAME" or "--profile NAME").
+        /// The short name 'p' is there so the parser also takes the single-dash form: it then reads
+        /// "-profile" as -p with the rest of the word, and the profile name stays a free value.
         /// </summary>
         [Option('p', "profile", HelpText = "Profil podataka (čita ga DataPaths).")]
         public string Profile { get; set; }

@@ -4,8 +4,8 @@ using System.Data;
 namespace PlanBrowser
 {
     /// <summary>
-    /// Tipizirani DataSet playliste bloka reklama: tablica Emitiranje, jedan redak po spotu ili
-    /// jingleu. Njegov XML (AdBlockIPC, ad_block.xml) čita BelveTro.
+    /// Typed DataSet of an ad block playlist: table Emitiranje, one row per spot or jingle. Its
+    /// XML (AdBlockIPC, ad_block.xml) is read by BelveTro.
     /// </summary>
     public class BlokReklama : DataSet
     {

@@ -9,15 +9,15 @@ using System.Windows.Forms;
 namespace PlanBrowser
 {
     /// <summary>
-    /// Pokretanje preglednika plana: PlanBrowser.exe [/hidden] [/runwithoutfp] [/readonly]
-    /// [/replacementaudio:PUTANJA] [/pathreplacements:DATOTEKA] [/testplan:DATOTEKA]
+    /// Start of the plan browser: PlanBrowser.exe [/hidden] [/runwithoutfp] [/readonly]
+    /// [/replacementaudio:PATH] [/pathreplacements:FILE] [/testplan:FILE]
     /// </summary>
     internal static class Program
     {
-        /// <summary>Baza plana: testni plan ili SOAP proxy iz postavki (DbProxyUrl).</summary>
+        /// <summary>Plan database: the test plan or the SOAP proxy from the settings (DbProxyUrl).</summary>
         internal static IDatabaseProxyService Database { get; set; }
 
-        /// <summary>Aktivna firma (radio stanica) čiji se plan prikazuje.</summary>
+        /// <summary>Active company (radio station) whose plan is shown.</summary>
         internal static int CompanyID { get; set; }
 
         [STAThread]
@@ -61,7 +61,7 @@ namespace PlanBrowser
             }
         }
 
-        /// <summary>Vrijednost parametra aktivne firme (master_COMPANY_PARAMETERS), "" ako ga nema.</summary>
+        /// <summary>Value of a parameter of the active company (master_COMPANY_PARAMETERS), "" if it has none.</summary>
         internal static string GetCompanyParameter(string key)
         {
             return Convert.ToString(Database.ExecuteScalar("SELECT CompanyValue FROM dbo.master_COMPANY_PARAMETERS WHERE CompanyKey=@CompanyKey AND CompanyID=@CompanyID",

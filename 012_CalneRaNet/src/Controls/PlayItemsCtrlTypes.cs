@@ -3,7 +3,7 @@ using System.Drawing;
 namespace CalneRaNet.Controls
 {
     /// <summary>
-    /// Jedno polje mreže u PlayItemsCtrl: granice, prikazani tekstovi i stanje odabira.
+    /// One grid cell in PlayItemsCtrl: bounds, shown texts and selection state.
     /// </summary>
     internal sealed class ItemSlot
     {
@@ -27,8 +27,8 @@ namespace CalneRaNet.Controls
     }
 
     /// <summary>
-    /// Raspored mreže: stupci i redovi pločica iste veličine s jednakim razmakom, centrirano
-    /// vodoravno (LeftOffset).
+    /// Grid layout: columns and rows of equal-size tiles with equal spacing, centred
+    /// horizontally (LeftOffset).
     /// </summary>
     internal sealed class GridLayout
     {
@@ -40,7 +40,7 @@ namespace CalneRaNet.Controls
         public int ItemCount { get; set; }
 
         /// <summary>
-        /// Polja idu redom po retcima: indeks 6 u mreži od 5 stupaca je drugi red, drugi stupac.
+        /// Cells run row by row: index 6 in a 5-column grid is the second row, second column.
         /// </summary>
         public Rectangle GetSlotBounds(int index)
         {
@@ -52,7 +52,7 @@ namespace CalneRaNet.Controls
         }
     }
 
-    /// <summary>Prvi i zadnji iscrtani piksel teksta, relativno prema ishodištu crtanja.</summary>
+    /// <summary>First and last drawn pixel of the text, relative to the drawing origin.</summary>
     internal struct InkExtent
     {
         public int First;

@@ -1,7 +1,7 @@
 namespace CalneRaNet.DataAccess
 {
     /// <summary>
-    /// Polje iz kojeg se čita izvođač: stupac Autor ili DisplayArtist.
+    /// Field the artist is read from: the Autor column or DisplayArtist.
     /// </summary>
     public enum ArtistField
     {
@@ -10,7 +10,7 @@ namespace CalneRaNet.DataAccess
     }
 
     /// <summary>
-    /// Vrsta atributa za spremljeni upit, iz AttrTypeID, Fixed i Multiple.
+    /// Attribute kind for a saved query, from AttrTypeID, Fixed and Multiple.
     /// </summary>
     internal enum AttributeType
     {

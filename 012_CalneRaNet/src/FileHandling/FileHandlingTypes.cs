@@ -3,7 +3,7 @@ using System;
 namespace CalneRaNet.FileHandling
 {
     /// <summary>
-    /// Koji se datum datoteke prikazuje u FireExploreru.
+    /// Which file date FireExplorer shows.
     /// </summary>
     public enum FireExplorerDateField
     {
@@ -12,7 +12,7 @@ namespace CalneRaNet.FileHandling
     }
 
     /// <summary>
-    /// Spremište metapodataka datoteka, po putanji i vremenu zadnje izmjene datoteke.
+    /// Store of file metadata, by path and the file's last modification time.
     /// </summary>
     internal interface IMetadataCache
     {

@@ -2,7 +2,7 @@ using System;
 
 namespace PlanEmitiranja.Model
 {
-    /// <summary>Plan emitiranja jednog dana (comm_PLAN_EMITIRANJA).</summary>
+    /// <summary>Broadcast plan of one day (comm_PLAN_EMITIRANJA).</summary>
     public class PlanEmitiranjaDto
     {
         public int PlanEmitiranjaID;
@@ -11,7 +11,7 @@ namespace PlanEmitiranja.Model
         public DateTime? PosljednjaIzmjena;
     }
 
-    /// <summary>Termin (comm_TERMINI); vremena su doba dana na baznom datumu.</summary>
+    /// <summary>Time slot (comm_TERMINI); times are times of day on the base date.</summary>
     public class TerminDto
     {
         public int TerminID;
@@ -20,21 +20,21 @@ namespace PlanEmitiranja.Model
         public DateTime VrijemeOd;
         public DateTime VrijemeDo;
 
-        /// <summary>Je li doba dana zadanog vremena unutar termina (od uključivo, do isključivo).</summary>
+        /// <summary>Whether the time of day of the given time lies inside the slot (from inclusive, to exclusive).</summary>
         public bool IsTimeInside(DateTime time)
         {
             return time.TimeOfDay >= VrijemeOd.TimeOfDay && time.TimeOfDay < VrijemeDo.TimeOfDay;
         }
     }
 
-    /// <summary>Stavka plana: jedno emitiranje spota u bloku (comm_GetStavkaByPlanEmitiranjaID).</summary>
+    /// <summary>Plan item: one airing of a spot in a block (comm_GetStavkaByPlanEmitiranjaID).</summary>
     public class StavkaPlanaDto
     {
         public int StavkaPlanaID;
         public DateTime Vrijeme;
         public int PodStavkaID;
         public byte Blok;
-        /// <summary>Trajanje spota u ms.</summary>
+        /// <summary>Length of the spot in ms.</summary>
         public int SpotDuration;
         public bool Emitirana;
 
@@ -44,7 +44,7 @@ namespace PlanEmitiranja.Model
         }
     }
 
-    /// <summary>Podstavka terminskog ugovora za dan i termin (comm_GetPodstavkeForPlan).</summary>
+    /// <summary>Sub-item of a slot contract for the day and slot (comm_GetPodstavkeForPlan).</summary>
     public class PodstavkaDto
     {
         public int PodStavkaID;
@@ -58,7 +58,7 @@ namespace PlanEmitiranja.Model
         public bool Fiksirani;
     }
 
-    /// <summary>Stavka terminskog ugovora (comm_GetStavkeByDatumPlana).</summary>
+    /// <summary>Item of a slot contract (comm_GetStavkeByDatumPlana).</summary>
     public class StavkaTerminskogDto
     {
         public int StavkaTerminskogID;
@@ -71,13 +71,13 @@ namespace PlanEmitiranja.Model
     {
         public int SpotID;
         public string SpotTitle;
-        /// <summary>Trajanje u ms.</summary>
+        /// <summary>Length in ms.</summary>
         public int SpotDuration;
         public string PathName;
         public int? EOM;
     }
 
-    /// <summary>Terminski ugovor (comm_GetTerminskiByDatumPlana).</summary>
+    /// <summary>Slot contract (comm_GetTerminskiByDatumPlana).</summary>
     public class TerminskiUgovorDto
     {
         public int TerminskiUgovorID;
@@ -85,7 +85,7 @@ namespace PlanEmitiranja.Model
         public int? AgencijaID;
     }
 
-    /// <summary>Partner: naručitelj ili agencija (comm_PARTNERI).</summary>
+    /// <summary>Partner: client or agency (comm_PARTNERI).</summary>
     public class PartnerDto
     {
         public int PartnerID;

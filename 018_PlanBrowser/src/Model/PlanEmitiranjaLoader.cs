@@ -8,14 +8,14 @@ using PlanBrowser;
 namespace PlanEmitiranja.Model
 {
     /// <summary>
-    /// Učitava plan emitiranja dana aktivne firme (Program.CompanyID) kroz IDatabaseProxyService.
-    /// Parametri upita idu u parovima ime/vrijednost.
+    /// Loads the day's broadcast plan of the active company (Program.CompanyID) through
+    /// IDatabaseProxyService. Query parameters go in name/value pairs.
     /// </summary>
     public class PlanEmitiranjaLoader
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
-        /// <summary>Bitovi PozicioniranjeTip kod posebnog pozicioniranja.</summary>
+        /// <summary>PozicioniranjeTip bits for special positioning.</summary>
         private const int PozPrvi = 1, PozZadnji = 2, PozJedini = 4, PozFiksno = 8;
 
         private readonly IDatabaseProxyService _db;
@@ -25,7 +25,7 @@ namespace PlanEmitiranja.Model
             _db = db;
         }
 
-        /// <summary>Model bez plana (HasPlan false) kad za dan nema plana.</summary>
+        /// <summary>Model without a plan (HasPlan false) when the day has no plan.</summary>
         public PlanEmitiranjaModel LoadPlanForDate(DateTime datum)
         {
             datum = datum.Date;

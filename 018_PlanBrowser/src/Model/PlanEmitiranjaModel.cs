@@ -4,25 +4,25 @@ using System.Linq;
 namespace PlanEmitiranja.Model
 {
     /// <summary>
-    /// Plan emitiranja jednog dana sa svim što preglednik treba: termini aktivnog cjenika, stavke
-    /// plana, podstavke, stavke terminskih ugovora, spotovi, ugovori i partneri.
+    /// Broadcast plan of one day with all the browser needs: slots of the active price list, plan
+    /// items, sub-items, slot contract items, spots, contracts and partners.
     /// </summary>
     public class PlanEmitiranjaModel
     {
-        /// <summary>Učitani plan; null kad za dan nema plana.</summary>
+        /// <summary>The loaded plan; null when the day has no plan.</summary>
         public PlanEmitiranjaDto Plan;
 
         public readonly List<TerminDto> Termini = new List<TerminDto>();
-        /// <summary>Stavke plana poredane po vremenu.</summary>
+        /// <summary>Plan items ordered by time.</summary>
         public readonly List<StavkaPlanaDto> StavkePlana = new List<StavkaPlanaDto>();
         public readonly Dictionary<int, PodstavkaDto> Podstavke = new Dictionary<int, PodstavkaDto>();
         public readonly Dictionary<int, StavkaTerminskogDto> StavkeTerminskog = new Dictionary<int, StavkaTerminskogDto>();
         public readonly Dictionary<int, SpotDto> Spotovi = new Dictionary<int, SpotDto>();
         public readonly Dictionary<int, TerminskiUgovorDto> TerminskiUgovori = new Dictionary<int, TerminskiUgovorDto>();
         public readonly Dictionary<int, PartnerDto> Partneri = new Dictionary<int, PartnerDto>();
-        /// <summary>Aktivni cjenici: CjenikID -> CompanyID.</summary>
+        /// <summary>Active price lists: CjenikID -> CompanyID.</summary>
         public readonly Dictionary<int, int> AktivniCjenici = new Dictionary<int, int>();
-        /// <summary>Cjenovni razredi po cjeniku: CjenikID -> CijenovniRazredID.</summary>
+        /// <summary>Price classes per price list: CjenikID -> CijenovniRazredID.</summary>
         public readonly List<KeyValuePair<int, int>> CjenikRazredi = new List<KeyValuePair<int, int>>();
 
         public bool HasPlan
@@ -30,7 +30,7 @@ namespace PlanEmitiranja.Model
             get { return Plan != null; }
         }
 
-        /// <summary>Termini cjenovnih razreda aktivnog cjenika firme, poredani po početku.</summary>
+        /// <summary>Slots of the price classes of the company's active price list, ordered by start.</summary>
         public List<TerminDto> GetTerminiForActiveCjenik(int companyId)
         {
             HashSet<int> razredi = new HashSet<int>(CjenikRazredi
@@ -39,7 +39,7 @@ namespace PlanEmitiranja.Model
             return Termini.Where(t => razredi.Contains(t.CijenovniRazredID)).OrderBy(t => t.VrijemeOd.TimeOfDay).ToList();
         }
 
-        /// <summary>Stavke plana termina, po bloku pa po vremenu.</summary>
+        /// <summary>Plan items of a slot, by block then by time.</summary>
         public List<StavkaPlanaDto> GetStavkePlanaForTermin(int terminId)
         {
             return StavkePlana.Where(s => TerminOf(s) == terminId).OrderBy(s => s.Blok).ThenBy(s => s.Vrijeme).ToList();
@@ -60,7 +60,7 @@ namespace PlanEmitiranja.Model
             return GetStavkePlanaForTermin(terminId).Select(s => s.Blok).Distinct().Count();
         }
 
-        /// <summary>Zbroj trajanja spotova termina u ms.</summary>
+        /// <summary>Total length of the slot's spots in ms.</summary>
         public int GetTrajanjeStavkiZaTermin(int terminId)
         {
             return GetStavkePlanaForTermin(terminId).Sum(s => s.SpotDuration);
