@@ -205,5 +205,11 @@ namespace BelveTro.ControlPanel
             long value = ((ScrollBar.Value + ScrollBar.Step - 1) / ScrollBar.Step) * ScrollBar.Step;
             ScrollBar.Value = (int)value;
         }
+
+        protected static void FillCombo(Infragistics.Win.UltraWinEditors.UltraComboEditor combo, System.Data.DataTable table, string valueColumn, string textColumn)
+        {
+            foreach (System.Data.DataRow row in table.Rows)
+                combo.Items.Add(new Infragistics.Win.ValueListItem(row[valueColumn], row[textColumn].ToString()));
+        }
     }
 }

@@ -1,11 +1,7 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
-
 namespace BelveTro.ControlPanel.Audio
 {
     /// <summary>
-    /// Stranica "Audio - Bufferi": broj i veličinu audio buffera te memoriju za učitavanje datoteka unaprijed (sekcija Audio postavki, vezana kroz dsSettings).
+    /// Stranica "Audio - Bufferi": postavlja broj i veličinu audio buffera te memoriju za učitavanje datoteka unaprijed (sekcija Audio u dsSettings).
     /// </summary>
     public class BufferiForm : PanelBaseForm
     {
@@ -55,6 +51,10 @@ namespace BelveTro.ControlPanel.Audio
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.lblBufferCount);
             this.ultraGroupBox2.Controls.Add(this.numBuffers);
             this.ultraGroupBox2.Controls.Add(this.lblOutputBufferSize);
@@ -81,6 +81,7 @@ namespace BelveTro.ControlPanel.Audio
             // 
             // numBuffers
             // 
+            this.formatPainter.SetFormatType(this.numBuffers, null);
             this.numBuffers.Location = new System.Drawing.Point(332, 24);
             this.numBuffers.Name = "numBuffers";
             this.numBuffers.Size = new System.Drawing.Size(100, 21);
@@ -144,6 +145,7 @@ namespace BelveTro.ControlPanel.Audio
             // 
             // numPreloadBuffers
             // 
+            this.formatPainter.SetFormatType(this.numPreloadBuffers, null);
             this.numPreloadBuffers.Location = new System.Drawing.Point(332, 152);
             this.numPreloadBuffers.Name = "numPreloadBuffers";
             this.numPreloadBuffers.Size = new System.Drawing.Size(100, 21);
@@ -172,17 +174,11 @@ namespace BelveTro.ControlPanel.Audio
         public override void BindControls()
         {
             this.numBuffers.DataBindings.Add("Value", this.dsSettings, "Audio.BufferCount");
-            // Ponuđene vrijednosti su iz tablice BufferSize u dsValues.
-            foreach (DataRow row in this.dsValues.BufferSize.Rows)
-                this.cmbBufferSize.Items.Add(new Infragistics.Win.ValueListItem(row["Value"], row["Text"].ToString()));
+            FillCombo(this.cmbBufferSize, this.dsValues.BufferSize, "Value", "Text");
             this.cmbBufferSize.DataBindings.Add("Value", this.dsSettings, "Audio.OutputBufferSize");
-            // Ponuđene vrijednosti su iz tablice PreloadTotalBufferSize u dsValues.
-            foreach (DataRow row in this.dsValues.PreloadTotalBufferSize.Rows)
-                this.cmbPreloadTotalBufferSize.Items.Add(new Infragistics.Win.ValueListItem(row["Value"], row["Text"].ToString()));
+            FillCombo(this.cmbPreloadTotalBufferSize, this.dsValues.PreloadTotalBufferSize, "Value", "Text");
             this.cmbPreloadTotalBufferSize.DataBindings.Add("Value", this.dsSettings, "Audio.PreloadTotalBufferSize");
-            // Ponuđene vrijednosti su iz tablice PreloadFileBufferSize u dsValues.
-            foreach (DataRow row in this.dsValues.PreloadFileBufferSize.Rows)
-                this.cmbPreloadFileBufferSize.Items.Add(new Infragistics.Win.ValueListItem(row["Value"], row["Text"].ToString()));
+            FillCombo(this.cmbPreloadFileBufferSize, this.dsValues.PreloadFileBufferSize, "Value", "Text");
             this.cmbPreloadFileBufferSize.DataBindings.Add("Value", this.dsSettings, "Audio.PreloadFileBufferSize");
             this.numPreloadBuffers.DataBindings.Add("Value", this.dsSettings, "Audio.PreloadConcurrentCount");
             this.chkCutListSupport.DataBindings.Add("Checked", this.dsSettings, "Audio.CutListSupport");

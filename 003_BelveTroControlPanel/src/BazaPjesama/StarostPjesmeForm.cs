@@ -1,7 +1,7 @@
 namespace BelveTro.ControlPanel.BazaPjesama
 {
     /// <summary>
-    /// Stranica "Baza pjesama - Starost pjesme": intervale po kojima se u History prikazu označava koliko je davno pjesma emitirana (sekcija SongHistory postavki, vezana kroz dsSettings).
+    /// Stranica "Baza pjesama - Starost pjesme": postavlja intervale po kojima se u History prikazu označava koliko je davno pjesma emitirana (sekcija SongHistory u dsSettings).
     /// </summary>
     public class StarostPjesmeForm : PanelBaseForm
     {
@@ -41,6 +41,10 @@ namespace BelveTro.ControlPanel.BazaPjesama
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.lblSongHistoryInterval0);
             this.ultraGroupBox2.Controls.Add(this.numHistoryInterval1);
             this.ultraGroupBox2.Controls.Add(this.lblSongHistoryInterval1);
@@ -62,6 +66,7 @@ namespace BelveTro.ControlPanel.BazaPjesama
             // 
             // numHistoryInterval1
             // 
+            this.formatPainter.SetFormatType(this.numHistoryInterval1, null);
             this.numHistoryInterval1.Location = new System.Drawing.Point(332, 24);
             this.numHistoryInterval1.Name = "numHistoryInterval1";
             this.numHistoryInterval1.Size = new System.Drawing.Size(100, 21);
@@ -77,6 +82,7 @@ namespace BelveTro.ControlPanel.BazaPjesama
             // 
             // numHistoryInterval2
             // 
+            this.formatPainter.SetFormatType(this.numHistoryInterval2, null);
             this.numHistoryInterval2.Location = new System.Drawing.Point(332, 56);
             this.numHistoryInterval2.Name = "numHistoryInterval2";
             this.numHistoryInterval2.Size = new System.Drawing.Size(100, 21);
@@ -92,6 +98,7 @@ namespace BelveTro.ControlPanel.BazaPjesama
             // 
             // numHistoryInterval3
             // 
+            this.formatPainter.SetFormatType(this.numHistoryInterval3, null);
             this.numHistoryInterval3.Location = new System.Drawing.Point(332, 88);
             this.numHistoryInterval3.Name = "numHistoryInterval3";
             this.numHistoryInterval3.Size = new System.Drawing.Size(100, 21);

@@ -6,7 +6,7 @@ using Infragistics.Win.UltraWinEditors;
 namespace BelveTro.ControlPanel.Datoteke
 {
     /// <summary>
-    /// Stranica baze pjesama: putanja datoteke BelveTro.db (FileLocations.BelveTroDb). Glavni
+    /// Stranica baze pjesama: postavlja putanju datoteke BelveTro.db (FileLocations.BelveTroDb). Glavni
     /// prozor je otvara i kad baza nije ispravna; StaraBaza tada kaže da je nađena stara verzija.
     /// </summary>
     public class BazaPodatakaForm : PanelBaseForm
@@ -47,6 +47,10 @@ namespace BelveTro.ControlPanel.Datoteke
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.lblBaza);
             this.ultraGroupBox2.Controls.Add(this.txtBaza);
             this.ultraGroupBox2.Controls.Add(this.btnOdaberi);
@@ -66,6 +70,7 @@ namespace BelveTro.ControlPanel.Datoteke
             // 
             // txtBaza
             // 
+            this.formatPainter.SetFormatType(this.txtBaza, null);
             this.txtBaza.Location = new System.Drawing.Point(24, 56);
             this.txtBaza.Name = "txtBaza";
             this.txtBaza.Size = new System.Drawing.Size(480, 21);
@@ -73,6 +78,7 @@ namespace BelveTro.ControlPanel.Datoteke
             // 
             // btnOdaberi
             // 
+            this.formatPainter.SetFormatType(this.btnOdaberi, "CommandButton");
             this.btnOdaberi.Location = new System.Drawing.Point(512, 55);
             this.btnOdaberi.Name = "btnOdaberi";
             this.btnOdaberi.Size = new System.Drawing.Size(88, 23);

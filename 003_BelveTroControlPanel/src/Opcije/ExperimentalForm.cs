@@ -1,7 +1,7 @@
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Experimental - Napredno miksanje": eksperimentalne mogućnosti (sekcija Options postavki, vezana kroz dsSettings).
+    /// Stranica "Experimental - Napredno miksanje": uključuje eksperimentalne mogućnosti (sekcija Options u dsSettings).
     /// </summary>
     public class ExperimentalForm : PanelBaseForm
     {
@@ -31,6 +31,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.chkAdvancedMixing);
             this.ultraGroupBox2.Location = new System.Drawing.Point(0, 36);
             this.ultraGroupBox2.Name = "ultraGroupBox2";

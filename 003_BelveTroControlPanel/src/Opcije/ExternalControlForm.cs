@@ -1,11 +1,7 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
-
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Opcije - Vanjsko upravljanje": serijski port vanjskog upravljača (sekcija Options postavki, vezana kroz dsSettings).
+    /// Stranica "Opcije - Vanjsko upravljanje": postavlja serijski port vanjskog upravljača (sekcija Options u dsSettings).
     /// </summary>
     public class ExternalControlForm : PanelBaseForm
     {
@@ -37,6 +33,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.lblControllerCOM);
             this.ultraGroupBox2.Controls.Add(this.cmbControllerCOM);
             this.ultraGroupBox2.Location = new System.Drawing.Point(0, 36);
@@ -74,9 +74,7 @@ namespace BelveTro.ControlPanel.Opcije
 
         public override void BindControls()
         {
-            // Ponuđene vrijednosti su iz tablice SerialPorts u dsValues.
-            foreach (DataRow row in this.dsValues.SerialPorts.Rows)
-                this.cmbControllerCOM.Items.Add(new Infragistics.Win.ValueListItem(row["PortName"], row["PortName"].ToString()));
+            FillCombo(this.cmbControllerCOM, this.dsValues.SerialPorts, "PortName", "PortName");
             this.cmbControllerCOM.DataBindings.Add("Value", this.dsSettings, "Options.ControllerCOM");
         }
     }

@@ -1,7 +1,7 @@
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Opcije - Slanje na FireStat": slanje statistike na FireStat (sekcija FireStatUpload postavki, vezana kroz dsSettings).
+    /// Stranica "Opcije - Slanje na FireStat": postavlja slanje statistike na FireStat (sekcija FireStatUpload u dsSettings).
     /// </summary>
     public class FireStatUploadForm : PanelBaseForm
     {
@@ -43,6 +43,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.chkEnabled);
             this.ultraGroupBox2.Controls.Add(this.lblUrl);
             this.ultraGroupBox2.Controls.Add(this.txtUrl);
@@ -73,6 +77,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // txtUrl
             // 
+            this.formatPainter.SetFormatType(this.txtUrl, null);
             this.txtUrl.Location = new System.Drawing.Point(332, 56);
             this.txtUrl.Name = "txtUrl";
             this.txtUrl.Size = new System.Drawing.Size(260, 21);
@@ -88,6 +93,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // txtApiKey
             // 
+            this.formatPainter.SetFormatType(this.txtApiKey, null);
             this.txtApiKey.Location = new System.Drawing.Point(332, 88);
             this.txtApiKey.Name = "txtApiKey";
             this.txtApiKey.Size = new System.Drawing.Size(260, 21);
@@ -103,6 +109,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // numIntervalSec
             // 
+            this.formatPainter.SetFormatType(this.numIntervalSec, null);
             this.numIntervalSec.Location = new System.Drawing.Point(332, 120);
             this.numIntervalSec.Name = "numIntervalSec";
             this.numIntervalSec.Size = new System.Drawing.Size(100, 21);

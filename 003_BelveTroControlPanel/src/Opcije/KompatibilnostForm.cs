@@ -1,7 +1,7 @@
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Opcije - Kompatibilnost": ponašanje kompatibilno sa starijim verzijama programa (sekcija Compatibility postavki, vezana kroz dsSettings).
+    /// Stranica "Opcije - Kompatibilnost": uključuje ponašanje kompatibilno sa starijim verzijama programa (sekcija Compatibility u dsSettings).
     /// </summary>
     public class KompatibilnostForm : PanelBaseForm
     {
@@ -45,6 +45,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.chkPreloadEnabled);
             this.ultraGroupBox2.Controls.Add(this.chkFindMusicFile);
             this.ultraGroupBox2.Controls.Add(this.chkJingleDurationEOM);

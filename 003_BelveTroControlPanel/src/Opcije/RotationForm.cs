@@ -1,7 +1,7 @@
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Opcije - Rotacija": rotaciju pjesama na playlisti (sekcija Rotation postavki, vezana kroz dsSettings).
+    /// Stranica "Opcije - Rotacija": postavlja rotaciju pjesama na playlisti (sekcija Rotation u dsSettings).
     /// </summary>
     public class RotationForm : PanelBaseForm
     {
@@ -43,6 +43,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.chkActive);
             this.ultraGroupBox2.Controls.Add(this.lblMinPlayitems);
             this.ultraGroupBox2.Controls.Add(this.numMinPlayitems);
@@ -73,6 +77,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // numMinPlayitems
             // 
+            this.formatPainter.SetFormatType(this.numMinPlayitems, null);
             this.numMinPlayitems.Location = new System.Drawing.Point(332, 56);
             this.numMinPlayitems.Name = "numMinPlayitems";
             this.numMinPlayitems.Size = new System.Drawing.Size(100, 21);
@@ -88,6 +93,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // numAppendPlayitems
             // 
+            this.formatPainter.SetFormatType(this.numAppendPlayitems, null);
             this.numAppendPlayitems.Location = new System.Drawing.Point(332, 88);
             this.numAppendPlayitems.Name = "numAppendPlayitems";
             this.numAppendPlayitems.Size = new System.Drawing.Size(100, 21);
@@ -103,6 +109,7 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // txtRotationServer
             // 
+            this.formatPainter.SetFormatType(this.txtRotationServer, null);
             this.txtRotationServer.Location = new System.Drawing.Point(332, 120);
             this.txtRotationServer.Name = "txtRotationServer";
             this.txtRotationServer.Size = new System.Drawing.Size(260, 21);

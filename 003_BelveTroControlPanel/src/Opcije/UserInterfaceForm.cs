@@ -1,11 +1,7 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
-
 namespace BelveTro.ControlPanel.Opcije
 {
     /// <summary>
-    /// Stranica "Opcije - Grafičko sučelje": izgled i ponašanje grafičkog sučelja (sekcija Options postavki, vezana kroz dsSettings).
+    /// Stranica "Opcije - Grafičko sučelje": postavlja izgled i ponašanje grafičkog sučelja (sekcija Options u dsSettings).
     /// </summary>
     public class UserInterfaceForm : PanelBaseForm
     {
@@ -57,6 +53,10 @@ namespace BelveTro.ControlPanel.Opcije
             // 
             // ultraGroupBox2
             // 
+            this.ultraGroupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.ultraGroupBox2.BackColorInternal = System.Drawing.Color.Transparent;
+            this.ultraGroupBox2.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
             this.ultraGroupBox2.Controls.Add(this.lblLanguage);
             this.ultraGroupBox2.Controls.Add(this.cmbLanguage);
             this.ultraGroupBox2.Controls.Add(this.lblSkin);
@@ -184,13 +184,9 @@ namespace BelveTro.ControlPanel.Opcije
 
         public override void BindControls()
         {
-            // Ponuđene vrijednosti su iz tablice Language u dsValues.
-            foreach (DataRow row in this.dsValues.Language.Rows)
-                this.cmbLanguage.Items.Add(new Infragistics.Win.ValueListItem(row["LangAbbrev"], row["TextLanguage"].ToString()));
+            FillCombo(this.cmbLanguage, this.dsValues.Language, "LangAbbrev", "TextLanguage");
             this.cmbLanguage.DataBindings.Add("Value", this.dsSettings, "Options.Language");
-            // Ponuđene vrijednosti su iz tablice Skin u dsValues.
-            foreach (DataRow row in this.dsValues.Skin.Rows)
-                this.cmbSkin.Items.Add(new Infragistics.Win.ValueListItem(row["PathSkin"], row["TextSkin"].ToString()));
+            FillCombo(this.cmbSkin, this.dsValues.Skin, "PathSkin", "TextSkin");
             this.cmbSkin.DataBindings.Add("Value", this.dsSettings, "Options.Skin");
             this.chkShowSaveButton.DataBindings.Add("Checked", this.dsSettings, "Options.ShowSaveButton");
             this.chkAutoStart.DataBindings.Add("Checked", this.dsSettings, "Options.AutoStart");
