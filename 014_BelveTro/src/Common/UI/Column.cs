@@ -5,23 +5,11 @@ namespace BelveTro.Common.UI
     /// </summary>
     public class Column
     {
-        public Column() { }
-
-        public Column(string naziv)
-        {
-            Naziv = naziv;
-        }
-
         public string Naziv { get; set; }
 
         /// <summary>
         /// Tip vrijednosti stupca (string ili DateTime određuju oblik pretrage).
         /// </summary>
         public System.Type Tip { get; set; }
-
-        public override string ToString()
-        {
-            return Naziv;
-        }
     }
 }

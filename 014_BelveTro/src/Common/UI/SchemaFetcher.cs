@@ -13,7 +13,7 @@ namespace BelveTro.Common.UI
     {
         public SchemaFetcher()
         {
-            Text = "Schema fetcher";
+            Text = "Dohvat sheme";
             BorderStyle = BorderStyle.FixedSingle;
             TextAlign = ContentAlignment.MiddleCenter;
         }
@@ -40,7 +40,7 @@ namespace BelveTro.Common.UI
             CancelButton = cmdCancel;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             ClientSize = new Size(290, 110);
-            Text = "Fetch schema";
+            Text = "Dohvat sheme";
             StartPosition = FormStartPosition.CenterParent;
         }
     }

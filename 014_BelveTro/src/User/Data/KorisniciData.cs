@@ -82,15 +82,12 @@ namespace BelveTro.User.Data
                 get { if (IsNull("UserID")) throw new StrongTypingException("UserID je DBNull.", null); return (int)this["UserID"]; }
                 set { this["UserID"] = value; }
             }
-            public bool IsUserIDNull() { return IsNull("UserID"); }
-            public void SetUserIDNull() { this["UserID"] = DBNull.Value; }
 
             public string Login
             {
                 get { if (IsNull("Login")) throw new StrongTypingException("Login je DBNull.", null); return (string)this["Login"]; }
                 set { this["Login"] = value; }
             }
-            public bool IsLoginNull() { return IsNull("Login"); }
             public void SetLoginNull() { this["Login"] = DBNull.Value; }
 
             public string Ime
@@ -98,7 +95,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Ime")) throw new StrongTypingException("Ime je DBNull.", null); return (string)this["Ime"]; }
                 set { this["Ime"] = value; }
             }
-            public bool IsImeNull() { return IsNull("Ime"); }
             public void SetImeNull() { this["Ime"] = DBNull.Value; }
 
             public string Password
@@ -114,7 +110,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Credits")) throw new StrongTypingException("Credits je DBNull.", null); return (int)this["Credits"]; }
                 set { this["Credits"] = value; }
             }
-            public bool IsCreditsNull() { return IsNull("Credits"); }
             public void SetCreditsNull() { this["Credits"] = DBNull.Value; }
 
             public bool Cookie
@@ -122,7 +117,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Cookie")) throw new StrongTypingException("Cookie je DBNull.", null); return (bool)this["Cookie"]; }
                 set { this["Cookie"] = value; }
             }
-            public bool IsCookieNull() { return IsNull("Cookie"); }
             public void SetCookieNull() { this["Cookie"] = DBNull.Value; }
 
             public int PrimaryGroupID
@@ -130,7 +124,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("PrimaryGroupID")) throw new StrongTypingException("PrimaryGroupID je DBNull.", null); return (int)this["PrimaryGroupID"]; }
                 set { this["PrimaryGroupID"] = value; }
             }
-            public bool IsPrimaryGroupIDNull() { return IsNull("PrimaryGroupID"); }
             public void SetPrimaryGroupIDNull() { this["PrimaryGroupID"] = DBNull.Value; }
 
             public string Titula
@@ -138,7 +131,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Titula")) throw new StrongTypingException("Titula je DBNull.", null); return (string)this["Titula"]; }
                 set { this["Titula"] = value; }
             }
-            public bool IsTitulaNull() { return IsNull("Titula"); }
             public void SetTitulaNull() { this["Titula"] = DBNull.Value; }
 
             public string UlicaBroj
@@ -146,7 +138,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("UlicaBroj")) throw new StrongTypingException("UlicaBroj je DBNull.", null); return (string)this["UlicaBroj"]; }
                 set { this["UlicaBroj"] = value; }
             }
-            public bool IsUlicaBrojNull() { return IsNull("UlicaBroj"); }
             public void SetUlicaBrojNull() { this["UlicaBroj"] = DBNull.Value; }
 
             public string PPMjesto
@@ -154,7 +145,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("PPMjesto")) throw new StrongTypingException("PPMjesto je DBNull.", null); return (string)this["PPMjesto"]; }
                 set { this["PPMjesto"] = value; }
             }
-            public bool IsPPMjestoNull() { return IsNull("PPMjesto"); }
             public void SetPPMjestoNull() { this["PPMjesto"] = DBNull.Value; }
 
             public string Drzava
@@ -162,7 +152,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Drzava")) throw new StrongTypingException("Drzava je DBNull.", null); return (string)this["Drzava"]; }
                 set { this["Drzava"] = value; }
             }
-            public bool IsDrzavaNull() { return IsNull("Drzava"); }
             public void SetDrzavaNull() { this["Drzava"] = DBNull.Value; }
 
             public string Telefon
@@ -170,7 +159,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Telefon")) throw new StrongTypingException("Telefon je DBNull.", null); return (string)this["Telefon"]; }
                 set { this["Telefon"] = value; }
             }
-            public bool IsTelefonNull() { return IsNull("Telefon"); }
             public void SetTelefonNull() { this["Telefon"] = DBNull.Value; }
 
             public string Mobitel
@@ -178,7 +166,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Mobitel")) throw new StrongTypingException("Mobitel je DBNull.", null); return (string)this["Mobitel"]; }
                 set { this["Mobitel"] = value; }
             }
-            public bool IsMobitelNull() { return IsNull("Mobitel"); }
             public void SetMobitelNull() { this["Mobitel"] = DBNull.Value; }
 
             public string Email
@@ -186,7 +173,6 @@ namespace BelveTro.User.Data
                 get { if (IsNull("Email")) throw new StrongTypingException("Email je DBNull.", null); return (string)this["Email"]; }
                 set { this["Email"] = value; }
             }
-            public bool IsEmailNull() { return IsNull("Email"); }
             public void SetEmailNull() { this["Email"] = DBNull.Value; }
 
             public bool ActiveAccount
@@ -195,7 +181,6 @@ namespace BelveTro.User.Data
                 set { this["ActiveAccount"] = value; }
             }
             public bool IsActiveAccountNull() { return IsNull("ActiveAccount"); }
-            public void SetActiveAccountNull() { this["ActiveAccount"] = DBNull.Value; }
 
             public UserAttribRow[] GetUserAttribRows() { return (UserAttribRow[])GetChildRows("FK_Users_UserAttrib"); }
         }
@@ -213,8 +198,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public UserAttribRow this[int index] { get { return (UserAttribRow)Rows[index]; } }
-            public UserAttribRow NewUserAttribRow() { return (UserAttribRow)NewRow(); }
-            public void AddUserAttribRow(UserAttribRow row) { Rows.Add(row); }
             public UserAttribRow FindByIDUserAttribName(int IDUser, string AttribName) { return (UserAttribRow)Rows.Find(new object[] { IDUser, AttribName }); }
             protected override DataTable CreateInstance() { return new UserAttribDataTable(); }
             protected override Type GetRowType() { return typeof(UserAttribRow); }
@@ -230,24 +213,18 @@ namespace BelveTro.User.Data
                 get { if (IsNull("IDUser")) throw new StrongTypingException("IDUser je DBNull.", null); return (int)this["IDUser"]; }
                 set { this["IDUser"] = value; }
             }
-            public bool IsIDUserNull() { return IsNull("IDUser"); }
-            public void SetIDUserNull() { this["IDUser"] = DBNull.Value; }
 
             public string AttribName
             {
                 get { if (IsNull("AttribName")) throw new StrongTypingException("AttribName je DBNull.", null); return (string)this["AttribName"]; }
                 set { this["AttribName"] = value; }
             }
-            public bool IsAttribNameNull() { return IsNull("AttribName"); }
-            public void SetAttribNameNull() { this["AttribName"] = DBNull.Value; }
 
             public string AttribValue
             {
                 get { if (IsNull("AttribValue")) throw new StrongTypingException("AttribValue je DBNull.", null); return (string)this["AttribValue"]; }
                 set { this["AttribValue"] = value; }
             }
-            public bool IsAttribValueNull() { return IsNull("AttribValue"); }
-            public void SetAttribValueNull() { this["AttribValue"] = DBNull.Value; }
         }
 
         public partial class AttributesDataTable : TypedTableBase<AttributesRow>
@@ -259,8 +236,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public AttributesRow this[int index] { get { return (AttributesRow)Rows[index]; } }
-            public AttributesRow NewAttributesRow() { return (AttributesRow)NewRow(); }
-            public void AddAttributesRow(AttributesRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new AttributesDataTable(); }
             protected override Type GetRowType() { return typeof(AttributesRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new AttributesRow(builder); }
@@ -302,24 +277,18 @@ namespace BelveTro.User.Data
                 get { if (IsNull("GroupID")) throw new StrongTypingException("GroupID je DBNull.", null); return (int)this["GroupID"]; }
                 set { this["GroupID"] = value; }
             }
-            public bool IsGroupIDNull() { return IsNull("GroupID"); }
-            public void SetGroupIDNull() { this["GroupID"] = DBNull.Value; }
 
             public string GroupName
             {
                 get { if (IsNull("GroupName")) throw new StrongTypingException("GroupName je DBNull.", null); return (string)this["GroupName"]; }
                 set { this["GroupName"] = value; }
             }
-            public bool IsGroupNameNull() { return IsNull("GroupName"); }
-            public void SetGroupNameNull() { this["GroupName"] = DBNull.Value; }
 
             public string Description
             {
                 get { if (IsNull("Description")) throw new StrongTypingException("Description je DBNull.", null); return (string)this["Description"]; }
                 set { this["Description"] = value; }
             }
-            public bool IsDescriptionNull() { return IsNull("Description"); }
-            public void SetDescriptionNull() { this["Description"] = DBNull.Value; }
         }
 
         public partial class UserKeysDataTable : TypedTableBase<UserKeysRow>
@@ -335,9 +304,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public UserKeysRow this[int index] { get { return (UserKeysRow)Rows[index]; } }
-            public UserKeysRow NewUserKeysRow() { return (UserKeysRow)NewRow(); }
-            public void AddUserKeysRow(UserKeysRow row) { Rows.Add(row); }
-            public UserKeysRow FindByKeyID(int KeyID) { return (UserKeysRow)Rows.Find(new object[] { KeyID }); }
             protected override DataTable CreateInstance() { return new UserKeysDataTable(); }
             protected override Type GetRowType() { return typeof(UserKeysRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new UserKeysRow(builder); }
@@ -352,16 +318,12 @@ namespace BelveTro.User.Data
                 get { if (IsNull("KeyID")) throw new StrongTypingException("KeyID je DBNull.", null); return (int)this["KeyID"]; }
                 set { this["KeyID"] = value; }
             }
-            public bool IsKeyIDNull() { return IsNull("KeyID"); }
-            public void SetKeyIDNull() { this["KeyID"] = DBNull.Value; }
 
             public string Name
             {
                 get { if (IsNull("Name")) throw new StrongTypingException("Name je DBNull.", null); return (string)this["Name"]; }
                 set { this["Name"] = value; }
             }
-            public bool IsNameNull() { return IsNull("Name"); }
-            public void SetNameNull() { this["Name"] = DBNull.Value; }
         }
 
         public partial class UserGroupsDataTable : TypedTableBase<UserGroupsRow>
@@ -376,8 +338,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public UserGroupsRow this[int index] { get { return (UserGroupsRow)Rows[index]; } }
-            public UserGroupsRow NewUserGroupsRow() { return (UserGroupsRow)NewRow(); }
-            public void AddUserGroupsRow(UserGroupsRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new UserGroupsDataTable(); }
             protected override Type GetRowType() { return typeof(UserGroupsRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new UserGroupsRow(builder); }
@@ -392,24 +352,18 @@ namespace BelveTro.User.Data
                 get { if (IsNull("UserID")) throw new StrongTypingException("UserID je DBNull.", null); return (int)this["UserID"]; }
                 set { this["UserID"] = value; }
             }
-            public bool IsUserIDNull() { return IsNull("UserID"); }
-            public void SetUserIDNull() { this["UserID"] = DBNull.Value; }
 
             public int GroupID
             {
                 get { if (IsNull("GroupID")) throw new StrongTypingException("GroupID je DBNull.", null); return (int)this["GroupID"]; }
                 set { this["GroupID"] = value; }
             }
-            public bool IsGroupIDNull() { return IsNull("GroupID"); }
-            public void SetGroupIDNull() { this["GroupID"] = DBNull.Value; }
 
             public int CompanyID
             {
                 get { if (IsNull("CompanyID")) throw new StrongTypingException("CompanyID je DBNull.", null); return (int)this["CompanyID"]; }
                 set { this["CompanyID"] = value; }
             }
-            public bool IsCompanyIDNull() { return IsNull("CompanyID"); }
-            public void SetCompanyIDNull() { this["CompanyID"] = DBNull.Value; }
         }
 
         public partial class UserKeyRingDataTable : TypedTableBase<UserKeyRingRow>
@@ -424,8 +378,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public UserKeyRingRow this[int index] { get { return (UserKeyRingRow)Rows[index]; } }
-            public UserKeyRingRow NewUserKeyRingRow() { return (UserKeyRingRow)NewRow(); }
-            public void AddUserKeyRingRow(UserKeyRingRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new UserKeyRingDataTable(); }
             protected override Type GetRowType() { return typeof(UserKeyRingRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new UserKeyRingRow(builder); }
@@ -440,24 +392,18 @@ namespace BelveTro.User.Data
                 get { if (IsNull("UserID")) throw new StrongTypingException("UserID je DBNull.", null); return (int)this["UserID"]; }
                 set { this["UserID"] = value; }
             }
-            public bool IsUserIDNull() { return IsNull("UserID"); }
-            public void SetUserIDNull() { this["UserID"] = DBNull.Value; }
 
             public int KeyID
             {
                 get { if (IsNull("KeyID")) throw new StrongTypingException("KeyID je DBNull.", null); return (int)this["KeyID"]; }
                 set { this["KeyID"] = value; }
             }
-            public bool IsKeyIDNull() { return IsNull("KeyID"); }
-            public void SetKeyIDNull() { this["KeyID"] = DBNull.Value; }
 
             public int CompanyID
             {
                 get { if (IsNull("CompanyID")) throw new StrongTypingException("CompanyID je DBNull.", null); return (int)this["CompanyID"]; }
                 set { this["CompanyID"] = value; }
             }
-            public bool IsCompanyIDNull() { return IsNull("CompanyID"); }
-            public void SetCompanyIDNull() { this["CompanyID"] = DBNull.Value; }
         }
 
         public partial class DenyKeyRingDataTable : TypedTableBase<DenyKeyRingRow>
@@ -472,8 +418,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public DenyKeyRingRow this[int index] { get { return (DenyKeyRingRow)Rows[index]; } }
-            public DenyKeyRingRow NewDenyKeyRingRow() { return (DenyKeyRingRow)NewRow(); }
-            public void AddDenyKeyRingRow(DenyKeyRingRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new DenyKeyRingDataTable(); }
             protected override Type GetRowType() { return typeof(DenyKeyRingRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DenyKeyRingRow(builder); }
@@ -488,24 +432,18 @@ namespace BelveTro.User.Data
                 get { if (IsNull("UserID")) throw new StrongTypingException("UserID je DBNull.", null); return (int)this["UserID"]; }
                 set { this["UserID"] = value; }
             }
-            public bool IsUserIDNull() { return IsNull("UserID"); }
-            public void SetUserIDNull() { this["UserID"] = DBNull.Value; }
 
             public int KeyID
             {
                 get { if (IsNull("KeyID")) throw new StrongTypingException("KeyID je DBNull.", null); return (int)this["KeyID"]; }
                 set { this["KeyID"] = value; }
             }
-            public bool IsKeyIDNull() { return IsNull("KeyID"); }
-            public void SetKeyIDNull() { this["KeyID"] = DBNull.Value; }
 
             public int CompanyID
             {
                 get { if (IsNull("CompanyID")) throw new StrongTypingException("CompanyID je DBNull.", null); return (int)this["CompanyID"]; }
                 set { this["CompanyID"] = value; }
             }
-            public bool IsCompanyIDNull() { return IsNull("CompanyID"); }
-            public void SetCompanyIDNull() { this["CompanyID"] = DBNull.Value; }
         }
 
         public partial class GroupKeyDataTable : TypedTableBase<GroupKeyRow>
@@ -519,8 +457,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public GroupKeyRow this[int index] { get { return (GroupKeyRow)Rows[index]; } }
-            public GroupKeyRow NewGroupKeyRow() { return (GroupKeyRow)NewRow(); }
-            public void AddGroupKeyRow(GroupKeyRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new GroupKeyDataTable(); }
             protected override Type GetRowType() { return typeof(GroupKeyRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new GroupKeyRow(builder); }
@@ -535,16 +471,12 @@ namespace BelveTro.User.Data
                 get { if (IsNull("GroupID")) throw new StrongTypingException("GroupID je DBNull.", null); return (int)this["GroupID"]; }
                 set { this["GroupID"] = value; }
             }
-            public bool IsGroupIDNull() { return IsNull("GroupID"); }
-            public void SetGroupIDNull() { this["GroupID"] = DBNull.Value; }
 
             public int KeyID
             {
                 get { if (IsNull("KeyID")) throw new StrongTypingException("KeyID je DBNull.", null); return (int)this["KeyID"]; }
                 set { this["KeyID"] = value; }
             }
-            public bool IsKeyIDNull() { return IsNull("KeyID"); }
-            public void SetKeyIDNull() { this["KeyID"] = DBNull.Value; }
         }
 
         public partial class CompanyDataTable : TypedTableBase<CompanyRow>
@@ -556,8 +488,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public CompanyRow this[int index] { get { return (CompanyRow)Rows[index]; } }
-            public CompanyRow NewCompanyRow() { return (CompanyRow)NewRow(); }
-            public void AddCompanyRow(CompanyRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new CompanyDataTable(); }
             protected override Type GetRowType() { return typeof(CompanyRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CompanyRow(builder); }
@@ -577,8 +507,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public EntitetiRow this[int index] { get { return (EntitetiRow)Rows[index]; } }
-            public EntitetiRow NewEntitetiRow() { return (EntitetiRow)NewRow(); }
-            public void AddEntitetiRow(EntitetiRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new EntitetiDataTable(); }
             protected override Type GetRowType() { return typeof(EntitetiRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new EntitetiRow(builder); }
@@ -598,8 +526,6 @@ namespace BelveTro.User.Data
 
             public int Count { get { return Rows.Count; } }
             public VrsteIzvjestajiRow this[int index] { get { return (VrsteIzvjestajiRow)Rows[index]; } }
-            public VrsteIzvjestajiRow NewVrsteIzvjestajiRow() { return (VrsteIzvjestajiRow)NewRow(); }
-            public void AddVrsteIzvjestajiRow(VrsteIzvjestajiRow row) { Rows.Add(row); }
             protected override DataTable CreateInstance() { return new VrsteIzvjestajiDataTable(); }
             protected override Type GetRowType() { return typeof(VrsteIzvjestajiRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new VrsteIzvjestajiRow(builder); }
