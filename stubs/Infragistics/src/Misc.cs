@@ -11,6 +11,36 @@ namespace Infragistics.Win.Misc
     public enum GroupBoxHeaderPosition { Default, TopInsideBorder, TopOnBorder, TopOutsideBorder, TopCenter, BottomInsideBorder, BottomOnBorder, BottomOutsideBorder, LeftInsideBorder, LeftOnBorder, LeftOutsideBorder, RightInsideBorder, RightOnBorder, RightOutsideBorder }
     public enum GroupBoxViewStyle { Default, Standard, XP, Office2003, VisualStudio2005, Office2007 }
 
+    /// <summary>
+    /// The picture Appearance.Image names, from the ImageList kept here, as UltraLabel and UltraButton show it
+    /// (again when Appearance.Image or the list is changed later).
+    /// </summary>
+    internal class AppearanceImage
+    {
+        object _shownSource;
+        ImageList _shownList;
+
+        public ImageList ImageList { get; set; }
+
+        public void Sync(Appearance appearance, Size imageSize, Action<Image> show)
+        {
+            if (Equals(appearance.Image, _shownSource) && ReferenceEquals(ImageList, _shownList)) return;
+            _shownSource = appearance.Image;
+            _shownList = ImageList;
+            Image img = appearance.GetImage(ImageList);
+            if (img != null && !imageSize.IsEmpty && img.Size != imageSize) img = new Bitmap(img, imageSize);
+            show(img);
+        }
+
+        /// <summary>Takes over colours and shows the picture afresh.</summary>
+        public void Apply(Control control, Appearance appearance, Size imageSize, Action<Image> show)
+        {
+            appearance.ApplyColors(control);
+            _shownSource = null; _shownList = null;
+            Sync(appearance, imageSize, show);
+        }
+    }
+
     public class UltraLabel : Label, ISupportInitialize
     {
         Appearance _appearance = new Appearance();
@@ -23,13 +53,13 @@ namespace Infragistics.Win.Misc
             set { _appearance = value ?? new Appearance(); ApplyAppearance(); }
         }
 
-        ImageList _imageList;
+        readonly AppearanceImage _image = new AppearanceImage();
 
         /// <summary>The pictures Appearance.Image may name by index or key (kept apart: setting Label/Button.Image clears the base ImageList).</summary>
         public new ImageList ImageList
         {
-            get { return _imageList; }
-            set { _imageList = value; ApplyAppearance(); }
+            get { return _image.ImageList; }
+            set { _image.ImageList = value; ApplyAppearance(); }
         }
 
         public Size ImageSize { get; set; } = Size.Empty;
@@ -47,26 +77,12 @@ namespace Infragistics.Win.Misc
         public bool UseAppStyling { get; set; }
         public bool WrapText { get; set; } = true;
 
-        object _shownSource;
-        ImageList _shownList;
-
-        /// <summary>Shows the picture Appearance.Image names (again when it is changed later).</summary>
-        void SyncImage()
-        {
-            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(_imageList, _shownList)) return;
-            _shownSource = _appearance.Image;
-            _shownList = _imageList;
-            Image img = _appearance.GetImage(_imageList);
-            if (img != null && !ImageSize.IsEmpty && img.Size != ImageSize) img = new Bitmap(img, ImageSize);
-            Image = img;
-        }
+        void SyncImage() { _image.Sync(_appearance, ImageSize, img => Image = img); }
 
         /// <summary>Takes over colours, picture and alignment.</summary>
         public void ApplyAppearance()
         {
-            _appearance.ApplyColors(this);
-            _shownSource = null; _shownList = null;
-            SyncImage();
+            _image.Apply(this, _appearance, ImageSize, img => Image = img);
             ImageAlign = Appearance.ToContentAlignment(_appearance.ImageHAlign, _appearance.ImageVAlign, ContentAlignment.MiddleCenter);
             TextAlign = Appearance.ToContentAlignment(_appearance.TextHAlign, _appearance.TextVAlign, ContentAlignment.TopLeft);
             Invalidate();
@@ -108,33 +124,20 @@ namespace Infragistics.Win.Misc
         public bool UseAppStyling { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
 
-        ImageList _imageList;
+        readonly AppearanceImage _image = new AppearanceImage();
 
         /// <summary>The pictures Appearance.Image may name by index or key (kept apart: setting Label/Button.Image clears the base ImageList).</summary>
         public new ImageList ImageList
         {
-            get { return _imageList; }
-            set { _imageList = value; ApplyAppearance(); }
+            get { return _image.ImageList; }
+            set { _image.ImageList = value; ApplyAppearance(); }
         }
 
-        object _shownSource;
-        ImageList _shownList;
-
-        void SyncImage()
-        {
-            if (Equals(_appearance.Image, _shownSource) && ReferenceEquals(_imageList, _shownList)) return;
-            _shownSource = _appearance.Image;
-            _shownList = _imageList;
-            Image img = _appearance.GetImage(_imageList);
-            if (img != null && !ImageSize.IsEmpty && img.Size != ImageSize) img = new Bitmap(img, ImageSize);
-            Image = img;
-        }
+        void SyncImage() { _image.Sync(_appearance, ImageSize, img => Image = img); }
 
         public void ApplyAppearance()
         {
-            _appearance.ApplyColors(this);
-            _shownSource = null; _shownList = null;
-            SyncImage();
+            _image.Apply(this, _appearance, ImageSize, img => Image = img);
             ImageAlign = Appearance.ToContentAlignment(_appearance.ImageHAlign, _appearance.ImageVAlign, ContentAlignment.MiddleCenter);
             if (Image != null && string.IsNullOrEmpty(Text) == false && _appearance.ImageHAlign == HAlign.Default)
                 TextImageRelation = TextImageRelation.ImageBeforeText;
