@@ -12,24 +12,24 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
-    public enum AllowAddNew { Default, No, Yes, TemplateOnBottom, TemplateOnTop, FixedAddRowOnTop, FixedAddRowOnBottom, TemplateOnTopWithTabRepeat }
-    public enum CellClickAction { Default, Edit, RowSelect, CellSelect, EditAndSelectText }
-    public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
-    public enum HeaderClickAction { Default, Select, SortSingle, SortMulti, ExternalSortSingle, ExternalSortMulti }
-    public enum RowSizing { Default, Fixed, Free, Sychronized, AutoFixed, AutoFree }
-    public enum SelectType { Default, None, Single, Extended, SingleAutoDrag, ExtendedAutoDrag }
+    public enum AutoFitStyle { None, ResizeAllColumns }
+    public enum AllowAddNew { Default, No, Yes }
+    public enum CellClickAction { Default, Edit, RowSelect }
+    public enum ColumnAutoSizeMode { Default, None, AllRowsInBand }
+    public enum HeaderClickAction { Default, Select, SortMulti }
+    public enum RowSizing { Default, Fixed, Free }
+    public enum SelectType { Default, None, Single, Extended }
     public enum ScrollStyle { Default, Deferred, Immediate }
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
-    public enum TabNavigation { NextCell, NextControl, NextControlOnLastCell }
-    public enum ViewStyle { SingleBand, MultiBand }
-    public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+    public enum TabNavigation { NextCell, NextControl }
+    public enum ViewStyle { SingleBand }
+    public enum ViewStyleBand { Vertical, Horizontal }
     public enum UltraComboStyle { DropDown, DropDownList }
-    public enum InvalidValueBehavior { Default, RetainValueAndFocus, RevertValue, RevertValueAndRetainFocus }
+    public enum InvalidValueBehavior { Default, RevertValue }
     public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
-    public enum UpdateMode { OnRowChange, OnCellChange, OnUpdate, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus, OnRowChangeOrInvalidate }
-    public enum ColumnStyle { Default, Edit, EditButton, CheckBox, TriStateCheckBox, DropDown, DropDownList, DropDownValidate, Button, DropDownCalendar, Date, Integer, Double, Image, URL, FormattedText, Color }
-    public enum SortIndicator { Default, None, Ascending, Descending, Disabled }
+    public enum UpdateMode { OnRowChange, OnUpdate, OnCellChangeOrLostFocus }
+    public enum ColumnStyle { Default, Edit, CheckBox, DropDown, DropDownList, DropDownValidate, Button, Date, Integer, Double, Image, URL, FormattedText, Color }
+    public enum SortIndicator { Default, None, Ascending, Disabled }
     public enum DefaultableInteger { Default }
 
     public class CellEventArgs : EventArgs
@@ -116,7 +116,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation CellActivation { get; set; }
     }
 
-    public enum HeaderStyle { Default, Standard, XPThemed, WindowsXPCommand, WindowsVista }
+    public enum HeaderStyle { Default, Standard }
 
     /// <summary>One column of a band: bound to a property of the list items or holding its own values.</summary>
     public class UltraGridColumn

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-    public enum GroupBoxBorderStyle { Default, None, Rectangle3D, RectangleInset, RectangleSolid, RectangleBorderSolid, RectangleRaised, Rounded2, Rounded4, Rounded7, Rounded2Square, Rounded4Square, Rounded7Square, RoundedSolid, HeaderDoubleSolid, HeaderSolid }
-    public enum GroupBoxHeaderPosition { Default, TopInsideBorder, TopOnBorder, TopOutsideBorder, TopCenter, BottomInsideBorder, BottomOnBorder, BottomOutsideBorder, LeftInsideBorder, LeftOnBorder, LeftOutsideBorder, RightInsideBorder, RightOnBorder, RightOutsideBorder }
-    public enum GroupBoxViewStyle { Default, Standard, XP, Office2003, VisualStudio2005, Office2007 }
+    public enum GroupBoxBorderStyle { Default, None, RectangleBorderSolid, Rounded2, Rounded4, Rounded7, Rounded7Square, RoundedSolid }
+    public enum GroupBoxHeaderPosition { Default, TopOutsideBorder, TopCenter }
+    public enum GroupBoxViewStyle { Default, Standard, XP, Office2003, Office2007 }
 
     /// <summary>
     /// The picture Appearance.Image names, from the ImageList kept here, as UltraLabel and UltraButton show it
