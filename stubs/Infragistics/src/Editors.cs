@@ -13,8 +13,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 namespace Infragistics.Win.UltraWinEditors
 {
-    public enum NumericType { Integer, Double }
-
     /// <summary>A button at the edge of an editor; clicking it raises the editor's EditorButtonClick.</summary>
     public class EditorButton
     {
@@ -72,11 +70,9 @@ namespace Infragistics.Win.UltraWinEditors
         public UltraTextEditor()
         {
             ButtonsRight = new EditorButtonsCollection(this, b => OnEditorButtonClick(new EditorButtonEventArgs(b, null)));
-            ButtonsLeft = new EditorButtonsCollection(this, b => OnEditorButtonClick(new EditorButtonEventArgs(b, null)));
         }
 
         public EditorButtonsCollection ButtonsRight { get; }
-        public EditorButtonsCollection ButtonsLeft { get; }
         public event EditorButtonEventHandler EditorButtonClick;
         public event EventHandler ValueChanged;
 
@@ -90,7 +86,6 @@ namespace Infragistics.Win.UltraWinEditors
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
         public UIElementBorderStyle BorderStyleInner { get; set; }
         public ShowInkButton ShowInkButton { get; set; }
-        public bool AlwaysInEditMode { get; set; }
 
         /// <summary>The editor's value: its text.</summary>
         public object Value { get { return Text; } set { Text = value == null ? "" : value.ToString(); } }
@@ -119,7 +114,6 @@ namespace Infragistics.Win.UltraWinEditors
 
         public bool UseAppStyling { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
-        public EmbeddableElementDisplayStyle GlyphStyle { get; set; }
 
         /// <summary>Raised before a click changes the check state; cancelling keeps it.</summary>
         public event ToggleEditorBase.BeforeCheckStateChangedHandler BeforeCheckStateChanged;
@@ -128,8 +122,7 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (BeforeCheckStateChanged != null && AutoCheck)
             {
-                CheckState next = CheckState == CheckState.Unchecked ? CheckState.Checked : CheckState.Unchecked;
-                var args = new BeforeCheckStateChangedEventArgs(CheckState, next);
+                var args = new BeforeCheckStateChangedEventArgs();
                 BeforeCheckStateChanged(this, args);
                 if (args.Cancel)
                 {
@@ -203,19 +196,13 @@ namespace Infragistics.Win.UltraWinEditors
 
         protected override Control Inner { get { return _num; } }
 
-        public NumericType NumericType
-        {
-            get { return _num.DecimalPlaces == 0 ? NumericType.Integer : NumericType.Double; }
-            set { _num.DecimalPlaces = value == NumericType.Integer ? 0 : Math.Max(_num.DecimalPlaces, 2); }
-        }
-
         /// <summary>The number: an int for an integer editor, else a double.</summary>
         [Bindable(true)]
         public object Value
         {
             get
             {
-                if (NumericType == NumericType.Integer) return (int)_num.Value;
+                if (_num.DecimalPlaces == 0) return (int)_num.Value;
                 return (double)_num.Value;
             }
             set

@@ -23,14 +23,11 @@ namespace Infragistics.Win.UltraWinGrid
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
     public enum TabNavigation { NextCell, NextControl }
     public enum ViewStyle { SingleBand }
-    public enum ViewStyleBand { Vertical, Horizontal }
     public enum UltraComboStyle { DropDown, DropDownList }
     public enum InvalidValueBehavior { Default, RevertValue }
     public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
     public enum UpdateMode { OnRowChange, OnUpdate, OnCellChangeOrLostFocus }
     public enum ColumnStyle { Default, Edit, CheckBox, DropDown, DropDownList, DropDownValidate, Button, Date, Integer, Double, Image, URL, FormattedText, Color }
-    public enum SortIndicator { Default, None, Ascending, Disabled }
-    public enum DefaultableInteger { Default }
 
     public class CellEventArgs : EventArgs
     {
@@ -46,20 +43,6 @@ namespace Infragistics.Win.UltraWinGrid
     }
     public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
 
-    public class InitializeLayoutEventArgs : EventArgs
-    {
-        public InitializeLayoutEventArgs(UltraGridLayout layout) { Layout = layout; }
-        public UltraGridLayout Layout { get; }
-    }
-    public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
-
-    public class RowSelectedEventArgs : EventArgs
-    {
-        public RowSelectedEventArgs(UltraGridRow row) { Row = row; }
-        public UltraGridRow Row { get; }
-    }
-    public delegate void RowSelectedEventHandler(object sender, RowSelectedEventArgs e);
-
     public class ColumnHeader
     {
         string _caption;
@@ -68,7 +51,6 @@ namespace Infragistics.Win.UltraWinGrid
         public int VisiblePosition { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public bool Enabled { get; set; } = true;
-        public string ToolTipText { get; set; }
     }
 
     public class CardSettings
@@ -82,11 +64,6 @@ namespace Infragistics.Win.UltraWinGrid
         public AllowAddNew AllowAddNew { get; set; }
         public DefaultableBoolean AllowDelete { get; set; }
         public DefaultableBoolean AllowUpdate { get; set; }
-        public DefaultableBoolean AllowColMoving { get; set; }
-        public DefaultableBoolean AllowColSizing { get; set; }
-        public DefaultableBoolean AllowColSwapping { get; set; }
-        public DefaultableBoolean AllowGroupBy { get; set; }
-        public DefaultableBoolean AllowRowFiltering { get; set; }
         public DefaultableBoolean RowSelectors { get; set; }
         public CellClickAction CellClickAction { get; set; }
         public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
@@ -99,24 +76,10 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance CellAppearance { get; set; } = new Appearance();
         public Appearance RowAppearance { get; set; } = new Appearance();
         public Appearance HeaderAppearance { get; set; } = new Appearance();
-        public Appearance SelectedRowAppearance { get; set; } = new Appearance();
-        public Appearance ActiveRowAppearance { get; set; } = new Appearance();
-        public Appearance ActiveCellAppearance { get; set; } = new Appearance();
-        public Appearance RowSelectorAppearance { get; set; } = new Appearance();
-        public Appearance RowAlternateAppearance { get; set; } = new Appearance();
-        public Appearance CardAreaAppearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
-        public UIElementBorderStyle BorderStyleHeader { get; set; }
-        public int CellPadding { get; set; }
-        public int CellSpacing { get; set; }
-        public int DefaultRowHeight { get; set; }
-        public int MinRowHeight { get; set; }
-        public HeaderStyle HeaderStyle { get; set; }
         public Activation CellActivation { get; set; }
     }
-
-    public enum HeaderStyle { Default, Standard }
 
     /// <summary>One column of a band: bound to a property of the list items or holding its own values.</summary>
     public class UltraGridColumn
@@ -139,13 +102,11 @@ namespace Infragistics.Win.UltraWinGrid
         public int Index { get { return Band == null ? -1 : Band.Columns.IndexOf(this); } }
         internal PropertyDescriptor Property;
         internal bool Unbound;
-        public bool IsBound { get { return Property != null; } }
         public bool Hidden { get { return _hidden; } set { _hidden = value; Changed(); } }
         public int Width { get { return _width; } set { _width = value; Changed(); } }
         public ColumnStyle Style { get; set; }
         public Activation CellActivation { get; set; }
         public CellClickAction CellClickAction { get; set; }
-        public ValueList ValueList { get; set; }
         /// <summary>Control that edits the cells: an UltraCombo gives the values to pick from.</summary>
         public Control EditorControl { get; set; }
         public InvalidValueBehavior InvalidValueBehavior { get; set; }
@@ -155,7 +116,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get
             {
-                if (ValueList != null) return ValueList;
                 if (EditorControl is UltraCombo combo) return combo.ToValueList();
                 return null;
             }
@@ -166,15 +126,9 @@ namespace Infragistics.Win.UltraWinGrid
         public string MaskInput { get; set; }
         public object DefaultCellValue { get; set; }
         public Appearance CellAppearance { get; set; } = new Appearance();
-        public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public SortIndicator SortIndicator { get; set; }
         public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
-        public DefaultableBoolean AllowRowFiltering { get; set; }
-        public int MinWidth { get; set; }
         public int MaxWidth { get; set; }
-        public bool LockedWidth { get; set; }
-        public CellMultiLine CellMultiLine { get; set; }
         public object Tag { get; set; }
 
         internal void Changed() { Band?.Layout?.Owner?.LayoutChanged(); }
@@ -184,8 +138,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return Style == ColumnStyle.CheckBox || (Style == ColumnStyle.Default && DataType == typeof(bool)); }
         }
     }
-
-    public enum CellMultiLine { Default, False, True }
 
     public class ColumnsCollection : IEnumerable<UltraGridColumn>, IEnumerable
     {
@@ -225,8 +177,6 @@ namespace Infragistics.Win.UltraWinGrid
             c.Changed();
         }
         public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) { c.Band = _band; _cols.Add(c); } _band.Layout?.Owner?.LayoutChanged(); }
-        public void Remove(UltraGridColumn c) { _cols.Remove(c); c.Changed(); }
-        public void Clear() { _cols.Clear(); }
         public IEnumerator<UltraGridColumn> GetEnumerator() { return _cols.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return _cols.GetEnumerator(); }
     }
@@ -247,8 +197,6 @@ namespace Infragistics.Win.UltraWinGrid
         bool _colHeadersVisible = true;
         public bool UseRowLayout { get; set; }
         public bool Hidden { get; set; }
-        public bool CardView { get; set; }
-        public ViewStyleBand ViewStyle { get; set; }
 
         /// <summary>Columns in the order they show (Header.VisiblePosition), hidden ones left out.</summary>
         internal List<UltraGridColumn> VisibleColumns()
@@ -290,23 +238,15 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public AppearancesCollection Appearances { get; } = new AppearancesCollection();
         public Appearance Appearance { get; set; } = new Appearance();
-        public Appearance CaptionAppearance { get; set; } = new Appearance();
-        public Appearance GroupByBox_Appearance { get; set; } = new Appearance();
         public AutoFitStyle AutoFitStyle { get { return _fit; } set { _fit = value; Owner?.LayoutChanged(); } }
         AutoFitStyle _fit;
         public bool AutoFitColumns { get { return AutoFitStyle == AutoFitStyle.ResizeAllColumns; } set { AutoFitStyle = value ? AutoFitStyle.ResizeAllColumns : AutoFitStyle.None; } }
         public UIElementBorderStyle BorderStyle { get; set; }
-        public UIElementBorderStyle BorderStyleCaption { get; set; }
         public int MaxRowScrollRegions { get; set; }
-        public int MaxColScrollRegions { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public ScrollBounds ScrollBounds { get; set; }
         public TabNavigation TabNavigation { get; set; }
         public ViewStyle ViewStyle { get; set; }
-        public ViewStyleBand ViewStyleBand { get; set; }
-        public int InterBandSpacing { get; set; }
-        public DefaultableBoolean RowConnectorStyle { get; set; }
-        public object GroupByBox { get; } = new object();
     }
 
     /// <summary>What UltraGrid and UltraCombo share with their data core.</summary>
@@ -363,7 +303,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridCell this[string key] { get { return this[_row.Band.Columns[key]]; } }
         public UltraGridCell this[int index] { get { return this[_row.Band.Columns[index]]; } }
         public int Count { get { return _row.Band.Columns.Count; } }
-        public bool Exists(string key) { return _row.Band.Columns.Exists(key); }
         public IEnumerator<UltraGridCell> GetEnumerator() { foreach (var c in _row.Band.Columns) yield return this[c]; }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -383,14 +322,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         public object ListObject { get; internal set; }
         public int Index { get; internal set; }
-        public int ListIndex { get { return Index; } }
         public UltraGridBand Band { get { return Data.Band; } }
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
         public bool Hidden { get; set; }
         public object Tag { get; set; }
-        public bool IsDataRow { get { return true; } }
-        public bool IsActiveRow { get { return Data.Owner is UltraGrid g && g.ActiveRow == this; } }
 
         public bool Selected
         {
@@ -624,35 +560,23 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridLayout DisplayLayout { get; }
         public RowsCollection Rows { get { return _data.Rows; } }
         public Selected Selected { get; } = new Selected();
-        public string Text2 { get; set; }
         public bool UseAppStyling { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
         public UpdateMode UpdateMode { get; set; }
 
         public event CellEventHandler CellChange;
         public event CellEventHandler AfterCellUpdate;
-        public event CellEventHandler ClickCellButton;
         public event AfterSelectChangeEventHandler AfterSelectChange;
-        public event InitializeLayoutEventHandler InitializeLayout;
-        public event EventHandler AfterRowActivate;
 
         object _dataSource;
         string _dataMember = "";
         public object DataSource { get { return _dataSource; } set { _dataSource = value; Rebind(); } }
         public string DataMember { get { return _dataMember; } set { _dataMember = value ?? ""; Rebind(); } }
 
-        public void SetDataBinding(object dataSource, string dataMember)
-        {
-            _dataSource = dataSource;
-            _dataMember = dataMember ?? "";
-            Rebind();
-        }
-
         void Rebind()
         {
             if (_initializing) return;
             _data.Bind(_dataSource, _dataMember);
-            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             LayoutChanged();
         }
 
@@ -670,7 +594,6 @@ namespace Infragistics.Win.UltraWinGrid
                     catch (InvalidOperationException) { }
                     finally { _syncing = false; }
                 }
-                AfterRowActivate?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -695,8 +618,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (_view.IsCurrentCellInEditMode) _view.EndEdit();
         }
-
-        public void PerformAction(object action) { }
 
         void IGridOwner.LayoutChanged() { LayoutChanged(); }
         internal void LayoutChanged()
@@ -834,7 +755,6 @@ namespace Infragistics.Win.UltraWinGrid
             if (cc != null && cc.RowIndex >= 0 && cc.RowIndex < Rows.Count && _activeRow != Rows[cc.RowIndex])
             {
                 _activeRow = Rows[cc.RowIndex];
-                AfterRowActivate?.Invoke(this, EventArgs.Empty);
             }
             AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs(typeof(UltraGridRow)));
         }
@@ -863,7 +783,6 @@ namespace Infragistics.Win.UltraWinGrid
             _combo.SelectedIndexChanged += delegate
             {
                 if (_filling) return;
-                RowSelected?.Invoke(this, new RowSelectedEventArgs(SelectedRow));
                 OnValueChanged(EventArgs.Empty);
             };
             _combo.KeyDown += (s, e) => OnKeyDown(e);
@@ -876,8 +795,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridLayout DisplayLayout { get; }
         public RowsCollection Rows { get { return _data.Rows; } }
         public event EventHandler ValueChanged;
-        public event RowSelectedEventHandler RowSelected;
-        public event InitializeLayoutEventHandler InitializeLayout;
 
         public Appearance Appearance
         {
@@ -907,13 +824,11 @@ namespace Infragistics.Win.UltraWinGrid
         public string DisplayMember { get { return _displayMember; } set { _displayMember = value ?? ""; Refill(); } }
         public string ValueMember { get { return _valueMember; } set { _valueMember = value ?? ""; } }
 
-        public void SetDataBinding(object dataSource, string dataMember) { _dataSource = dataSource; _dataMember = dataMember ?? ""; Rebind(); }
 
         void Rebind()
         {
             if (_initializing) return;
             _data.Bind(_dataSource, _dataMember);
-            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
         }
 
         UltraGridColumn ColumnOf(string member)

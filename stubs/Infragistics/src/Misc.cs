@@ -75,7 +75,6 @@ namespace Infragistics.Win.Misc
         public UIElementBorderStyle BorderStyleInner { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
         public bool UseAppStyling { get; set; }
-        public bool WrapText { get; set; } = true;
 
         void SyncImage() { _image.Sync(_appearance, ImageSize, img => Image = img); }
 
@@ -119,7 +118,6 @@ namespace Infragistics.Win.Misc
         public bool HotTracking { get; set; }
         public bool AcceptsFocus { get; set; } = true;
         public bool ShowFocusRect { get; set; } = true;
-        public bool ShowOutline { get; set; } = true;
         public DefaultableBoolean UseFlatMode { get; set; }
         public bool UseAppStyling { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
