@@ -56,7 +56,6 @@ namespace Infragistics.Win.UltraWinGrid
     public class CardSettings
     {
         public bool AutoFit { get; set; }
-        public int Width { get; set; }
     }
 
     public class UltraGridOverride
@@ -72,13 +71,11 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCell { get; set; }
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get; set; }
-        public InvalidValueBehavior InvalidValueBehavior { get; set; }
         public Appearance CellAppearance { get; set; } = new Appearance();
         public Appearance RowAppearance { get; set; } = new Appearance();
         public Appearance HeaderAppearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
-        public Activation CellActivation { get; set; }
     }
 
     /// <summary>One column of a band: bound to a property of the list items or holding its own values.</summary>
@@ -106,12 +103,11 @@ namespace Infragistics.Win.UltraWinGrid
         public int Width { get { return _width; } set { _width = value; Changed(); } }
         public ColumnStyle Style { get; set; }
         public Activation CellActivation { get; set; }
-        public CellClickAction CellClickAction { get; set; }
         /// <summary>Control that edits the cells: an UltraCombo gives the values to pick from.</summary>
         public Control EditorControl { get; set; }
         public InvalidValueBehavior InvalidValueBehavior { get; set; }
 
-        /// <summary>The list whose texts the cells show: ValueList, else the rows of an UltraCombo editor.</summary>
+        /// <summary>The list whose texts the cells show: the rows of an UltraCombo editor.</summary>
         internal ValueList EffectiveValueList
         {
             get
@@ -122,13 +118,8 @@ namespace Infragistics.Win.UltraWinGrid
         }
         public Type DataType { get { return Property?.PropertyType ?? _dataType ?? typeof(object); } set { _dataType = value; } }
         Type _dataType;
-        public string Format { get; set; }
-        public string MaskInput { get; set; }
         public object DefaultCellValue { get; set; }
         public Appearance CellAppearance { get; set; } = new Appearance();
-        public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
-        public int MaxWidth { get; set; }
         public object Tag { get; set; }
 
         internal void Changed() { Band?.Layout?.Owner?.LayoutChanged(); }
@@ -160,14 +151,6 @@ namespace Infragistics.Win.UltraWinGrid
         public int IndexOf(UltraGridColumn c) { return _cols.IndexOf(c); }
         public int IndexOf(string key) { return _cols.FindIndex(x => string.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase)); }
 
-        public UltraGridColumn Add(string key) { return Add(key, key); }
-        public UltraGridColumn Add(string key, string caption)
-        {
-            var c = new UltraGridColumn(key, _cols.Count);
-            c.Header.Caption = caption;
-            Add(c);
-            return c;
-        }
         internal void Add(UltraGridColumn c)
         {
             c.Band = _band;
@@ -196,7 +179,6 @@ namespace Infragistics.Win.UltraWinGrid
         public bool ColHeadersVisible { get { return _colHeadersVisible; } set { _colHeadersVisible = value; Layout?.Owner?.LayoutChanged(); } }
         bool _colHeadersVisible = true;
         public bool UseRowLayout { get; set; }
-        public bool Hidden { get; set; }
 
         /// <summary>Columns in the order they show (Header.VisiblePosition), hidden ones left out.</summary>
         internal List<UltraGridColumn> VisibleColumns()
@@ -264,9 +246,6 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridCell(UltraGridRow row, UltraGridColumn column) { Row = row; Column = column; }
         public UltraGridRow Row { get; }
         public UltraGridColumn Column { get; }
-        public Appearance Appearance { get; set; } = new Appearance();
-        public Activation Activation { get; set; }
-        public object Tag { get; set; }
 
         public object Value
         {
@@ -325,8 +304,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridBand Band { get { return Data.Band; } }
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
-        public bool Hidden { get; set; }
-        public object Tag { get; set; }
 
         public bool Selected
         {
@@ -356,10 +333,8 @@ namespace Infragistics.Win.UltraWinGrid
         internal readonly List<UltraGridRow> Items = new List<UltraGridRow>();
         public int Count { get { return Items.Count; } }
         public UltraGridRow this[int index] { get { return Items[index]; } }
-        public int IndexOf(UltraGridRow r) { return Items.IndexOf(r); }
         public IEnumerator<UltraGridRow> GetEnumerator() { return Items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return Items.GetEnumerator(); }
-        public UltraGridRow[] All { get { return Items.ToArray(); } }
     }
 
     public class SelectedRowsCollection : List<UltraGridRow> { }
@@ -722,11 +697,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (e.RowIndex < 0 || e.RowIndex >= Rows.Count || e.ColumnIndex >= _shown.Count) return;
             var row = Rows[e.RowIndex];
-            var cellApp = row.Cells[_shown[e.ColumnIndex]].Appearance;
-            Color back = !cellApp.BackColor.IsEmpty ? cellApp.BackColor : row.Appearance.BackColor;
-            Color fore = !cellApp.ForeColor.IsEmpty ? cellApp.ForeColor : row.Appearance.ForeColor;
-            if (!back.IsEmpty) e.CellStyle.BackColor = back;
-            if (!fore.IsEmpty) e.CellStyle.ForeColor = fore;
+            if (!row.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = row.Appearance.BackColor;
+            if (!row.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = row.Appearance.ForeColor;
         }
 
         void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
