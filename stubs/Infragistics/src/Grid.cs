@@ -12,25 +12,22 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
-    public enum AllowAddNew { Default, No, Yes, TemplateOnBottom, TemplateOnTop, FixedAddRowOnTop, FixedAddRowOnBottom, TemplateOnTopWithTabRepeat }
-    public enum CellClickAction { Default, Edit, RowSelect, CellSelect, EditAndSelectText }
-    public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
-    public enum HeaderClickAction { Default, Select, SortSingle, SortMulti, ExternalSortSingle, ExternalSortMulti }
-    public enum RowSizing { Default, Fixed, Free, Sychronized, AutoFixed, AutoFree }
-    public enum SelectType { Default, None, Single, Extended, SingleAutoDrag, ExtendedAutoDrag }
+    public enum AutoFitStyle { None, ResizeAllColumns }
+    public enum AllowAddNew { Default, No, Yes }
+    public enum CellClickAction { Default, Edit, RowSelect }
+    public enum ColumnAutoSizeMode { Default, None, AllRowsInBand }
+    public enum HeaderClickAction { Default, Select, SortMulti }
+    public enum RowSizing { Default, Fixed, Free }
+    public enum SelectType { Default, None, Single, Extended }
     public enum ScrollStyle { Default, Deferred, Immediate }
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
-    public enum TabNavigation { NextCell, NextControl, NextControlOnLastCell }
-    public enum ViewStyle { SingleBand, MultiBand }
-    public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+    public enum TabNavigation { NextCell, NextControl }
+    public enum ViewStyle { SingleBand }
     public enum UltraComboStyle { DropDown, DropDownList }
-    public enum InvalidValueBehavior { Default, RetainValueAndFocus, RevertValue, RevertValueAndRetainFocus }
+    public enum InvalidValueBehavior { Default, RevertValue }
     public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
-    public enum UpdateMode { OnRowChange, OnCellChange, OnUpdate, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus, OnRowChangeOrInvalidate }
-    public enum ColumnStyle { Default, Edit, EditButton, CheckBox, TriStateCheckBox, DropDown, DropDownList, DropDownValidate, Button, DropDownCalendar, Date, Integer, Double, Image, URL, FormattedText, Color }
-    public enum SortIndicator { Default, None, Ascending, Descending, Disabled }
-    public enum DefaultableInteger { Default }
+    public enum UpdateMode { OnRowChange, OnUpdate, OnCellChangeOrLostFocus }
+    public enum ColumnStyle { Default, Edit, CheckBox, DropDown, DropDownList, DropDownValidate, Button, Date, Integer, Double, Image, URL, FormattedText, Color }
 
     public class CellEventArgs : EventArgs
     {
@@ -46,20 +43,6 @@ namespace Infragistics.Win.UltraWinGrid
     }
     public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
 
-    public class InitializeLayoutEventArgs : EventArgs
-    {
-        public InitializeLayoutEventArgs(UltraGridLayout layout) { Layout = layout; }
-        public UltraGridLayout Layout { get; }
-    }
-    public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
-
-    public class RowSelectedEventArgs : EventArgs
-    {
-        public RowSelectedEventArgs(UltraGridRow row) { Row = row; }
-        public UltraGridRow Row { get; }
-    }
-    public delegate void RowSelectedEventHandler(object sender, RowSelectedEventArgs e);
-
     public class ColumnHeader
     {
         string _caption;
@@ -68,13 +51,11 @@ namespace Infragistics.Win.UltraWinGrid
         public int VisiblePosition { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public bool Enabled { get; set; } = true;
-        public string ToolTipText { get; set; }
     }
 
     public class CardSettings
     {
         public bool AutoFit { get; set; }
-        public int Width { get; set; }
     }
 
     public class UltraGridOverride
@@ -82,11 +63,6 @@ namespace Infragistics.Win.UltraWinGrid
         public AllowAddNew AllowAddNew { get; set; }
         public DefaultableBoolean AllowDelete { get; set; }
         public DefaultableBoolean AllowUpdate { get; set; }
-        public DefaultableBoolean AllowColMoving { get; set; }
-        public DefaultableBoolean AllowColSizing { get; set; }
-        public DefaultableBoolean AllowColSwapping { get; set; }
-        public DefaultableBoolean AllowGroupBy { get; set; }
-        public DefaultableBoolean AllowRowFiltering { get; set; }
         public DefaultableBoolean RowSelectors { get; set; }
         public CellClickAction CellClickAction { get; set; }
         public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
@@ -95,28 +71,12 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCell { get; set; }
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get; set; }
-        public InvalidValueBehavior InvalidValueBehavior { get; set; }
         public Appearance CellAppearance { get; set; } = new Appearance();
         public Appearance RowAppearance { get; set; } = new Appearance();
         public Appearance HeaderAppearance { get; set; } = new Appearance();
-        public Appearance SelectedRowAppearance { get; set; } = new Appearance();
-        public Appearance ActiveRowAppearance { get; set; } = new Appearance();
-        public Appearance ActiveCellAppearance { get; set; } = new Appearance();
-        public Appearance RowSelectorAppearance { get; set; } = new Appearance();
-        public Appearance RowAlternateAppearance { get; set; } = new Appearance();
-        public Appearance CardAreaAppearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
-        public UIElementBorderStyle BorderStyleHeader { get; set; }
-        public int CellPadding { get; set; }
-        public int CellSpacing { get; set; }
-        public int DefaultRowHeight { get; set; }
-        public int MinRowHeight { get; set; }
-        public HeaderStyle HeaderStyle { get; set; }
-        public Activation CellActivation { get; set; }
     }
-
-    public enum HeaderStyle { Default, Standard, XPThemed, WindowsXPCommand, WindowsVista }
 
     /// <summary>One column of a band: bound to a property of the list items or holding its own values.</summary>
     public class UltraGridColumn
@@ -139,42 +99,27 @@ namespace Infragistics.Win.UltraWinGrid
         public int Index { get { return Band == null ? -1 : Band.Columns.IndexOf(this); } }
         internal PropertyDescriptor Property;
         internal bool Unbound;
-        public bool IsBound { get { return Property != null; } }
         public bool Hidden { get { return _hidden; } set { _hidden = value; Changed(); } }
         public int Width { get { return _width; } set { _width = value; Changed(); } }
         public ColumnStyle Style { get; set; }
         public Activation CellActivation { get; set; }
-        public CellClickAction CellClickAction { get; set; }
-        public ValueList ValueList { get; set; }
         /// <summary>Control that edits the cells: an UltraCombo gives the values to pick from.</summary>
         public Control EditorControl { get; set; }
         public InvalidValueBehavior InvalidValueBehavior { get; set; }
 
-        /// <summary>The list whose texts the cells show: ValueList, else the rows of an UltraCombo editor.</summary>
+        /// <summary>The list whose texts the cells show: the rows of an UltraCombo editor.</summary>
         internal ValueList EffectiveValueList
         {
             get
             {
-                if (ValueList != null) return ValueList;
                 if (EditorControl is UltraCombo combo) return combo.ToValueList();
                 return null;
             }
         }
         public Type DataType { get { return Property?.PropertyType ?? _dataType ?? typeof(object); } set { _dataType = value; } }
         Type _dataType;
-        public string Format { get; set; }
-        public string MaskInput { get; set; }
         public object DefaultCellValue { get; set; }
         public Appearance CellAppearance { get; set; } = new Appearance();
-        public ColumnAutoSizeMode AutoSizeMode { get; set; }
-        public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public SortIndicator SortIndicator { get; set; }
-        public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
-        public DefaultableBoolean AllowRowFiltering { get; set; }
-        public int MinWidth { get; set; }
-        public int MaxWidth { get; set; }
-        public bool LockedWidth { get; set; }
-        public CellMultiLine CellMultiLine { get; set; }
         public object Tag { get; set; }
 
         internal void Changed() { Band?.Layout?.Owner?.LayoutChanged(); }
@@ -184,8 +129,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return Style == ColumnStyle.CheckBox || (Style == ColumnStyle.Default && DataType == typeof(bool)); }
         }
     }
-
-    public enum CellMultiLine { Default, False, True }
 
     public class ColumnsCollection : IEnumerable<UltraGridColumn>, IEnumerable
     {
@@ -208,14 +151,6 @@ namespace Infragistics.Win.UltraWinGrid
         public int IndexOf(UltraGridColumn c) { return _cols.IndexOf(c); }
         public int IndexOf(string key) { return _cols.FindIndex(x => string.Equals(x.Key, key, StringComparison.OrdinalIgnoreCase)); }
 
-        public UltraGridColumn Add(string key) { return Add(key, key); }
-        public UltraGridColumn Add(string key, string caption)
-        {
-            var c = new UltraGridColumn(key, _cols.Count);
-            c.Header.Caption = caption;
-            Add(c);
-            return c;
-        }
         internal void Add(UltraGridColumn c)
         {
             c.Band = _band;
@@ -225,8 +160,6 @@ namespace Infragistics.Win.UltraWinGrid
             c.Changed();
         }
         public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) { c.Band = _band; _cols.Add(c); } _band.Layout?.Owner?.LayoutChanged(); }
-        public void Remove(UltraGridColumn c) { _cols.Remove(c); c.Changed(); }
-        public void Clear() { _cols.Clear(); }
         public IEnumerator<UltraGridColumn> GetEnumerator() { return _cols.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return _cols.GetEnumerator(); }
     }
@@ -246,9 +179,6 @@ namespace Infragistics.Win.UltraWinGrid
         public bool ColHeadersVisible { get { return _colHeadersVisible; } set { _colHeadersVisible = value; Layout?.Owner?.LayoutChanged(); } }
         bool _colHeadersVisible = true;
         public bool UseRowLayout { get; set; }
-        public bool Hidden { get; set; }
-        public bool CardView { get; set; }
-        public ViewStyleBand ViewStyle { get; set; }
 
         /// <summary>Columns in the order they show (Header.VisiblePosition), hidden ones left out.</summary>
         internal List<UltraGridColumn> VisibleColumns()
@@ -290,23 +220,15 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public AppearancesCollection Appearances { get; } = new AppearancesCollection();
         public Appearance Appearance { get; set; } = new Appearance();
-        public Appearance CaptionAppearance { get; set; } = new Appearance();
-        public Appearance GroupByBox_Appearance { get; set; } = new Appearance();
         public AutoFitStyle AutoFitStyle { get { return _fit; } set { _fit = value; Owner?.LayoutChanged(); } }
         AutoFitStyle _fit;
         public bool AutoFitColumns { get { return AutoFitStyle == AutoFitStyle.ResizeAllColumns; } set { AutoFitStyle = value ? AutoFitStyle.ResizeAllColumns : AutoFitStyle.None; } }
         public UIElementBorderStyle BorderStyle { get; set; }
-        public UIElementBorderStyle BorderStyleCaption { get; set; }
         public int MaxRowScrollRegions { get; set; }
-        public int MaxColScrollRegions { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public ScrollBounds ScrollBounds { get; set; }
         public TabNavigation TabNavigation { get; set; }
         public ViewStyle ViewStyle { get; set; }
-        public ViewStyleBand ViewStyleBand { get; set; }
-        public int InterBandSpacing { get; set; }
-        public DefaultableBoolean RowConnectorStyle { get; set; }
-        public object GroupByBox { get; } = new object();
     }
 
     /// <summary>What UltraGrid and UltraCombo share with their data core.</summary>
@@ -324,9 +246,6 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridCell(UltraGridRow row, UltraGridColumn column) { Row = row; Column = column; }
         public UltraGridRow Row { get; }
         public UltraGridColumn Column { get; }
-        public Appearance Appearance { get; set; } = new Appearance();
-        public Activation Activation { get; set; }
-        public object Tag { get; set; }
 
         public object Value
         {
@@ -363,7 +282,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridCell this[string key] { get { return this[_row.Band.Columns[key]]; } }
         public UltraGridCell this[int index] { get { return this[_row.Band.Columns[index]]; } }
         public int Count { get { return _row.Band.Columns.Count; } }
-        public bool Exists(string key) { return _row.Band.Columns.Exists(key); }
         public IEnumerator<UltraGridCell> GetEnumerator() { foreach (var c in _row.Band.Columns) yield return this[c]; }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -383,14 +301,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         public object ListObject { get; internal set; }
         public int Index { get; internal set; }
-        public int ListIndex { get { return Index; } }
         public UltraGridBand Band { get { return Data.Band; } }
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
-        public bool Hidden { get; set; }
-        public object Tag { get; set; }
-        public bool IsDataRow { get { return true; } }
-        public bool IsActiveRow { get { return Data.Owner is UltraGrid g && g.ActiveRow == this; } }
 
         public bool Selected
         {
@@ -420,10 +333,8 @@ namespace Infragistics.Win.UltraWinGrid
         internal readonly List<UltraGridRow> Items = new List<UltraGridRow>();
         public int Count { get { return Items.Count; } }
         public UltraGridRow this[int index] { get { return Items[index]; } }
-        public int IndexOf(UltraGridRow r) { return Items.IndexOf(r); }
         public IEnumerator<UltraGridRow> GetEnumerator() { return Items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return Items.GetEnumerator(); }
-        public UltraGridRow[] All { get { return Items.ToArray(); } }
     }
 
     public class SelectedRowsCollection : List<UltraGridRow> { }
@@ -624,35 +535,23 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridLayout DisplayLayout { get; }
         public RowsCollection Rows { get { return _data.Rows; } }
         public Selected Selected { get; } = new Selected();
-        public string Text2 { get; set; }
         public bool UseAppStyling { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
         public UpdateMode UpdateMode { get; set; }
 
         public event CellEventHandler CellChange;
         public event CellEventHandler AfterCellUpdate;
-        public event CellEventHandler ClickCellButton;
         public event AfterSelectChangeEventHandler AfterSelectChange;
-        public event InitializeLayoutEventHandler InitializeLayout;
-        public event EventHandler AfterRowActivate;
 
         object _dataSource;
         string _dataMember = "";
         public object DataSource { get { return _dataSource; } set { _dataSource = value; Rebind(); } }
         public string DataMember { get { return _dataMember; } set { _dataMember = value ?? ""; Rebind(); } }
 
-        public void SetDataBinding(object dataSource, string dataMember)
-        {
-            _dataSource = dataSource;
-            _dataMember = dataMember ?? "";
-            Rebind();
-        }
-
         void Rebind()
         {
             if (_initializing) return;
             _data.Bind(_dataSource, _dataMember);
-            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             LayoutChanged();
         }
 
@@ -670,7 +569,6 @@ namespace Infragistics.Win.UltraWinGrid
                     catch (InvalidOperationException) { }
                     finally { _syncing = false; }
                 }
-                AfterRowActivate?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -695,8 +593,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (_view.IsCurrentCellInEditMode) _view.EndEdit();
         }
-
-        public void PerformAction(object action) { }
 
         void IGridOwner.LayoutChanged() { LayoutChanged(); }
         internal void LayoutChanged()
@@ -801,11 +697,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (e.RowIndex < 0 || e.RowIndex >= Rows.Count || e.ColumnIndex >= _shown.Count) return;
             var row = Rows[e.RowIndex];
-            var cellApp = row.Cells[_shown[e.ColumnIndex]].Appearance;
-            Color back = !cellApp.BackColor.IsEmpty ? cellApp.BackColor : row.Appearance.BackColor;
-            Color fore = !cellApp.ForeColor.IsEmpty ? cellApp.ForeColor : row.Appearance.ForeColor;
-            if (!back.IsEmpty) e.CellStyle.BackColor = back;
-            if (!fore.IsEmpty) e.CellStyle.ForeColor = fore;
+            if (!row.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = row.Appearance.BackColor;
+            if (!row.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = row.Appearance.ForeColor;
         }
 
         void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
@@ -834,7 +727,6 @@ namespace Infragistics.Win.UltraWinGrid
             if (cc != null && cc.RowIndex >= 0 && cc.RowIndex < Rows.Count && _activeRow != Rows[cc.RowIndex])
             {
                 _activeRow = Rows[cc.RowIndex];
-                AfterRowActivate?.Invoke(this, EventArgs.Empty);
             }
             AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs(typeof(UltraGridRow)));
         }
@@ -863,7 +755,6 @@ namespace Infragistics.Win.UltraWinGrid
             _combo.SelectedIndexChanged += delegate
             {
                 if (_filling) return;
-                RowSelected?.Invoke(this, new RowSelectedEventArgs(SelectedRow));
                 OnValueChanged(EventArgs.Empty);
             };
             _combo.KeyDown += (s, e) => OnKeyDown(e);
@@ -876,8 +767,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridLayout DisplayLayout { get; }
         public RowsCollection Rows { get { return _data.Rows; } }
         public event EventHandler ValueChanged;
-        public event RowSelectedEventHandler RowSelected;
-        public event InitializeLayoutEventHandler InitializeLayout;
 
         public Appearance Appearance
         {
@@ -907,13 +796,11 @@ namespace Infragistics.Win.UltraWinGrid
         public string DisplayMember { get { return _displayMember; } set { _displayMember = value ?? ""; Refill(); } }
         public string ValueMember { get { return _valueMember; } set { _valueMember = value ?? ""; } }
 
-        public void SetDataBinding(object dataSource, string dataMember) { _dataSource = dataSource; _dataMember = dataMember ?? ""; Rebind(); }
 
         void Rebind()
         {
             if (_initializing) return;
             _data.Bind(_dataSource, _dataMember);
-            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
         }
 
         UltraGridColumn ColumnOf(string member)
