@@ -22,15 +22,6 @@ namespace Backend.Tests.AudioEngine
             public void SoundDone(uint device, int channel) { Interlocked.Increment(ref Count); Done.Set(); }
         }
 
-        private static short[] Decode(string path)
-        {
-            var f = new FfmpegDecodedFile();
-            f.Open(path);
-            byte[] d = TestAudio.ReadAll(f);
-            f.Close();
-            return TestAudio.ToShorts(d, d.Length);
-        }
-
         /// <summary>Samples of the one WAV the winmm stand-in wrote into dir.</summary>
         private static short[] PlayedWav(string dir)
         {
@@ -73,7 +64,7 @@ namespace Backend.Tests.AudioEngine
                     Assert.Equal(1, report.Count);
                     Assert.False(file.IsOpened);
 
-                    short[] decoded = Decode(_a.Mp3);
+                    short[] decoded = TestAudio.Decode(_a.Mp3);
                     short[] played = PlayedWav(outDir.Path);
                     // The fade started at about 0.4 s plus the queued buffers; in stereo it steps once
                     // per channel, so it takes 0.5 s.

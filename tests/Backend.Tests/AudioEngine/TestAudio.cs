@@ -45,6 +45,16 @@ namespace Backend.Tests.AudioEngine
             return s;
         }
 
+        /// <summary>Writes a stereo 440 Hz WAV of amplitude 8000: silentMs of silence, then toneMs of tone.</summary>
+        public static string WriteTone(string path, int toneMs, int silentMs = 0)
+        {
+            short[] tone = Sine(Rate * toneMs / 1000, 2, 440, 440, 8000);
+            var data = new byte[Rate * silentMs / 1000 * 4 + tone.Length * 2];
+            Buffer.BlockCopy(tone, 0, data, data.Length - tone.Length * 2, tone.Length * 2);
+            WaveFileWriter.WriteToWave(path, data, Rate, 2);
+            return path;
+        }
+
         public static byte[] ToBytes(short[] s)
         {
             var b = new byte[s.Length * 2];
@@ -69,6 +79,15 @@ namespace Backend.Tests.AudioEngine
                     ms.Write(buf, 0, n);
                 return ms.ToArray();
             }
+        }
+
+        public static short[] Decode(string path)
+        {
+            var f = new FfmpegDecodedFile();
+            f.Open(path);
+            byte[] d = ReadAll(f);
+            f.Close();
+            return ToShorts(d, d.Length);
         }
 
         /// <summary>RMS of one channel of interleaved samples.</summary>

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using AudioEngineNet;
+using Backend.Tests.AudioEngine;
 using CalneRaNet;
 using CalneRaNet.Controls;
 using CalneRaNet.DataAccess;
@@ -20,24 +20,6 @@ namespace Backend.Tests.CalneRa
 {
     public class CalneRaPreListenTests
     {
-        private const int Rate = 44100;
-
-        /// <summary>Stereo 16-bit WAV: silence, then a tone.</summary>
-        private static string SilenceThenTone(TempDir dir, int silentMs, int toneMs)
-        {
-            int silent = Rate * silentMs / 1000, frames = silent + Rate * toneMs / 1000;
-            var data = new byte[frames * 4];
-            for (int i = silent; i < frames; i++)
-            {
-                short v = (short)(8000 * Math.Sin(2 * Math.PI * 440 * i / Rate));
-                BitConverter.GetBytes(v).CopyTo(data, i * 4);
-                BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
-            }
-            string path = dir.File("pjesma.wav");
-            WaveFileWriter.WriteToWave(path, data, Rate, 2);
-            return path;
-        }
-
         private static Main ShowCategory(int songsExpected)
         {
             var main = new Main(new Options());
@@ -45,30 +27,8 @@ namespace Backend.Tests.CalneRa
             Ui.Click(main.Categories.Controls.OfType<Button>().First());
             Ui.WaitFor(() => main.Source.HasAnyItemAtOrAfter(songsExpected - 1));
             main.PlayItems.DisplayItems();
+            main.PlayItems.ShowOverlay = true;
             return main;
-        }
-
-        /// <summary>A click on a tile's zone (0 start, 1 intro, 2 EOM) with the zones shown.</summary>
-        private static void ClickZone(PlayItemsCtrl ctrl, int slot, int zone)
-        {
-            ctrl.ShowOverlay = true;
-            var slots = (ItemSlot[])typeof(PlayItemsCtrl).GetField("_slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl);
-            Rectangle(slots[slot].Bounds, zone, out int x, out int y);
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(ctrl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-        }
-
-        private static void Rectangle(System.Drawing.Rectangle b, int zone, out int x, out int y)
-        {
-            x = b.X + b.Width * zone / 3 + b.Width / 6;
-            y = b.Y + b.Height / 2;
-        }
-
-        private static double Rms(short[] samples, int from, int count)
-        {
-            double sum = 0;
-            for (int i = from; i < from + count; i++) sum += (double)samples[i] * samples[i];
-            return Math.Sqrt(sum / count);
         }
 
         [Fact]
@@ -77,14 +37,14 @@ namespace Backend.Tests.CalneRa
             using (var profile = new CalneRaProfile())
             using (var outDir = new TempDir())
             {
-                string wav = SilenceThenTone(profile.Dir, 3000, 2000);
+                string wav = TestAudio.WriteTone(profile.Dir.File("pjesma.wav"), 2000, 3000);
                 profile.Song(1, "Pjesma", "Ana", 1, 5, wav, start: 0, intro: 3);
                 Environment.SetEnvironmentVariable("WINMM_OUT_DIR", outDir.Path);
                 try
                 {
                     using (var main = ShowCategory(1))
                     {
-                        ClickZone(main.PlayItems, 0, 1);
+                        Ui.ClickSlot(main.PlayItems, 0, 1);
                         Ui.WaitFor(() => main.Player.IsPlaying);
                         Thread.Sleep(700);
                         main.Player.Stop();
@@ -94,13 +54,10 @@ namespace Backend.Tests.CalneRa
                 {
                     Environment.SetEnvironmentVariable("WINMM_OUT_DIR", null);
                 }
-                string played = Directory.GetFiles(outDir.Path, "*.wav").Single();
-                byte[] bytes = File.ReadAllBytes(played);
-                var samples = new short[(bytes.Length - 44) / 2];
-                Buffer.BlockCopy(bytes, 44, samples, 0, samples.Length * 2);
+                short[] samples = TestAudio.Decode(Directory.GetFiles(outDir.Path, "*.wav").Single());
                 // Played from 0 s the first 3 s would be silence; from the intro the tone starts at once.
-                Assert.True(samples.Length > Rate / 2);
-                Assert.True(Rms(samples, 2 * 2205, 2 * 4410) > 2000);
+                Assert.True(samples.Length > TestAudio.Rate / 2);
+                Assert.True(TestAudio.Rms(samples, 2, 0, 2205, 6615) > 2000);
             }
         }
 
@@ -109,14 +66,14 @@ namespace Backend.Tests.CalneRa
         {
             using (var profile = new CalneRaProfile())
             {
-                string wav = SilenceThenTone(profile.Dir, 0, 3000);
+                string wav = TestAudio.WriteTone(profile.Dir.File("pjesma.wav"), 3000);
                 profile.Song(1, "Pjesma", "Ana", 1, 3, wav);
                 var dal = new DataAccessLayer("Data Source=" + profile.BelveTroDb + ";Version=3", ArtistField.Autor);
                 dal.SaveHooksForSong(1, new List<HookData> { new HookData { SongID = 1, HookIndex = 0, CueInMs = 500, FadeInMs = 1000, EOMMs = 1500, CueOutMs = 2500 } });
                 using (var main = ShowCategory(2))
                 {
                     Assert.Equal("Pjesma [H1]", main.Source.GetItem(1).Title);
-                    ClickZone(main.PlayItems, 1, 0);
+                    Ui.ClickSlot(main.PlayItems, 1, 0);
                     Ui.WaitFor(() => main.Player.IsPlaying);
                     Assert.Equal(500, main.Player.Hook.CueInMs);
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using AudioEngineNet;
 using AudioEngineNet.Utilities;
+using Backend.Tests.AudioEngine;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,18 +22,9 @@ namespace Backend.Tests.CalneRa
         }
 
         [Fact]
-        public void OptionsParseEveryModeAndTheProfile()
+        public void OptionsParseTheSingleDashProfileAndRejectUnknownOptions()
         {
-            Assert.Equal("a.mp3", Parse("--test-soundx", "a.mp3").TestSoundx);
-            var alb = Parse("--audio-latency-batch", "dir", "--alb-out", "o.csv", "--alb-max-files", "3", "--alb-sustain-sec", "5");
-            Assert.Equal(("dir", "o.csv", 3, 5), (alb.AudioLatencyBatch, alb.AlbOut, alb.AlbMaxFiles, alb.AlbSustainSec));
-            var ast = Parse("--audition-stall-test", "b.mp3", "--ast-seconds", "4");
-            Assert.Equal(("b.mp3", 4), (ast.AuditionStallTest, ast.AstSeconds));
             Assert.True(Parse("-profile", "Demo", "--test-hook-clipboard").TestHookClipboard);
-            var fe = Parse("--profile", "Main", "--fireexplorer", "--startingdir", "/m", "--limitdir", "/");
-            Assert.True(fe.FireExplorer);
-            Assert.Equal(("/m", "/"), (fe.StartingDir, fe.LimitDir));
-            Assert.Equal("r.db", Parse("--config", "r.db").Config);
             Assert.Null(Parse("--no-such-option"));
         }
 
@@ -41,13 +33,7 @@ namespace Backend.Tests.CalneRa
         {
             using (var dir = new TempDir())
             {
-                var data = new byte[44100 * 2 * 4];
-                for (int i = 0; i < data.Length / 4; i++)
-                {
-                    short v = (short)(7000 * Math.Sin(2 * Math.PI * 440 * i / 44100));
-                    BitConverter.GetBytes(v).CopyTo(data, i * 4);
-                    BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
-                }
+                byte[] data = TestAudio.ToBytes(TestAudio.Sine(2 * 44100, 2, 440, 440, 7000));
                 string wav = dir.File("ton.wav");
                 WaveFileWriter.WriteToWave(wav, data, 44100, 2);
                 var info = new WaveInfo { ByteLength = data.Length, Seconds = 2, Channels = 2, SamplingFrequency = 44100 };

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using CalneRaNet.Controls;
 using CalneRaNet.Properties;
 using RenreTra.Settings;
 using Xunit;
@@ -104,6 +105,14 @@ INSERT INTO Saved_Queries VALUES (1, 'Devedesete', '5:1990,1999', NULL);");
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        /// <summary>A click on a tile's zone (0 start, 1 intro, 2 EOM; the zones count only while the overlay is shown).</summary>
+        public static void ClickSlot(PlayItemsCtrl ctrl, int slot, int zone)
+        {
+            var b = ((ItemSlot[])typeof(PlayItemsCtrl).GetField("_slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl))[slot].Bounds;
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(ctrl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, b.X + b.Width * zone / 3 + b.Width / 6, b.Y + b.Height / 2, 0) });
         }
     }
 }

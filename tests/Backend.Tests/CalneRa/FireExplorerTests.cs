@@ -2,11 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using AudioEngineNet;
+using Backend.Tests.AudioEngine;
 using CalneRaNet;
-using CalneRaNet.Controls;
 using RenreTra.Settings;
 using Xunit;
 
@@ -14,30 +12,9 @@ namespace Backend.Tests.CalneRa
 {
     public class FireExplorerTests
     {
-        private static void Tone(string path, int millis)
-        {
-            int frames = 44100 * millis / 1000;
-            var data = new byte[frames * 4];
-            for (int i = 0; i < frames; i++)
-            {
-                short v = (short)(6000 * Math.Sin(2 * Math.PI * 330 * i / 44100));
-                BitConverter.GetBytes(v).CopyTo(data, i * 4);
-                BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
-            }
-            WaveFileWriter.WriteToWave(path, data, 44100, 2);
-        }
-
         private static PlayItem[] Items(Main main)
         {
             return Enumerable.Range(0, 30).Select(i => main.Source.GetItem(i)).Where(i => i != null).ToArray();
-        }
-
-        private static void ClickSlot(PlayItemsCtrl ctrl, int slot)
-        {
-            var slots = (ItemSlot[])typeof(PlayItemsCtrl).GetField("_slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl);
-            var b = slots[slot].Bounds;
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(ctrl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, b.X + 5, b.Y + 5, 0) });
         }
 
         [Fact]
@@ -47,7 +24,7 @@ namespace Backend.Tests.CalneRa
             {
                 string root = profile.Dir.File("glazba"), pop = Path.Combine(root, "pop");
                 Directory.CreateDirectory(Path.Combine(pop, "stari"));
-                Tone(Path.Combine(pop, "a.wav"), 1000);
+                TestAudio.WriteTone(Path.Combine(pop, "a.wav"), 1000);
                 File.WriteAllText(Path.Combine(pop, "a.ime.xml"),
                     "<?xml version=\"1.0\"?><SongInfo ID=\"1\"><Title>Naslov A</Title><Author>Autor A</Author><Filename>a.wav</Filename>" +
                     "<LogicalStart><Duration>0</Duration></LogicalStart><LogicalEnd><Duration>1000</Duration></LogicalEnd>" +
@@ -68,7 +45,7 @@ namespace Backend.Tests.CalneRa
                     Assert.Equal(2.0, items[3].Duration.Value, 1);
 
                     // ".." goes up to the limit, and no further: no "..", no drives there.
-                    ClickSlot(main.PlayItems, 0);
+                    Ui.ClickSlot(main.PlayItems, 0, 0);
                     Ui.WaitFor(() => Items(main).Select(i => i.Title).SequenceEqual(new[] { "pop" }));
                     main.ResetForm(new Options { FireExplorer = true, StartingDir = "/", LimitDir = root });
                     Ui.WaitFor(() => Items(main).Select(i => i.Title).SequenceEqual(new[] { "pop" }));

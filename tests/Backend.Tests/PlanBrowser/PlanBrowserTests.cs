@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Backend.Tests.AudioEngine;
+using Backend.Tests.CalneRa;
 using PlanBrowser;
 using PlanEmitiranja.Model;
 using Xunit;
@@ -17,10 +19,10 @@ namespace Backend.Tests.PlanBrowser
         /// <summary>Plan for today: one slot over the whole day with blocks at minute 30 and 90.</summary>
         private static void WritePlan(TempDir dir)
         {
-            WriteWav(dir.File("start.wav"), 1000);
-            WriteWav(dir.File("kraj.wav"), 1250);
-            WriteWav(dir.File("a.wav"), 2000);
-            WriteWav(dir.File("b.wav"), 3000);
+            TestAudio.WriteTone(dir.File("start.wav"), 1000);
+            TestAudio.WriteTone(dir.File("kraj.wav"), 1250);
+            TestAudio.WriteTone(dir.File("a.wav"), 2000);
+            TestAudio.WriteTone(dir.File("b.wav"), 3000);
             File.WriteAllText(dir.File("plan.xml"),
 @"<testplan company='7' datum='danas' jingleStart='start.wav' jingleKraj='kraj.wav'>
   <termin od='00:00' do='24:00' naziv='Dan'>
@@ -37,17 +39,6 @@ namespace Backend.Tests.PlanBrowser
             DatabaseTestPlan plan = DatabaseTestPlan.Load(dir.File("plan.xml"));
             Program.Database = plan;
             Program.CompanyID = plan.CompanyID;
-        }
-
-        private static void WriteWav(string path, int ms)
-        {
-            int n = 8 * ms;
-            using (var w = new BinaryWriter(File.Create(path)))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + n); w.Write("WAVEfmt ".ToCharArray());
-                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-                w.Write("data".ToCharArray()); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
-            }
         }
 
         [Fact]
@@ -103,7 +94,7 @@ namespace Backend.Tests.PlanBrowser
                     var prvi = blokContainer.Controls.Cast<Control>().Single(c => ((BlokControl)c).Blok == 1);
                     Assert.Equal(1, ((BlokControl)prvi).OdradjenihSpotova);
                     Assert.Single(((BlokControl)prvi).SpotoviBezDatoteke);
-                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(prvi, new object[] { EventArgs.Empty });
+                    Ui.Click(prvi);
 
                     XNamespace ns = "http://tempuri.org/BlokReklama.xsd";
                     var rows = XDocument.Load(ipcFile).Root.Elements(ns + "Emitiranje").ToList();

@@ -7,6 +7,8 @@ using System.Threading;
 using System.Windows.Forms;
 using AudioEngineNet;
 using AudioEngineNet.Utilities;
+using Backend.Tests.AudioEngine;
+using Backend.Tests.CalneRa;
 using MilaRo;
 using Xunit;
 
@@ -15,7 +17,6 @@ namespace Backend.Tests.Player
     /// <summary>The pre-listen player in a shown form, on audio the test writes.</summary>
     public sealed class PlayerHost : IDisposable
     {
-        public const int Rate = 44100;
         public readonly TempDir Dir = new TempDir();
         public readonly Form Form = new Form();
         public readonly EmbeddedPlayerControl Player = new EmbeddedPlayerControl();
@@ -25,34 +26,6 @@ namespace Backend.Tests.Player
         {
             Form.Controls.Add(Player);
             Form.Show();
-        }
-
-        /// <summary>Stereo 16-bit sine WAV of the given length.</summary>
-        public string WriteWav(string name, int millis)
-        {
-            int frames = Rate * millis / 1000;
-            var data = new byte[frames * 4];
-            for (int i = 0; i < frames; i++)
-            {
-                short v = (short)(8000 * Math.Sin(2 * Math.PI * 440 * i / Rate));
-                BitConverter.GetBytes(v).CopyTo(data, i * 4);
-                BitConverter.GetBytes(v).CopyTo(data, i * 4 + 2);
-            }
-            string path = Dir.File(name);
-            WaveFileWriter.WriteToWave(path, data, Rate, 2);
-            return path;
-        }
-
-        /// <summary>Runs the UI message loop until the condition holds or the time is up.</summary>
-        public static bool Pump(Func<bool> done, int timeoutMs = 15000)
-        {
-            var sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < timeoutMs)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-            return done();
         }
 
         public void Dispose()
@@ -69,12 +42,12 @@ namespace Backend.Tests.Player
         {
             using (var h = new PlayerHost())
             {
-                string wav = h.WriteWav("song.wav", 2000);
+                string wav = TestAudio.WriteTone(h.Dir.File("song.wav"), 2000);
                 File.WriteAllText(wav + ".analysis.json",
                     "{\"Success\":true,\"Bpm\":120,\"BeatTimesSeconds\":[0.5,1.0,9.0]}");
 
                 h.Player.SetFile(wav);
-                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Ui.WaitFor(() => h.Wave.AudioIndex != null);
                 Assert.False(h.Wave.IsLoading);
                 Assert.Equal(200, h.Wave.AudioIndex.Samples.Length);      // one per 10 ms
                 Assert.True(AudioIndex.CheckFile(wav + ".soundx"));
@@ -88,7 +61,7 @@ namespace Backend.Tests.Player
                 h.Player.Hook = new HookDefinition { CueInMs = 100, FadeInMs = 200, EOMMs = 300, CueOutMs = 1500 };
 
                 h.Player.SetFile(wav);
-                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Ui.WaitFor(() => h.Wave.AudioIndex != null);
                 Assert.Equal(50, h.Wave.AudioIndex.Samples.Length);
                 Assert.Equal(7, h.Wave.AudioIndex.Samples[0].Energy);
                 Assert.Equal(500, h.Player.Hook.CueOutMs);
@@ -101,14 +74,14 @@ namespace Backend.Tests.Player
         {
             using (var h = new PlayerHost())
             {
-                string wav = h.WriteWav("clip-audio.wav", 1000);
+                string wav = TestAudio.WriteTone(h.Dir.File("clip-audio.wav"), 1000);
                 string video = h.Dir.File("clip.mp4");
                 var psi = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i color=c=black:s=16x16:d=1 -i \"" + wav +
                     "\" -shortest -c:v mpeg4 -c:a aac \"" + video + "\"") { UseShellExecute = false };
                 using (var p = Process.Start(psi)) { p.WaitForExit(); Assert.Equal(0, p.ExitCode); }
 
                 h.Player.SetFile(video);
-                Assert.True(PlayerHost.Pump(() => h.Wave.AudioIndex != null));
+                Ui.WaitFor(() => h.Wave.AudioIndex != null);
                 Assert.False(File.Exists(video + ".wav.tmp"));
                 Assert.Equal(video + ".wav", VideoFileTypes.ResolvePlaybackPath(video));
                 var extract = new FfmpegDecodedFile();
@@ -133,7 +106,7 @@ namespace Backend.Tests.Player
             using (var h = new PlayerHost())
             using (var outDir = new TempDir())
             {
-                string wav = h.WriteWav("hook.wav", 2000);
+                string wav = TestAudio.WriteTone(h.Dir.File("hook.wav"), 2000);
                 Environment.SetEnvironmentVariable("WINMM_OUT_DIR", outDir.Path);
                 try
                 {
@@ -143,51 +116,50 @@ namespace Backend.Tests.Player
                     h.Player.PlayHook();
                     Assert.True(h.Player.IsPlaying);
                     Assert.True(h.Wave.IsPlaying);
-                    Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 600));
+                    Ui.WaitFor(() => h.Player.PlaybackPositionMillis > 600);
                     // The spectrum is fed from the playing audio.
                     var spectrum = h.Player.Controls.OfType<SpectrumControl>().Single();
                     var fft = (Array)typeof(SpectrumControl).GetField("_smoothedFft", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spectrum);
                     Assert.NotEqual(0, fft.Length);
 
-                    Assert.True(PlayerHost.Pump(() => !h.Player.IsPlaying && !h.Wave.IsPlaying, 6000));
+                    Ui.WaitFor(() => !h.Player.IsPlaying && !h.Wave.IsPlaying, 6000);
                 }
                 finally
                 {
                     Environment.SetEnvironmentVariable("WINMM_OUT_DIR", null);
                 }
                 // Cue-in to cue-out is 1 s; the overlap-add stage ends on whole 512-frame hops.
-                Assert.InRange(PlayedFrames(outDir.Path), Rate - 512, Rate);
+                Assert.InRange(PlayedFrames(outDir.Path), TestAudio.Rate - 512, TestAudio.Rate);
             }
         }
-
-        private const int Rate = PlayerHost.Rate;
 
         [Fact]
         public void PlayPauseSeekStop_MoveThePositionThroughTheDevice()
         {
             using (var h = new PlayerHost())
             {
-                string wav = h.WriteWav("song.wav", 4000);
+                string wav = TestAudio.WriteTone(h.Dir.File("song.wav"), 4000);
                 // An unknown device falls back to the wave mapper.
                 h.Player.SetOutputDevice("waveOut:Nepostojeci", 3);
                 h.Player.SetFile(wav);
                 h.Player.Play();
-                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis >= 300));
+                Ui.WaitFor(() => h.Player.PlaybackPositionMillis >= 300);
                 Assert.True(h.Player.IsPlaying);
 
                 h.Player.Pause();
                 double paused = h.Player.PlaybackPositionMillis;
                 Assert.False(h.Player.IsPlaying);
                 Assert.InRange(paused, 300, 1500);
-                PlayerHost.Pump(() => false, 100);
+                var pause = Stopwatch.StartNew();
+                Ui.WaitFor(() => pause.ElapsedMilliseconds >= 100);
                 Assert.Equal(paused, h.Player.PlaybackPositionMillis);
 
                 // Play resumes from the pause; a seek while playing restarts there.
                 h.Player.Play();
-                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > paused + 100));
+                Ui.WaitFor(() => h.Player.PlaybackPositionMillis > paused + 100);
                 h.Player.SeekAbsolute(2500);
                 Assert.True(h.Player.IsPlaying);
-                Assert.True(PlayerHost.Pump(() => h.Player.PlaybackPositionMillis > 2600));
+                Ui.WaitFor(() => h.Player.PlaybackPositionMillis > 2600);
 
                 h.Player.Stop();
                 Assert.False(h.Player.IsPlaying);
