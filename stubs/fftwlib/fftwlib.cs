@@ -10,19 +10,11 @@ namespace fftwlib
     [Flags]
     public enum fftw_flags : uint
     {
-        Measure = 0,
-        DestroyInput = 1,
-        Unaligned = 2,
-        ConserveMemory = 4,
-        Exhaustive = 8,
-        PreserveInput = 16,
-        Patient = 32,
         Estimate = 64
     }
 
     public enum fftw_direction
     {
-        Forward = -1,
         Backward = 1
     }
 
@@ -34,11 +26,11 @@ namespace fftwlib
         private static readonly HashSet<IntPtr> _livePlans = new HashSet<IntPtr>();
 
         [DllImport(Lib, EntryPoint = "fftw_malloc")]
-        public static extern IntPtr malloc(IntPtr size);
+        internal static extern IntPtr malloc(IntPtr size);
         [DllImport(Lib, EntryPoint = "fftw_free")]
-        public static extern void free(IntPtr mem);
+        internal static extern void free(IntPtr mem);
         [DllImport(Lib, EntryPoint = "fftw_execute")]
-        public static extern void execute(IntPtr plan);
+        internal static extern void execute(IntPtr plan);
         [DllImport(Lib, EntryPoint = "fftw_plan_dft_r2c_1d")]
         private static extern IntPtr plan_dft_r2c_1d_native(int n, IntPtr input, IntPtr output, uint flags);
         [DllImport(Lib, EntryPoint = "fftw_plan_dft_c2r_1d")]
@@ -47,12 +39,12 @@ namespace fftwlib
         private static extern void destroy_plan_native(IntPtr plan);
 
         // FFTW's planner is not thread-safe: planning and destroying are serialised.
-        public static IntPtr dft_r2c_1d(int n, IntPtr input, IntPtr output, fftw_flags flags)
+        internal static IntPtr dft_r2c_1d(int n, IntPtr input, IntPtr output, fftw_flags flags)
         {
             lock (_lock) return Track(plan_dft_r2c_1d_native(n, input, output, (uint)flags));
         }
 
-        public static IntPtr dft_c2r_1d(int n, IntPtr input, IntPtr output, fftw_flags flags)
+        internal static IntPtr dft_c2r_1d(int n, IntPtr input, IntPtr output, fftw_flags flags)
         {
             lock (_lock) return Track(plan_dft_c2r_1d_native(n, input, output, (uint)flags));
         }

@@ -1,6 +1,7 @@
 /*
  * Stand-in for winmm.dll (Windows waveform audio), which Linux does not have: the waveOut/waveIn
- * functions AudioEngineNet (013) calls, with one output device and one input device.
+ * functions AudioEngineNet (013), 003's Tools and the CSCore stand-in call, with one output device
+ * and one input device.
  * - Buffers given to waveOutWrite / waveInAddBuffer are returned done at the pace a real device
  *   would take (bytes / nAvgBytesPerSec), through the CALLBACK_FUNCTION the caller registered
  *   (WOM_DONE / WIM_DATA), from the device's own thread.
@@ -26,12 +27,10 @@ typedef uintptr_t DWORD_PTR;
 typedef UINT MMRESULT;
 
 #define MMSYSERR_NOERROR 0
-#define MMSYSERR_ERROR 1
 #define MMSYSERR_BADDEVICEID 2
 #define MMSYSERR_INVALHANDLE 5
 #define MMSYSERR_NOMEM 7
 #define MMSYSERR_NOTSUPPORTED 8
-#define MMSYSERR_INVALFLAG 10
 #define MMSYSERR_INVALPARAM 11
 #define WAVERR_BADFORMAT 32
 #define WAVERR_STILLPLAYING 33
@@ -54,7 +53,6 @@ typedef UINT MMRESULT;
 #define WIM_CLOSE 0x3BF
 #define WIM_DATA 0x3C0
 
-#define TIME_MS 0x0001
 #define TIME_SAMPLES 0x0002
 #define TIME_BYTES 0x0004
 
@@ -275,7 +273,8 @@ static void *device_thread(void *arg)
     return NULL;
 }
 
-static int device_count(int input) { (void)input; return 1; }
+/* One output device and one input device. */
+#define DEVICE_COUNT 1
 
 static MMRESULT check_format(const WAVEFORMATEX *f)
 {
@@ -291,7 +290,7 @@ static MMRESULT check_format(const WAVEFORMATEX *f)
 
 static MMRESULT dev_open(int input, wdev **ph, UINT id, const WAVEFORMATEX *fmt, DWORD_PTR cb, DWORD_PTR inst, DWORD flags)
 {
-    if (id != WAVE_MAPPER && id >= (UINT)device_count(input))
+    if (id != WAVE_MAPPER && id >= DEVICE_COUNT)
         return MMSYSERR_BADDEVICEID;
     MMRESULT r = check_format(fmt);
     if (r) return r;
@@ -404,7 +403,6 @@ static MMRESULT dev_position(wdev *d, MMTIME *t, UINT cb)
     pthread_mutex_unlock(&d->mu);
     switch (t->wType) {
     case TIME_SAMPLES: t->u.sample = (DWORD)(bytes / d->fmt.nBlockAlign); break;
-    case TIME_MS: t->u.ms = (DWORD)(bytes * 1000 / d->fmt.nAvgBytesPerSec); break;
     default: t->wType = TIME_BYTES; t->u.cb = (DWORD)bytes; break;
     }
     return MMSYSERR_NOERROR;
@@ -413,11 +411,11 @@ static MMRESULT dev_position(wdev *d, MMTIME *t, UINT cb)
 static void fill_name(char *dst, const char *name) { memset(dst, 0, 32); strncpy(dst, name, 31); }
 
 /* ---- waveOut ---- */
-UINT waveOutGetNumDevs(void) { return device_count(0); }
+UINT waveOutGetNumDevs(void) { return DEVICE_COUNT; }
 
-MMRESULT waveOutGetDevCapsA(UINT id, WAVEOUTCAPSA *caps, UINT cb)
+MMRESULT waveOutGetDevCaps(UINT id, WAVEOUTCAPSA *caps, UINT cb)
 {
-    if (id != WAVE_MAPPER && id >= (UINT)device_count(0)) return MMSYSERR_BADDEVICEID;
+    if (id != WAVE_MAPPER && id >= DEVICE_COUNT) return MMSYSERR_BADDEVICEID;
     if (!caps || cb == 0) return MMSYSERR_INVALPARAM;
     WAVEOUTCAPSA c;
     memset(&c, 0, sizeof c);
@@ -427,7 +425,6 @@ MMRESULT waveOutGetDevCapsA(UINT id, WAVEOUTCAPSA *caps, UINT cb)
     memcpy(caps, &c, cb < sizeof c ? cb : sizeof c);
     return MMSYSERR_NOERROR;
 }
-MMRESULT waveOutGetDevCaps(UINT id, WAVEOUTCAPSA *caps, UINT cb) { return waveOutGetDevCapsA(id, caps, cb); }
 
 MMRESULT waveOutOpen(wdev **ph, UINT id, const WAVEFORMATEX *fmt, DWORD_PTR cb, DWORD_PTR inst, DWORD flags)
 { return dev_open(0, ph, id, fmt, cb, inst, flags); }
@@ -442,7 +439,7 @@ MMRESULT waveOutGetPosition(wdev *d, MMTIME *t, UINT cb) { return dev_position(d
 MMRESULT waveOutMessage(DWORD_PTR hwo, UINT msg, DWORD_PTR p1, DWORD_PTR p2)
 {
     UINT id = (UINT)hwo;
-    if (id != 0 && id != WAVE_MAPPER && (hwo >> 32) == 0 && id >= (UINT)device_count(0))
+    if (id != 0 && id != WAVE_MAPPER && (hwo >> 32) == 0 && id >= DEVICE_COUNT)
         return MMSYSERR_BADDEVICEID;
     size_t len = strlen(OUT_ENDPOINT_ID);
     if (msg == DRV_QUERYFUNCTIONINSTANCEIDSIZE) {
@@ -460,11 +457,11 @@ MMRESULT waveOutMessage(DWORD_PTR hwo, UINT msg, DWORD_PTR p1, DWORD_PTR p2)
 }
 
 /* ---- waveIn ---- */
-UINT waveInGetNumDevs(void) { return device_count(1); }
+UINT waveInGetNumDevs(void) { return DEVICE_COUNT; }
 
-MMRESULT waveInGetDevCapsA(UINT id, WAVEINCAPSA *caps, UINT cb)
+MMRESULT waveInGetDevCaps(UINT id, WAVEINCAPSA *caps, UINT cb)
 {
-    if (id != WAVE_MAPPER && id >= (UINT)device_count(1)) return MMSYSERR_BADDEVICEID;
+    if (id != WAVE_MAPPER && id >= DEVICE_COUNT) return MMSYSERR_BADDEVICEID;
     if (!caps || cb == 0) return MMSYSERR_INVALPARAM;
     WAVEINCAPSA c;
     memset(&c, 0, sizeof c);
@@ -474,7 +471,6 @@ MMRESULT waveInGetDevCapsA(UINT id, WAVEINCAPSA *caps, UINT cb)
     memcpy(caps, &c, cb < sizeof c ? cb : sizeof c);
     return MMSYSERR_NOERROR;
 }
-MMRESULT waveInGetDevCaps(UINT id, WAVEINCAPSA *caps, UINT cb) { return waveInGetDevCapsA(id, caps, cb); }
 
 MMRESULT waveInOpen(wdev **ph, UINT id, const WAVEFORMATEX *fmt, DWORD_PTR cb, DWORD_PTR inst, DWORD flags)
 { return dev_open(1, ph, id, fmt, cb, inst, flags); }

@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
-using System.Text;
 using NLog;
 
 namespace AudioEngineNet.Output
@@ -14,44 +12,18 @@ namespace AudioEngineNet.Output
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
-        private const int DRV_QUERYFUNCTIONINSTANCEID = 0x0811;
-        private const int DRV_QUERYFUNCTIONINSTANCEIDSIZE = 0x0812;
-        private const uint WAVE_MAPPER = uint.MaxValue;
-
-        [DllImport("winmm.dll")]
-        private static extern int waveOutGetNumDevs();
-        [DllImport("winmm.dll", EntryPoint = "waveOutMessage")]
-        private static extern int waveOutMessageSize(IntPtr hwo, int uMsg, ref int size, IntPtr dw2);
-        [DllImport("winmm.dll", EntryPoint = "waveOutMessage", CharSet = CharSet.Unicode)]
-        private static extern int waveOutMessageId(IntPtr hwo, int uMsg, StringBuilder id, IntPtr size);
-
         private readonly CFinalWaveOut _output = new CFinalWaveOut();
 
+        /// <summary>
+        /// Plays to the waveOut device whose endpoint id is deviceId; to the wave mapper (default
+        /// device) when none is.
+        /// </summary>
         public void SetDeviceId(string deviceId)
         {
-            _output.SetDevice(FindWaveOutDevice(deviceId ?? string.Empty));
-        }
-
-        /// <summary>
-        /// The waveOut device whose endpoint id is deviceId; the wave mapper (default device) when
-        /// none is.
-        /// </summary>
-        private static uint FindWaveOutDevice(string deviceId)
-        {
-            int count = waveOutGetNumDevs();
-            for (int i = 0; i < count; i++)
-            {
-                int size = 0;
-                if (waveOutMessageSize(new IntPtr(i), DRV_QUERYFUNCTIONINSTANCEIDSIZE, ref size, IntPtr.Zero) != 0 || size <= 0)
-                    continue;
-                var id = new StringBuilder(size / 2 + 1);
-                if (waveOutMessageId(new IntPtr(i), DRV_QUERYFUNCTIONINSTANCEID, id, new IntPtr(size)) != 0)
-                    continue;
-                if (string.Equals(id.ToString(), deviceId, StringComparison.OrdinalIgnoreCase))
-                    return (uint)i;
-            }
-            Log.Warn("wasapi deviceId '{0}' nema waveOut uredjaj, koristi se zadani", deviceId);
-            return WAVE_MAPPER;
+            uint device = WaveOutDeviceResolver.FindByEndpointId(deviceId ?? string.Empty);
+            if (device == WaveOutDeviceResolver.WAVE_MAPPER)
+                Log.Warn("wasapi deviceId '{0}' nema waveOut uredjaj, koristi se zadani", deviceId);
+            _output.SetDevice(device);
         }
 
         public bool Play(IAudioFile audioFile) => _output.Play(audioFile);
