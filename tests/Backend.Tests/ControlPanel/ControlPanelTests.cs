@@ -16,13 +16,15 @@ namespace Backend.Tests.ControlPanel
     /// A profile of its own under the data root (DataPaths has no other root), with the settings
     /// database and optionally a song database made from the shipped schema. The program folder
     /// (application base, where the Control Panel finds its skin, pictures and BelveTro.exe, and
-    /// the working directory, where it finds language.dat) is the tests' folder meanwhile, as the
+    /// the working directory, where it finds language.dat) is the Control Panel's folder meanwhile, as the
     /// runner's -noappdomain leaves it at the runner's. Removed afterwards; the Main profile is
     /// made active again.
     /// </summary>
     public sealed class CpProfile : IDisposable
     {
-        public static readonly string ProgramDir = Path.GetDirectoryName(typeof(CpProfile).Assembly.Location) + Path.DirectorySeparatorChar;
+        // The Control Panel's own folder: the tests' folder also gets CalneRaNet's skin of the same name.
+        public static readonly string ProgramDir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(CpProfile).Assembly.Location),
+            "..", "..", "..", "..", "003_BelveTroControlPanel", "bin", "Debug")) + Path.DirectorySeparatorChar;
         private readonly AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AppDomain.CurrentDomain, null);
         private readonly string oldBase, oldCwd;
 
