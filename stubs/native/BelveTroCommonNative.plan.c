@@ -12,25 +12,11 @@
 void *new(size_t size) { return calloc(1, size); }
 void delete(void *ptr, size_t size) { (void)size; free(ptr); }
 
-typedef struct { int bufferCount; int bufferSize; int fadeMode; double fadeDuration; } CFinalWaveOut;
+typedef struct { int bufferCount; int bufferSize; } CFinalWaveOut;
 
 CFinalWaveOut *WaveOutConstruct(CFinalWaveOut *p) { memset(p, 0, sizeof *p); return p; }
 void WaveOutDestruct(CFinalWaveOut *p) { (void)p; }
 void WaveOutInitialize(CFinalWaveOut *p, int bufferCount, int bufferSize) { p->bufferCount = bufferCount; p->bufferSize = bufferSize; }
-/* Nothing is ever played, so there is no start latency to report (negative = unavailable). */
-int WaveOutGetPlayStartLatencyMs(CFinalWaveOut *p) { (void)p; return -1; }
-int WaveOutGetQueuedDepthMs(CFinalWaveOut *p) { (void)p; return 0; }
-void WaveOutFadeOut(CFinalWaveOut *p, double duration, int fadeMode) { p->fadeDuration = duration; p->fadeMode = fadeMode; }
-
-/* SimpleVideoPlayer's video decoder (a renderer these machines lack): it keeps its settings and
-   decodes nothing. */
-typedef struct { int maxWidth, maxHeight, cacheEnabled, cacheSizeMb, blockSizeKb, readAheadMb; } CFFmpegVideoDecoder;
-
-CFFmpegVideoDecoder *VideoDecoderConstruct(CFFmpegVideoDecoder *p) { memset(p, 0, sizeof *p); return p; }
-void VideoDecoderDestruct(CFFmpegVideoDecoder *p) { (void)p; }
-int VideoDecoderSetMaxOutputSize(CFFmpegVideoDecoder *p, int w, int h) { p->maxWidth = w; p->maxHeight = h; return 1; }
-int VideoDecoderSetInputCache(CFFmpegVideoDecoder *p, int enabled, int sizeMb, int blockKb, int aheadMb)
-{ p->cacheEnabled = enabled; p->cacheSizeMb = sizeMb; p->blockSizeKb = blockKb; p->readAheadMb = aheadMb; return 1; }
 
 /* Offset of AVFormatContext.duration (int64, AV_TIME_BASE units) in libavformat 59 (FFmpeg 5.x, 64-bit):
    av_class, iformat, oformat, priv_data, pb, ctx_flags + nb_streams, streams, url, start_time, duration. */

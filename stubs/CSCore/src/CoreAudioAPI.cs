@@ -2,7 +2,7 @@
 // (MMDeviceEnumerator, MMDeviceCollection, MMDevice) built on the waveOut / waveIn device lists of
 // winmm.dll, which on these machines is the winmm stand-in in stubs/native. Render endpoints are
 // the waveOut devices (with the endpoint id the device reports, which 013's CWasapiOut looks up),
-// capture endpoints the waveIn devices, all of them active.
+// capture endpoints the waveIn devices (by name only), all of them active.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -20,11 +20,7 @@ namespace CSCore.CoreAudioAPI
     [Flags]
     public enum DeviceState
     {
-        Active = 0x1,
-        Disabled = 0x2,
-        NotPresent = 0x4,
-        UnPlugged = 0x8,
-        All = 0xF
+        Active = 0x1
     }
 
     public class MMDevice : IDisposable
@@ -132,7 +128,7 @@ namespace CSCore.CoreAudioAPI
                 {
                     WaveInCaps caps = new WaveInCaps();
                     if (waveInGetDevCaps(i, ref caps, Marshal.SizeOf(typeof(WaveInCaps))) == 0)
-                        devices.Add(new MMDevice(Name(caps.szPname), "{0.0.1.00000000}.wavein." + i));
+                        devices.Add(new MMDevice(Name(caps.szPname), null));
                 }
             }
             return new MMDeviceCollection(devices);

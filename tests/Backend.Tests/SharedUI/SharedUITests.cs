@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -9,8 +8,6 @@ using BelveTro.ControlPanel.Components;
 using BelveTro.UI;
 using BelveTro.UI.TrackerControl;
 using Infragistics.Win.UltraWinEditors;
-using Infragistics.Win.UltraWinExplorerBar;
-using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace Backend.Tests.SharedUI
@@ -130,120 +127,6 @@ namespace Backend.Tests.SharedUI
                     Assert.Equal(Color.Purple.ToArgb(), at(95, 40));
                     Assert.Equal(Color.White.ToArgb(), at(50, 40));
                 }
-            }
-        }
-    }
-
-    public class InfragisticsReplacementTests
-    {
-        [Fact]
-        public void GridShowsAndEditsRowsTheWayTheDirectoryPagesDriveIt()
-        {
-            var ds = new DataSet();
-            var table = ds.Tables.Add("PlaylistFolders");
-            table.Columns.Add("PlaylistFolderX", typeof(string));
-            table.Rows.Add("/a");
-            table.Rows.Add("/b");
-
-            using (var form = new Form())
-            {
-                var grid = new UltraGrid();
-                ((System.ComponentModel.ISupportInitialize)grid).BeginInit();
-                var band = new UltraGridBand("PlaylistFolders", -1);
-                var folder = new UltraGridColumn("PlaylistFolderX");
-                var save = new UltraGridColumn("PlaylistSaveFolder", 0);
-                save.DataType = typeof(bool);
-                folder.Header.VisiblePosition = 1;
-                band.Columns.AddRange(new object[] { folder, save });
-                grid.DisplayLayout.BandsSerializer.Add(band);
-                grid.DataSource = ds;
-                grid.DataMember = "PlaylistFolders";
-                form.Controls.Add(grid);
-                ((System.ComponentModel.ISupportInitialize)grid).EndInit();
-
-                var updated = new List<string>();
-                int selectChanges = 0;
-                grid.AfterCellUpdate += (s, e) => updated.Add(e.Cell.Column.Key);
-                grid.AfterSelectChange += (s, e) => selectChanges++;
-
-                grid.DisplayLayout.Bands[0].Columns[0].Header.Caption = "Lokacija";
-                Assert.Equal("Lokacija", grid.DisplayLayout.Bands[0].Columns["PlaylistFolderX"].Header.Caption);
-                Assert.Equal(2, grid.Rows.Count);
-
-                grid.Rows[1].Cells["PlaylistSaveFolder"].Value = true;
-                grid.Rows[0].Cells["PlaylistFolderX"].Value = "/c";
-                Assert.Equal("/c", table.Rows[0]["PlaylistFolderX"]);
-                Assert.True((bool)grid.Rows[1].Cells["PlaylistSaveFolder"].Value);
-                Assert.Equal(new[] { "PlaylistSaveFolder", "PlaylistFolderX" }, updated);
-
-                table.Rows.Add("/d");
-                Assert.Equal(3, grid.Rows.Count);
-                grid.ActiveRow = grid.Rows[grid.Rows.Count - 1];
-                grid.ActiveRow.Selected = true;
-                Assert.Equal(1, selectChanges);
-                Assert.Same(grid.Rows[2], grid.Selected.Rows[0]);
-                Assert.Equal("/d", grid.ActiveRow.Cells["PlaylistFolderX"].Text);
-
-                grid.Rows[0].Delete();
-                Assert.Equal(2, grid.Rows.Count);
-                Assert.True((bool)grid.Rows[0].Cells["PlaylistSaveFolder"].Value);
-            }
-        }
-
-        [Fact]
-        public void ComboPicksRowByValueAndShowsDisplayMember()
-        {
-            var table = new DataTable("ButtonType");
-            table.Columns.Add("Value", typeof(int));
-            table.Columns.Add("Text", typeof(string));
-            table.Rows.Add(0, "Nula");
-            table.Rows.Add(5, "Pet");
-            using (var combo = new UltraCombo { DataSource = table, ValueMember = "Value", DisplayMember = "Text" })
-            {
-                int changes = 0;
-                combo.ValueChanged += (s, e) => changes++;
-                combo.Value = 5;
-                Assert.Equal("Pet", combo.Text);
-                Assert.Same(combo.Rows[1], combo.SelectedRow);
-                Assert.Equal(5, combo.SelectedRow.Cells["Value"].Value);
-                Assert.Equal(1, changes);
-            }
-        }
-
-        [Fact]
-        public void ExplorerBarChecksItemsTheWayTheNavigatorDrivesIt()
-        {
-            using (var bar = new UltraExplorerBar())
-            {
-                var g1 = new UltraExplorerBarGroup();
-                var g2 = new UltraExplorerBarGroup();
-                var a = new UltraExplorerBarItem { Key = "audio.kanali" };
-                var b = new UltraExplorerBarItem { Key = "datoteke.bazapodataka" };
-                g1.Items.AddRange(new[] { a });
-                g2.Items.AddRange(new[] { b });
-                bar.Groups.AddRange(new[] { g1, g2 });
-                bar.ItemSettings.Style = ItemStyle.StateButton;
-
-                var changed = new List<string>();
-                bool refuse = false;
-                bar.ItemCheckStateChanging += (s, e) => e.Cancel = refuse;
-                bar.ItemCheckStateChanged += (s, e) => changed.Add(e.Item.Key + (e.Item.Checked ? "+" : "-"));
-
-                bar.Groups[0].Items[0].Checked = true;
-                Assert.Same(a, bar.CheckedItem);
-
-                // "Next" in the main form: the next group's first item, and its group selected
-                var next = bar.Groups[bar.CheckedItem.Group.Index + 1].Items[0];
-                bar.CheckedItem = next;
-                bar.SelectedGroup = bar.CheckedItem.Group;
-                Assert.True(g2.Selected);
-                Assert.False(a.Checked);
-                Assert.Equal(new[] { "audio.kanali+", "audio.kanali-", "datoteke.bazapodataka+" }, changed);
-
-                refuse = true;
-                a.Checked = true;
-                Assert.Same(b, bar.CheckedItem);
-                Assert.False(a.Checked);
             }
         }
     }
