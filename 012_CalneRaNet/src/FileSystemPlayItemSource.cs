@@ -152,7 +152,18 @@ namespace CalneRaNet
                     PlayItem current;
                     lock (_itemsLock) current = _allItems[index];
                     Enqueue(PlayItemSourceChange.LoadingStateChanged(state, IndexOfVisible(current)));
-                    PlayItem scanned = ScanFile(current.FileSystemItem.Path, result);
+                    PlayItem scanned;
+                    try
+                    {
+                        scanned = ScanFile(current.FileSystemItem.Path, result);
+                    }
+                    catch (Exception ex)
+                    {
+                        // As with a tag error in ReadMetaData: this file stays shown by its name
+                        // alone, and the scan goes on with the next one.
+                        Log.Error(ex, "FireExplorer: metapodaci '{0}' nisu pročitani", current.FileSystemItem.Path);
+                        scanned = current;
+                    }
                     lock (_itemsLock)
                     {
                         if (token.IsCancellationRequested) return;

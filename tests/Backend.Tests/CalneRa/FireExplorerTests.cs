@@ -61,5 +61,25 @@ namespace Backend.Tests.CalneRa
                 }
             }
         }
+
+        [Fact]
+        public void AFileWhoseSidecarCannotBeReadStaysByItsNameAndTheScanGoesOn()
+        {
+            using (var profile = new CalneRaProfile())
+            {
+                string dir = profile.Dir.File("glazba");
+                Directory.CreateDirectory(dir);
+                TestAudio.WriteTone(Path.Combine(dir, "a.wav"), 1000);
+                TestAudio.WriteTone(Path.Combine(dir, "b.wav"), 1000);
+                // No Length, LogicalStart or LogicalEnd: SongInfoXmlReader throws on it.
+                File.WriteAllText(Path.Combine(dir, "a.ime.xml"), "<?xml version=\"1.0\"?><SongInfo ID=\"1\"><Title>Naslov A</Title><Filename>a.wav</Filename></SongInfo>");
+                using (var main = new Main(new Options { FireExplorer = true, StartingDir = dir, LimitDir = dir }))
+                {
+                    main.Show();
+                    Ui.WaitFor(() => Items(main).Any(i => i.Title == "b.wav" && i.Duration > 0));
+                    Assert.Null(Items(main).Single(i => i.Title == "a.wav").FileSystemItem.Metadata);
+                }
+            }
+        }
     }
 }
