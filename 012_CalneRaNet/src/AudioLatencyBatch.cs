@@ -132,7 +132,8 @@ namespace CalneRaNet
 
             try
             {
-                decoder.Open(fullPath);
+                if (decoder.Open(fullPath) <= 0)
+                    throw new InvalidOperationException("FfmpegStreamingDecoder.Open failed");
             }
             catch (Exception ex)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using AudioEngineNet;
 using AudioEngineNet.Utilities;
@@ -51,6 +52,23 @@ namespace Backend.Tests.CalneRa
                 {
                     Environment.CurrentDirectory = cwd;
                 }
+            }
+        }
+
+        [Fact]
+        public void LatencyBatchGivesAnUnreadableVideoAnOpenFailedRowAndGoesOn()
+        {
+            using (var dir = new TempDir())
+            {
+                File.WriteAllText(dir.File("a.mp4"), "nije video");
+                var psi = new ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=64x48:duration=2 -f lavfi -i sine=duration=2 -c:v mpeg4 \"" +
+                    dir.File("b.mp4") + "\"") { UseShellExecute = false };
+                using (var p = Process.Start(psi)) { p.WaitForExit(); Assert.Equal(0, p.ExitCode); }
+                Assert.Equal(0, AudioLatencyBatch.Run(dir.Path, null, 0, 1));
+                var rows = File.ReadAllLines(dir.File("alb-net.csv")).Skip(1).Select(r => r.Split(',')).ToArray();
+                Assert.Equal(new[] { "\"a.mp4\"", "\"a.mp4\"", "\"b.mp4\"", "\"b.mp4\"" }, rows.Select(r => r[2]));
+                Assert.Equal(new[] { "\"OPEN_FAILED\"", "\"OPEN_FAILED\"", "\"OK\"", "\"OK\"" }, rows.Select(r => r[28]));
+                Assert.Contains("OK: 1, OPEN_FAILED: 1", File.ReadAllText(dir.File("alb-net.md")));
             }
         }
 
