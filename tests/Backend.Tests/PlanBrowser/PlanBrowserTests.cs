@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -154,6 +156,38 @@ namespace Backend.Tests.PlanBrowser
                     server.UI?.Terminate();
                     ui.Join(10000);
                     server.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void StartBesideBelveTro_SavesPlaceOnScreen_StaysAndEndsWithBelveTro()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                string bin = Path.GetDirectoryName(typeof(PlanBrowserServer).Assembly.Location), config = Path.Combine(bin, "PlanBrowser.exe.config");
+                string configText = File.ReadAllText(config);
+                File.WriteAllText(config, Regex.Replace(configText, "<add key=\"location\".*?/>", ""));
+                // Mono names a process after its executable, so the stand-in runs under a copy of the runtime named BelveTro.
+                File.Copy("/proc/self/exe", dir.File("BelveTro"));
+                Process belveTro = Process.Start(dir.File("BelveTro"), "\"" + Path.Combine(bin, "BelveTro.exe") + "\""), planBrowser = null;
+                try
+                {
+                    Ui.WaitFor(() => Process.GetProcessesByName("BelveTro").Any(p => p.Id == belveTro.Id));
+                    planBrowser = Process.Start("mono", "\"" + Path.Combine(bin, "PlanBrowser.exe") + "\" /testplan:\"" + dir.File("plan.xml") + "\"");
+                    Match location = null;
+                    Ui.WaitFor(() => (location = Regex.Match(File.ReadAllText(config), "\"location\" value=\"(-?\\d+);(-?\\d+)\"")).Success, 30000);
+                    Assert.True(Screen.PrimaryScreen.WorkingArea.Contains(int.Parse(location.Groups[1].Value), int.Parse(location.Groups[2].Value)));
+                    Assert.False(planBrowser.WaitForExit(2500));
+                    belveTro.Kill();
+                    Assert.True(planBrowser.WaitForExit(10000));
+                }
+                finally
+                {
+                    if (!belveTro.HasExited) belveTro.Kill();
+                    if (planBrowser != null && !planBrowser.HasExited) planBrowser.Kill();
+                    File.WriteAllText(config, configText);
                 }
             }
         }
