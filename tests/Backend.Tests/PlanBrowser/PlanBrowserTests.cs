@@ -115,7 +115,7 @@ namespace Backend.Tests.PlanBrowser
         }
 
         [Fact]
-        public void Http_PlaybackMarksSpotAired_ShowtimeAnswersOk_BadRequestAnswersError()
+        public void Http_PlaybackMarksSpotAired_ListedSpotLeftOutOfBlock_BadRequestAnswersError()
         {
             using (var dir = new TempDir())
             {
@@ -145,8 +145,19 @@ namespace Backend.Tests.PlanBrowser
                         Assert.False(model.GetStavkaPlanaById(11).Emitirana);
 
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/showtime?time=" + danas + ".06.10.00"));
+                        // A spot on the playout list is left out of the block sent on a click, and is back once deleted from it.
+                        XNamespace ns = "http://tempuri.org/BlokReklama.xsd";
+                        Func<string[]> klikNaPrviBlok = () =>
+                        {
+                            viewer.Invoke((MethodInvoker)(() => Ui.Click(((Control)typeof(PlanEmitiranjaViewer).GetField("blokContainer", BindingFlags.NonPublic | BindingFlags.Instance)
+                                .GetValue(viewer)).Controls.Cast<BlokControl>().Single(c => c.Blok == 1))));
+                            return XDocument.Load(global::RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"))).Root
+                                .Elements(ns + "Emitiranje").Select(r => (string)r.Element(ns + "EmitiranjeID")).ToArray();
+                        };
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/addtolist?id=11"));
+                        Assert.Equal(new[] { "-1", "-1" }, klikNaPrviBlok());
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/deletefromlist?id=11"));
+                        Assert.Equal(new[] { "-1", "11", "-1" }, klikNaPrviBlok());
                         Assert.StartsWith("<Error>", web.DownloadString("http://127.0.0.1:4569/playback?id=12&time=" + danas));
                         Assert.StartsWith("<Error>", web.DownloadString("http://127.0.0.1:4569/addtolist?id=x"));
                     }
