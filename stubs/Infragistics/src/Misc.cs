@@ -91,7 +91,16 @@ namespace Infragistics.Win.Misc
         {
             SyncImage();
             if (!_appearance.ForeColor.IsEmpty && ForeColor != _appearance.ForeColor) ForeColor = _appearance.ForeColor;
-            base.OnPaint(e);
+            // Drawn here, not by Label: Mono's Label leaves out a line taller than the label (LineLimit), as
+            // DejaVu Sans, the fallback for a missing "Myriad Web", is (17 px at 10 pt in 16 px labels);
+            // Infragistics' label draws it cut at its edge.
+            if (Image != null) DrawImage(e.Graphics, Image, ClientRectangle, ImageAlign);
+            int a = (int)TextAlign;
+            TextFormatFlags flags = TextFormatFlags.WordBreak | (UseMnemonic ? 0 : TextFormatFlags.NoPrefix)
+                | ((a & 0x222) != 0 ? TextFormatFlags.HorizontalCenter : (a & 0x444) != 0 ? TextFormatFlags.Right : 0)
+                | ((a & 0x070) != 0 ? TextFormatFlags.VerticalCenter : (a & 0x700) != 0 ? TextFormatFlags.Bottom : 0);
+            TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(base.Padding.Left, base.Padding.Top, ClientSize.Width - base.Padding.Horizontal,
+                ClientSize.Height - base.Padding.Vertical), Enabled ? ForeColor : SystemColors.GrayText, flags);
         }
 
         public void BeginInit() { }
@@ -146,6 +155,10 @@ namespace Infragistics.Win.Misc
         protected override void OnPaint(PaintEventArgs pevent)
         {
             SyncImage();
+            // Without a picture the text has the whole height, as on Infragistics' button: Mono's Button leaves out a
+            // line taller than the room inside its 4 px edges (LineLimit), as DejaVu Sans for "Myriad Web" 10 pt is.
+            var room = Image == null ? new System.Windows.Forms.Padding(0, -4, 0, -4) : System.Windows.Forms.Padding.Empty;
+            if (base.Padding != room) base.Padding = room;
             base.OnPaint(pevent);
         }
 
