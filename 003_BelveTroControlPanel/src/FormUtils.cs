@@ -13,10 +13,12 @@ namespace BelveTro.Tools
         {
             form.TopLevel = false;
             form.FormBorderStyle = FormBorderStyle.None;
-            form.Bounds = control.Bounds;
             control.Parent.Controls.Add(form);
             control.Visible = false;
             form.Show();
+            // Tek nakon Show: forma se pri učitavanju skalira (AutoScale), pa bi ranije zadane granice
+            // bile skalirane još jednom, preko već skaliranog mjesta.
+            form.Bounds = control.Bounds;
             form.BringToFront();
         }
     }
