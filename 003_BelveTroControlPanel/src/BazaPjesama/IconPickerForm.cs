@@ -230,8 +230,9 @@ namespace BelveTro.ControlPanel.BazaPjesama
         public IconGrid(MaterialIconCatalog catalog)
         {
             this.catalog = catalog;
-            // Pixel units keep the glyph at 36 px so it fits the fixed cell layout.
-            this.glyphFont = new Font(catalog.Family, GlyphSize, FontStyle.Regular, GraphicsUnit.Pixel);
+            // Pixel units keep the glyph at 36 px so it fits the fixed cell layout. By family name, as
+            // RenderGlyph: libgdiplus draws a private collection's family with a fallback font.
+            this.glyphFont = new Font(catalog.Family.Name, GlyphSize, FontStyle.Regular, GraphicsUnit.Pixel);
             this.nameFont = new Font("Microsoft Sans Serif", 7.5f, FontStyle.Regular, GraphicsUnit.Point, 238);
             // Double buffering with all painting done in WM_PAINT avoids flicker when the whole
             // control is invalidated. Selectable lets the grid take focus for arrow keys.

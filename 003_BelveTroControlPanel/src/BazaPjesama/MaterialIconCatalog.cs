@@ -125,10 +125,11 @@ namespace BelveTro.ControlPanel.BazaPjesama
                 return null;
             }
             // Font size is in pixels equal to the bitmap side, so a 24 px request draws a 24 px em
-            // box.
+            // box. By family name: libgdiplus draws a private collection's family with a fallback
+            // font, the installed font of that name (the same file) as it is.
             Bitmap bitmap = new Bitmap(size, size);
             using (Graphics graphics = Graphics.FromImage(bitmap))
-            using (Font font = new Font(Family, size, FontStyle.Regular, GraphicsUnit.Pixel))
+            using (Font font = new Font(Family.Name, size, FontStyle.Regular, GraphicsUnit.Pixel))
             {
                 graphics.Clear(Color.Transparent);
                 DrawGlyph(graphics, icon, font, color, new Rectangle(0, 0, size, size));
