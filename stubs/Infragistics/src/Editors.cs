@@ -202,6 +202,8 @@ namespace Infragistics.Win.UltraWinEditors
         {
             get
             {
+                // the typed text first: Mono's NumericUpDown may take it only on Enter
+                if (decimal.TryParse(_num.Text, out decimal typed) && typed != _num.Value) Value = typed;
                 if (_num.DecimalPlaces == 0) return (int)_num.Value;
                 return (double)_num.Value;
             }
