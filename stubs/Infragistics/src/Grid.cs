@@ -521,6 +521,7 @@ namespace Infragistics.Win.UltraWinGrid
             _view.AutoGenerateColumns = false;
             _view.CellValueNeeded += View_CellValueNeeded;
             _view.CellValuePushed += View_CellValuePushed;
+            _view.CellBeginEdit += View_CellBeginEdit;
             _view.SelectionChanged += View_SelectionChanged;
             _view.CurrentCellDirtyStateChanged += delegate { if (_view.IsCurrentCellDirty && _view.CurrentCell is DataGridViewCheckBoxCell) _view.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             _view.CellFormatting += View_CellFormatting;
@@ -613,9 +614,8 @@ namespace Infragistics.Win.UltraWinGrid
                     if (c.IsCheckBox) vc = new DataGridViewCheckBoxColumn();
                     else if (vl != null)
                     {
-                        var cc = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
-                        foreach (ValueListItem item in vl.ValueListItems) if (!cc.Items.Contains(item.DisplayText)) cc.Items.Add(item.DisplayText);
-                        vc = cc;
+                        // the list is filled when a cell's edit begins (View_CellBeginEdit)
+                        vc = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
                     }
                     else vc = new DataGridViewTextBoxColumn();
                     vc.HeaderText = c.Header.Caption;
@@ -701,6 +701,15 @@ namespace Infragistics.Win.UltraWinGrid
             if (!row.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = row.Appearance.ForeColor;
         }
 
+        /// <summary>A combo cell lists the editor's rows as they are now: the caller may bind them after the layout.</summary>
+        void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            if (!(_view.CurrentCell is DataGridViewComboBoxCell cell) || e.ColumnIndex >= _shown.Count) return;
+            cell.Items.Clear();
+            foreach (ValueListItem item in _shown[e.ColumnIndex].EffectiveValueList.ValueListItems)
+                if (!cell.Items.Contains(item.DisplayText)) cell.Items.Add(item.DisplayText);
+        }
+
         void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
             if (e.RowIndex >= Rows.Count || e.ColumnIndex >= _shown.Count) return;
@@ -713,8 +722,10 @@ namespace Infragistics.Win.UltraWinGrid
                 foreach (ValueListItem item in list.ValueListItems)
                     if (item.DisplayText == text) { v = item.DataValue; break; }
             }
+            // a handler that commits (UpdateData) pushes the same value again: that is no change
+            object old = cell.Value;
             cell.Value = v;
-            CellChange?.Invoke(this, new CellEventArgs(cell));
+            if (!Equals(old, cell.Value)) CellChange?.Invoke(this, new CellEventArgs(cell));
         }
 
         void View_SelectionChanged(object sender, EventArgs e)
