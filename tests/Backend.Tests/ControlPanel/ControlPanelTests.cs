@@ -100,8 +100,14 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(-1, ds.Pool[0].MaxMB);
                 Assert.Equal(0, ds.Options[0].PlaylistLimit);
 
+                ds.ReplaceDirPairs.Rows.Add(@"E:\NTFS\", @"F:\MEDIJI\");
+                ds.HistorySpotList.Rows.Add(@"D:\Spotovi");
                 da.SaveSettings(ds);
-                Assert.True(File.Exists(p.File("registry.db")));
+                using (var conn = new SQLiteConnection(DataPaths.SqliteConnectionString(p.File("registry.db"), "")))
+                    Assert.Equal("-1", new SQLiteCommand("SELECT value FROM registry WHERE key = 'Pool\\MaxMB'", conn.OpenAndReturn()).ExecuteScalar());
+                Assert.Equal(new[] { @"E:\NTFS\;F:\MEDIJI\" }, File.ReadAllLines(p.File("filesubstitutions.cfg")));
+                Assert.Empty(File.ReadAllLines(p.File("songlist.cfg")));
+                Assert.Equal(new[] { @"D:\Spotovi" }, File.ReadAllLines(p.File("spotlist.cfg")));
             }
         }
 
@@ -124,11 +130,6 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(@"F:\MEDIJI\", back.ReplaceDirPairs[0].ReplacementDir);
                 Assert.Equal(new[] { @"D:\Glazba", @"D:\Novo" }, back.HistorySongList.Select(r => r.Path));
                 Assert.Equal(0, back.HistorySpotList.Count);
-
-                DirSubstitution.Clear();
-                Assert.True(DirSubstitution.LoadConfigFromFile(p.File("filesubstitutions.cfg")));
-                Assert.Equal(@"F:\MEDIJI\a.mp3", DirSubstitution.Substitute(@"e:\ntfs\a.mp3"));
-                DirSubstitution.Clear();
             }
         }
     }
@@ -177,6 +178,16 @@ namespace Backend.Tests.ControlPanel
             navigator.Groups.Cast<UltraExplorerBarGroup>().SelectMany(g => g.Items.Cast<UltraExplorerBarItem>()).Single(i => i.Key == key).Checked = true;
             Application.DoEvents();
             return Get<Form>(form, "_lastForm") as PanelBaseForm;
+        }
+
+        /// <summary>A mouse click on the first row's cell of the column.</summary>
+        private static void ClickCell(DataGridView grid, string column)
+        {
+            System.Drawing.Rectangle r = grid.GetCellDisplayRectangle(grid.Columns[column].Index, 0, false);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(Control).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { e });
+            Application.DoEvents();
         }
 
         private static Control Find(Control page, string name)
@@ -246,13 +257,21 @@ namespace Backend.Tests.ControlPanel
                     foreach (var edit in edits)
                     {
                         Control c = Find(Open(form, edit.Item1), edit.Item2);
+                        // A number is typed into the field, without Enter.
                         if (c is Infragistics.Win.UltraWinEditors.UltraNumericEditor)
-                            ((Infragistics.Win.UltraWinEditors.UltraNumericEditor)c).Value = edit.Item3;
+                            c.Controls[0].Text = edit.Item3.ToString();
                         else if (c is CheckBox)
                             ((CheckBox)c).Checked = (bool)edit.Item3;
                         else
                             c.Text = (string)edit.Item3;
                     }
+
+                    // Boje: Pop gets Zelena from the Boja list, then its Sweeper box is ticked.
+                    var boje = (DataGridView)Find(Open(form, "bazapjesama.boje"), "grdBoje").Controls[0];
+                    ClickCell(boje, "ColorIndex");
+                    ClickCell(boje, "ColorIndex"); // the second click opens the list
+                    ((ComboBox)boje.EditingControl).SelectedIndex = 2;
+                    ClickCell(boje, "Sweeper");
 
                     Call(form, "cmdOK_Click");
                 }
@@ -269,6 +288,14 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(1, ds.Options[0].AutoStart);
                 Assert.Equal("k1", ds.FireStatUpload[0].ApiKey);
                 Assert.Equal(1, ds.Options[0].AdvancedMixing);
+
+                // After a restart Boje shows Pop's colour and tick again.
+                using (var form = Start())
+                {
+                    var boje = (DataGridView)Find(Open(form, "bazapjesama.boje"), "grdBoje").Controls[0];
+                    Assert.Equal("Zelena", boje["ColorIndex", 0].Value);
+                    Assert.Equal(true, boje["Sweeper", 0].Value);
+                }
             }
         }
         [Fact]
