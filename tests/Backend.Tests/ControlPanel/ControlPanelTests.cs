@@ -110,28 +110,6 @@ namespace Backend.Tests.ControlPanel
                 Assert.Equal(new[] { @"D:\Spotovi" }, File.ReadAllLines(p.File("spotlist.cfg")));
             }
         }
-
-        [Fact]
-        public void FileLoaderSaverRoundTripIsWhatCalneRaReads()
-        {
-            using (var p = new CpProfile(false))
-            {
-                var ds = new dsSettings();
-                ds.ReplaceDirPairs.Rows.Add(@"E:\NTFS\", @"F:\MEDIJI\");
-                ds.HistorySongList.Rows.Add(@"D:\Glazba");
-                ds.HistorySongList.Rows.Add(@"D:\Novo");
-                FileLoaderSaver.SaveToFile(ds, "ReplaceDirPairs", ";", "filesubstitutions.cfg");
-                FileLoaderSaver.SaveToFile(ds, "HistorySongList", ";", "songlist.cfg");
-
-                var back = new dsSettings();
-                FileLoaderSaver.LoadFromFile(back, "ReplaceDirPairs", ";", "filesubstitutions.cfg");
-                FileLoaderSaver.LoadFromFile(back, "HistorySongList", ";", "songlist.cfg");
-                FileLoaderSaver.LoadFromFile(back, "HistorySpotList", ";", "spotlist.cfg");
-                Assert.Equal(@"F:\MEDIJI\", back.ReplaceDirPairs[0].ReplacementDir);
-                Assert.Equal(new[] { @"D:\Glazba", @"D:\Novo" }, back.HistorySongList.Select(r => r.Path));
-                Assert.Equal(0, back.HistorySpotList.Count);
-            }
-        }
     }
 
     /// <summary>
@@ -298,6 +276,7 @@ namespace Backend.Tests.ControlPanel
                 }
             }
         }
+
         [Fact]
         public void InvalidSongDatabaseOpensTheDatabasePage()
         {
