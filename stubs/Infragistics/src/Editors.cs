@@ -51,7 +51,8 @@ namespace Infragistics.Win.UltraWinEditors
         public new void Add(EditorButton b)
         {
             base.Add(b);
-            var c = new Button { Text = b.Text, Enabled = b.Enabled, Dock = DockStyle.Right, Cursor = Cursors.Default, TabStop = false };
+            var c = new Button { Text = b.Text, Enabled = b.Enabled, Dock = DockStyle.Right, Cursor = Cursors.Default, TabStop = false,
+                Padding = new Padding(0, -4, 0, -4) }; // room for a line taller than the button, as on UltraButton
             c.Width = b.Width > 0 ? b.Width : Math.Max(20, _owner.Height);
             Image img = b.Appearance.GetImage(null);
             if (img != null) { c.Image = img; c.Text = ""; }

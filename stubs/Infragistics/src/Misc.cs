@@ -109,13 +109,23 @@ namespace Infragistics.Win.Misc
 
     public class UltraButton : Button, ISupportInitialize
     {
-        Appearance _appearance = new Appearance();
+        Appearance _appearance;
+
+        public UltraButton() { Appearance = new Appearance(); }
 
         public Appearance Appearance
         {
             get { return _appearance; }
-            set { _appearance = value ?? new Appearance(); ApplyAppearance(); }
+            set
+            {
+                if (_appearance != null) _appearance.BackColorChanged -= OnAppearanceBackColorChanged;
+                _appearance = value ?? new Appearance();
+                _appearance.BackColorChanged += OnAppearanceBackColorChanged;
+                ApplyAppearance();
+            }
         }
+
+        void OnAppearanceBackColorChanged(object sender, EventArgs e) { Invalidate(); }
 
         public Appearance HotTrackAppearance { get; set; } = new Appearance();
         public Appearance PressedAppearance { get; set; } = new Appearance();
@@ -155,6 +165,7 @@ namespace Infragistics.Win.Misc
         protected override void OnPaint(PaintEventArgs pevent)
         {
             SyncImage();
+            if (!_appearance.BackColor.IsEmpty && BackColor != _appearance.BackColor) BackColor = _appearance.BackColor;
             // Without a picture the text has the whole height, as on Infragistics' button: Mono's Button leaves out a
             // line taller than the room inside its 4 px edges (LineLimit), as DejaVu Sans for "Myriad Web" 10 pt is.
             var room = Image == null ? new System.Windows.Forms.Padding(0, -4, 0, -4) : System.Windows.Forms.Padding.Empty;
