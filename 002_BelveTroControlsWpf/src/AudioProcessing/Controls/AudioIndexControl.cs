@@ -166,7 +166,12 @@ namespace AudioProcessing.Controls
             {
                 AudioIndex = CreateRandomAudioIndex();
             }
-            CompositionTarget.Rendering += OnRendering;
+            Loaded += (s, e) =>
+            {
+                CompositionTarget.Rendering -= OnRendering;
+                CompositionTarget.Rendering += OnRendering;
+            };
+            Unloaded += (s, e) => CompositionTarget.Rendering -= OnRendering;
         }
 
         private void AudioIndexControl_SizeChanged(object sender, SizeChangedEventArgs e)
