@@ -244,6 +244,7 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
         private Complex[] _smoothedFFT = new Complex[0];
         private double[] _peakHoldReal = new double[0];
         private double[] _peakHoldImag = new double[0];
+        private readonly object _dataLock = new object();
 
         public double SamplingRate { get; set; } = 44100.0;
         /// <summary>
@@ -319,6 +320,8 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
             if (_fftData == null || _fftData.Length == 0)
                 throw new ArgumentException("FFT podaci moraju biti nenull i imati duljinu veću od 0.");
 
+            lock (_dataLock)
+            {
             int fftSize = _fftData.Length;
 
             // Initialize smoothed array if needed
@@ -372,6 +375,7 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
                     _peakHoldImag[i] = Math.Max(currentImag, _peakHoldImag[i] * DecayFactor);
                 }
             }
+            }
             // Ensure visual is invalidated on the UI thread
             SafeInvalidateVisual();
         }
@@ -404,7 +408,17 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
             double _centerY = _height / 2.0;
             _dc.DrawRectangle(VisualizerBackground, null, new Rect(0, 0, _width, _height));
 
-            int fftCount = _smoothedFFT.Length;
+            Complex[] smoothedFFT;
+            double[] peakHoldReal;
+            double[] peakHoldImag;
+            lock (_dataLock)
+            {
+                smoothedFFT = (Complex[])_smoothedFFT.Clone();
+                peakHoldReal = (double[])_peakHoldReal.Clone();
+                peakHoldImag = (double[])_peakHoldImag.Clone();
+            }
+
+            int fftCount = smoothedFFT.Length;
             if (fftCount == 0)
                 return;
 
@@ -413,8 +427,8 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
             double maxMag = 0;
             for (int i = 0; i < fftCount; i++)
             {
-                double mag = Math.Abs(_smoothedFFT[i].Real);
-                double imagMag = Math.Abs(_smoothedFFT[i].Imaginary);
+                double mag = Math.Abs(smoothedFFT[i].Real);
+                double imagMag = Math.Abs(smoothedFFT[i].Imaginary);
                 if (mag > maxMag)
                     maxMag = mag;
                 if (imagMag > maxMag)
@@ -472,8 +486,8 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
                     xRounded = Math.Round(xRounded);
                 }
 
-                double peakReal = _peakHoldReal[i] * verticalScale;
-                double peakImag = _peakHoldImag[i] * verticalScale;
+                double peakReal = peakHoldReal[i] * verticalScale;
+                double peakImag = peakHoldImag[i] * verticalScale;
 
                 // Real parts extend upward from the centre line, imaginary parts downward.
                 if (_peakRealPen != null)
@@ -498,8 +512,8 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
                     xRounded = Math.Round(xRounded);
                 }
 
-                double currentReal = Math.Abs(_smoothedFFT[i].Real) * verticalScale;
-                double currentImag = Math.Abs(_smoothedFFT[i].Imaginary) * verticalScale;
+                double currentReal = Math.Abs(smoothedFFT[i].Real) * verticalScale;
+                double currentImag = Math.Abs(smoothedFFT[i].Imaginary) * verticalScale;
 
                 if (_realPen != null)
                     _dc.DrawLine(_realPen, new Point(xRounded, _centerY), new Point(xRounded, _centerY - currentReal));
