@@ -1329,6 +1329,7 @@ namespace BelveTro.ControlPanel.BazaPjesama
 		{
 			// Commits pending edits to the current row before the filter changes, so they land on
 			// the button being left and not on the next one.
+			this.CorrectStartButtonDir();
 			this.BindingContext[this.dvButtons].EndCurrentEdit();
 			this.lblButton0.BorderStyleInner = this.lblButton1.BorderStyleInner = this.lblButton2.BorderStyleInner = this.lblButton3.BorderStyleInner = this.lblButton4.BorderStyleInner = this.lblButton5.BorderStyleInner = Infragistics.Win.UIElementBorderStyle.None;
 			this.lblButton0.BorderStyleOuter = this.lblButton1.BorderStyleOuter = this.lblButton2.BorderStyleOuter = this.lblButton3.BorderStyleOuter = this.lblButton4.BorderStyleOuter = this.lblButton5.BorderStyleOuter = Infragistics.Win.UIElementBorderStyle.None;
