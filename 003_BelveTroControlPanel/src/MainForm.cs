@@ -236,7 +236,8 @@ namespace BelveTro.ControlPanel
             {
                 // Removes the row at the current position; with an empty table there is no current
                 // row to remove.
-                cmReplaceDirPairs.RemoveAt(cmReplaceDirPairs.Position);
+                if (cmReplaceDirPairs.Position >= 0)
+                    cmReplaceDirPairs.RemoveAt(cmReplaceDirPairs.Position);
             }
         }
         #endregion
