@@ -128,12 +128,12 @@ namespace BrimeTra.Analysis.Analyzers.Spectral
                     double beta = acf[lag];
                     double gamma = acf[lag + 1];
                     // Parabolic fit through three points. Example: 0.4, 0.6, 0.5 gives denom 0.6
-                    // and offset -0.1/0.6 ≈ -0.17, so the peak moves to lag - 0.17.
+                    // and offset 0.1/0.6 ≈ 0.17, so the peak moves to lag + 0.17.
                     double denom = 2.0 * (2.0 * beta - alpha - gamma);
                     double refinedLag = lag;
                     if (Math.Abs(denom) > 1e-10)
                     {
-                        double offset = (alpha - gamma) / denom;
+                        double offset = (gamma - alpha) / denom;
                         // An offset of half a bin or more means the parabola is unreliable, so the
                         // integer lag is kept.
                         if (Math.Abs(offset) < 0.5) refinedLag = lag + offset;
