@@ -117,15 +117,14 @@ namespace ReklameModule.Data
             // ako se ne emitira onda se arhivira ako je autoDelete false, ili izbrise ako je autoDelete true
             foreach (var spotRow in terminski.Spot)
             {
-                // The count looks only at spots with AutoArchive = 1. For a spot without
-                // AutoArchive the count is always 0, so such a spot goes to the delete or archive
-                // branch and is never extended.
+                // The count looks at the spot's sub-items whatever its AutoArchive setting, so a
+                // spot still on air is extended and not deleted or archived.
                 var sqlCommand = new SqlCommand();
                 sqlCommand.Connection = BelveTro.Context.Connection;
                 var SEL = " SELECT COUNT(DISTINCT pod.PodstavkaID) FROM comm_SPOTOVI SP " +
                          " JOIN comm_STAVKA_TERMINSKOG ST on sp.SpotID = st.SpotID " +
                          " JOIN comm_PODSTAVKE POD on ST.StavkaTerminskogID = POD.StavkaTerminskogID " +
-                         " WHERE pod.Datum >= @Datum AND SP.AutoArchive = 1 and SP.SpotID = @SpotID ";
+                         " WHERE pod.Datum >= @Datum and SP.SpotID = @SpotID ";
                 sqlCommand.CommandText = SEL;
                 sqlCommand.Parameters.AddWithValue("@Datum", spotRow.DatumIstjecanja);
                 sqlCommand.Parameters.AddWithValue("@SpotID", spotRow.SpotID);
@@ -1224,12 +1223,11 @@ namespace ReklameModule.Data
             Terminski.PlanEmitiranjaRow[] prows = terminski.Company[0].GetPlanEmitiranjaRows();
             Terminski.PodstavkaRow[] ppodstavka;
             bool jestFaktura = false;
-            // A contract cannot be cancelled if any sub-item has been broadcast or planned. Note
-            // that the loop walks the items by index s through the table itself, not through the
-            // srows array.
+            // A contract cannot be cancelled if any sub-item has been broadcast or planned. The
+            // loop walks the current items through the srows array.
             for (int s = 0; s < srows.Length; s++)
             {
-                ppodstavka = terminski.StavkaTerminskog[s].GetPodstavkaRows();
+                ppodstavka = srows[s].GetPodstavkaRows();
                 for (int p = 0; p < ppodstavka.Length; p++)
                 {
                     //planirane
@@ -2057,8 +2055,8 @@ namespace ReklameModule.Data
             {
                 _adapters.Transaction = Transaction;
                 //INSERT FIRST
-                _adapters.Kontakti.Update(AddedRows(terminski.Kontakti));
                 _adapters.Partneri.Update(AddedRows(terminski.Partner));
+                _adapters.Kontakti.Update(AddedRows(terminski.Kontakti));
                 _adapters.Spotovi.Update(AddedRows(terminski.Spot));
                 _adapters.KategorijeSpotova.Update(AddedRows(terminski.KategorijaSpota));
                 _adapters.KategorijePartneri.Update(AddedRows(terminski.KategorijePartneri));
@@ -2079,12 +2077,12 @@ namespace ReklameModule.Data
                 //MODIFYING DELETES
                 _adapters.SpotArtikl.Update(DeletedRows(terminski.SpotArtikl));
                 _adapters.SpotLog.Update(DeletedRows(terminski.SpotLog));
-                _adapters.Kontakti.Update(DeletedRows(terminski.Kontakti));
-                _adapters.Partneri.Update(DeletedRows(terminski.Partner));
-                _adapters.Spotovi.Update(DeletedRows(terminski.Spot));
                 _adapters.KategorijeSpotova.Update(DeletedRows(terminski.KategorijaSpota));
                 _adapters.KategorijePartneri.Update(DeletedRows(terminski.KategorijePartneri));
                 _adapters.Citanci.Update(DeletedRows(terminski.Citanci));
+                _adapters.Kontakti.Update(DeletedRows(terminski.Kontakti));
+                _adapters.Spotovi.Update(DeletedRows(terminski.Spot));
+                _adapters.Partneri.Update(DeletedRows(terminski.Partner));
 
                 Transaction.Commit();
 
