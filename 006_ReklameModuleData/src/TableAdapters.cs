@@ -374,6 +374,7 @@ namespace ReklameModule.Data {
                 this.Realizatori.Transaction = value;
                 this.PravnaOsoba.Transaction = value;
                 this.PravnaOsobaPotpisi.Transaction = value;
+                this.Countries.Transaction = value;
             }
         }
 
@@ -429,13 +430,19 @@ namespace ReklameModule.Data {
                 this.SpotArtikl.Connection = value;
                 this.Popusti.Connection = value;
                 this.Fakture.Connection = value;
+                this.FaktureStavka.Connection = value;
+                this.FakturePodstavka.Connection = value;
+                this.FaktureProdukcija.Connection = value;
+                this.FaktureNTR.Connection = value;
                 this.FakturePlaceno.Connection = value;
                 this.FaktureRealizatori.Connection = value;
                 this.PartnerUgovor.Connection = value;
                 this.PartnerUgovorUplate.Connection = value;
                 this.CijenaProdukcije.Connection = value;
+                this.Realizatori.Connection = value;
                 this.PravnaOsoba.Connection = value;
                 this.PravnaOsobaPotpisi.Connection = value;
+                this.Countries.Connection = value;
             }
         }
     }
