@@ -181,14 +181,15 @@ namespace ReklameModule.Data {
                 string tempOIB = Partner[0].OIB;
                 // valjana provjera kontrolne znamenke je
                 // da je 11-znamenkasto te da je broj cijeli
-                if (tempOIB.Length < 11)
+                if (tempOIB.Length != 11)
                 {
                     tocan = false;
                 }
                 if (tocan)
                 {
                     long pomLong = 0;
-                    if (!long.TryParse(tempOIB, out pomLong))
+                    if (!long.TryParse(tempOIB, System.Globalization.NumberStyles.None,
+                                       System.Globalization.CultureInfo.InvariantCulture, out pomLong))
                     {
                         tocan = false;
                     }
