@@ -188,7 +188,7 @@ namespace ReklameModule.Data {
             CitanciPodstavkeRow[] cprows = CitanciPodstavke.Select("PodStavkaID=" + SourcePodstavka.PodStavkaID.ToString(), "RBR") as Terminski.CitanciPodstavkeRow[];
             int? objektID = null;
             if (spnew.Length > 0 && cprows.Length > 0)
-                objektID = cprows[spnew.Length].CitanciPodstavkeID;
+                objektID = spnew.Length < cprows.Length ? cprows[spnew.Length].CitanciPodstavkeID : (int?)null;
             else if (cprows.Length > 0)
                 objektID = cprows[0].CitanciPodstavkeID;
             if (InsertBefore is Terminski.StavkaPlanaRow || InsertToPlan) {//insert in empty plan
@@ -212,7 +212,7 @@ namespace ReklameModule.Data {
                     if (SourcePodstavka.BrojEmitiranja == 1) {
                         SourcePodstavka.TerminID = ntr.TerminID;
                         if (!SourcePodstavka.IsOriginalTerminIDNull())
-                            SourcePodstavka.OriginalTerminID = GetDropTermin(SourcePodstavka.OriginalTerminID, ntr.TerminID).TerminID;
+                            SourcePodstavka.OriginalTerminID = GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, SourcePodstavka.OriginalTerminID);
                     } else {
                         PodstavkaRow newPodstavka = Podstavka.NewPodstavkaRow();
                         BelveTro.Common.Database.DataRowUtils.CopyDataRow(SourcePodstavka, newPodstavka);
@@ -226,7 +226,7 @@ namespace ReklameModule.Data {
                         nspr.PodstavkaRow = newPodstavka;
                         newPodstavka.TerminID = ntr.TerminID;
                         if (!SourcePodstavka.IsOriginalTerminIDNull())
-                            newPodstavka.OriginalTerminID = GetDropTermin(SourcePodstavka.OriginalTerminID, ntr.TerminID).TerminID;
+                            newPodstavka.OriginalTerminID = GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
                         //ako strane nemaju objektID postavljen nemamo problem
                         if (!nspr.IsObjektIDNull()) {
                             CitanciPodstavkeRow cpr = CitanciPodstavke.FindByCitanciPodstavkeID(nspr.ObjektID);
@@ -255,10 +255,9 @@ namespace ReklameModule.Data {
                 if (SourcePodstavka.BrojEmitiranja == 1) {
                     SourcePodstavka.TerminID = ntr.TerminID;
                     if (!SourcePodstavka.IsOriginalTerminIDNull())
-                        newTerminID = SourcePodstavka.OriginalTerminID =
-                            GetDropTermin(SourcePodstavka.TerminID, ntr.TerminID).TerminID;
-                    else
-                        newTerminID = SourcePodstavka.TerminID;
+                        SourcePodstavka.OriginalTerminID =
+                            GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, SourcePodstavka.OriginalTerminID);
+                    newTerminID = SourcePodstavka.TerminID;
                 } else {
                     PodstavkaRow newPodstavka = Podstavka.NewPodstavkaRow();
                     BelveTro.Common.Database.DataRowUtils.CopyDataRow(SourcePodstavka, newPodstavka);
@@ -271,10 +270,9 @@ namespace ReklameModule.Data {
                     Podstavka.AddPodstavkaRow(newPodstavka);
                     newPodstavka.TerminID = ntr.TerminID;
                     if (!SourcePodstavka.IsOriginalTerminIDNull())
-                        newTerminID = newPodstavka.OriginalTerminID =
-                            GetDropTermin(SourcePodstavka.TerminID, ntr.TerminID).TerminID;
-                    else
-                        newTerminID = newPodstavka.TerminID;
+                        newPodstavka.OriginalTerminID =
+                            GetDropTerminID(SourcePodstavka.TerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
+                    newTerminID = newPodstavka.TerminID;
                     if (objektID != null)
                         CitanciPodstavke.FindByCitanciPodstavkeID((int)objektID).PodstavkaID = newPodstavka.PodStavkaID;
                 }
@@ -320,7 +318,7 @@ namespace ReklameModule.Data {
                     if (SourcePodstavka.BrojEmitiranja == 1) {
                         SourcePodstavka.TerminID = ntr.TerminID;
                         if (!SourcePodstavka.IsOriginalTerminIDNull())
-                            SourcePodstavka.OriginalTerminID = GetDropTermin(SourcePodstavka.OriginalTerminID, ntr.TerminID).TerminID;
+                            SourcePodstavka.OriginalTerminID = GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, SourcePodstavka.OriginalTerminID);
                     } else {
                         PodstavkaRow newPodstavka = Podstavka.NewPodstavkaRow();
                         BelveTro.Common.Database.DataRowUtils.CopyDataRow(SourcePodstavka, newPodstavka);
@@ -334,7 +332,7 @@ namespace ReklameModule.Data {
                         nspr.PodstavkaRow = newPodstavka;
                         newPodstavka.TerminID = ntr.TerminID;
                         if (!SourcePodstavka.IsOriginalTerminIDNull())
-                            newPodstavka.OriginalTerminID = GetDropTermin(SourcePodstavka.OriginalTerminID, ntr.TerminID).TerminID;
+                            newPodstavka.OriginalTerminID = GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
                         //ako strane nemaju objektID postavljen nemamo problem
                         if (objektID != null) { //citanac
                             CitanciPodstavkeRow cpr = CitanciPodstavke.FindByCitanciPodstavkeID(objektID.Value);
@@ -363,10 +361,9 @@ namespace ReklameModule.Data {
                 if (SourcePodstavka.BrojEmitiranja == 1) {
                     SourcePodstavka.TerminID = ntr.TerminID;
                     if (!SourcePodstavka.IsOriginalTerminIDNull())
-                        newTerminID = SourcePodstavka.OriginalTerminID =
-                            GetDropTermin(SourcePodstavka.TerminID, ntr.TerminID).TerminID;
-                    else
-                        newTerminID = ntr.TerminID;
+                        SourcePodstavka.OriginalTerminID =
+                            GetDropTerminID(SourcePodstavka.OriginalTerminID, ntr.TerminID, SourcePodstavka.OriginalTerminID);
+                    newTerminID = ntr.TerminID;
                 } else {
                     PodstavkaRow newPodstavka = Podstavka.NewPodstavkaRow();
                     BelveTro.Common.Database.DataRowUtils.CopyDataRow(SourcePodstavka, newPodstavka);
@@ -375,10 +372,9 @@ namespace ReklameModule.Data {
                     Podstavka.AddPodstavkaRow(newPodstavka);
                     newPodstavka.TerminID = ntr.TerminID;
                     if (!SourcePodstavka.IsOriginalTerminIDNull())
-                        newTerminID = newPodstavka.OriginalTerminID =
-                            GetDropTermin(SourcePodstavka.TerminID, ntr.TerminID).TerminID;
-                    else
-                        newTerminID = ntr.TerminID;
+                        newPodstavka.OriginalTerminID =
+                            GetDropTerminID(SourcePodstavka.TerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
+                    newTerminID = ntr.TerminID;
                     if (objektID != null) {
                         CitanciPodstavkeRow cpr = CitanciPodstavke.FindByCitanciPodstavkeID(objektID.Value);
                         System.Diagnostics.Trace.Assert(cpr != null, "Imamo objektID (citanac) koji ne postoji!!!");
@@ -419,7 +415,7 @@ namespace ReklameModule.Data {
                     StavkaPlanaP.PodstavkaRow.BrojEmitiranja--;
                     newPodstavka.TerminID = ntr.TerminID;
                     if (!StavkaPlanaP.PodstavkaRow.IsOriginalTerminIDNull())
-                        newPodstavka.OriginalTerminID = GetDropTermin(StavkaPlanaP.PodstavkaRow.OriginalTerminID, ntr.TerminID).TerminID;
+                        newPodstavka.OriginalTerminID = GetDropTerminID(StavkaPlanaP.PodstavkaRow.OriginalTerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
                     if (!StavkaPlanaP.PodstavkaRow.IsGratisNull() && StavkaPlanaP.PodstavkaRow.Gratis > 0) {
                         StavkaPlanaP.PodstavkaRow.Gratis--;
                         newPodstavka.Gratis = 1;
@@ -437,7 +433,7 @@ namespace ReklameModule.Data {
                 } else if (StavkaPlanaP.PodstavkaRow.TerminID != ntr.TerminID) {
                     StavkaPlanaP.PodstavkaRow.TerminRow = ntr;
                     if (!StavkaPlanaP.PodstavkaRow.IsOriginalTerminIDNull())
-                        StavkaPlanaP.PodstavkaRow.OriginalTerminID = GetDropTermin(StavkaPlanaP.PodstavkaRow.OriginalTerminID, ntr.TerminID).TerminID;
+                        StavkaPlanaP.PodstavkaRow.OriginalTerminID = GetDropTerminID(StavkaPlanaP.PodstavkaRow.OriginalTerminID, ntr.TerminID, StavkaPlanaP.PodstavkaRow.OriginalTerminID);
                     RepositionTermin(Termin.FindByTerminID(sourceTerminID));
                 }
                 JoinPodstavkeTermina(ntr);
@@ -452,7 +448,8 @@ namespace ReklameModule.Data {
                     NoviItem = StavkaPlanaP.PodstavkaRow;
                 } else if (StavkaPlanaP.PodstavkaRow.BrojEmitiranja == 1) {
                     StavkaPlanaP.PodstavkaRow.TerminID = ntr.TerminID;
-                    StavkaPlanaP.PodstavkaRow.OriginalTerminID = GetDropTermin(StavkaPlanaP.PodstavkaRow.TerminID, ntr.TerminID).TerminID;
+                    if (!StavkaPlanaP.PodstavkaRow.IsOriginalTerminIDNull())
+                        StavkaPlanaP.PodstavkaRow.OriginalTerminID = GetDropTerminID(StavkaPlanaP.PodstavkaRow.OriginalTerminID, ntr.TerminID, StavkaPlanaP.PodstavkaRow.OriginalTerminID);
                     NoviItem = StavkaPlanaP.PodstavkaRow;
                 } else {
                     PodstavkaRow newPodstavka = Podstavka.NewPodstavkaRow();
@@ -460,7 +457,7 @@ namespace ReklameModule.Data {
                     newPodstavka.BrojEmitiranja = 1;
                     newPodstavka.TerminID = ntr.TerminID;
                     if (!StavkaPlanaP.PodstavkaRow.IsOriginalTerminIDNull())
-                        newPodstavka.OriginalTerminID = GetDropTermin(StavkaPlanaP.PodstavkaRow.TerminID, ntr.TerminID).TerminID;
+                        newPodstavka.OriginalTerminID = GetDropTerminID(StavkaPlanaP.PodstavkaRow.TerminID, ntr.TerminID, newPodstavka.OriginalTerminID);
                     if (!StavkaPlanaP.PodstavkaRow.IsGratisNull() && StavkaPlanaP.PodstavkaRow.Gratis > 0) {
                         StavkaPlanaP.PodstavkaRow.Gratis--;
                         newPodstavka.Gratis = 1;
@@ -509,6 +506,11 @@ namespace ReklameModule.Data {
             } catch (Exception) {
             }
             return null;
+        }
+
+        private int GetDropTerminID(int OriginalTerminID, int TargetTerminID, int DefaultTerminID) {
+            TerminRow dropTermin = GetDropTermin(OriginalTerminID, TargetTerminID);
+            return dropTermin != null ? dropTermin.TerminID : DefaultTerminID;
         }
     }
 }
