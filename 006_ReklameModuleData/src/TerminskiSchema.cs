@@ -170,9 +170,9 @@ namespace ReklameModule.Data {
                     // types and each is tested on its own.
                     if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.FiksnoMjestoUBloku) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsFiksniPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.FiksniPozic == 0)
                         postoji_PosebnoPozicioniranje = true;
-                    if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.Zadnji) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsJediniPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.JediniPozic == 0)
+                    if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.Zadnji) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsZadnjiPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.ZadnjiPozic == 0)
                         postoji_PosebnoPozicioniranje = true;
-                    if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.Jedini) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsZadnjiPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.ZadnjiPozic == 0)
+                    if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.Jedini) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsJediniPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.JediniPozic == 0)
                         postoji_PosebnoPozicioniranje = true;
                     if ((row.PozicioniranjeTip & (int)IDPosebnihPozicioniranja.TipPozicioniranja.Prvi) != 0 && !row.StavkaTerminskogRow.TerminskiUgovorRow.IsPrviPozicNull() && row.StavkaTerminskogRow.TerminskiUgovorRow.PrviPozic == 0)
                         postoji_PosebnoPozicioniranje = true;
