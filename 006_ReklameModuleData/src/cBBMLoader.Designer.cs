@@ -761,7 +761,14 @@ namespace ReklameModule.Data
         private Terminski.TerminskiUgovorRow[] PronadjiZaMerge(Terminski.TerminskiUgovorRow terminskiUgovorRow)
         {
             string uvjet = "TerminskiUgovorID<>" + terminskiUgovorRow.TerminskiUgovorID;
-            uvjet += " AND OdradioID=" + terminskiUgovorRow.OdradioID;
+            if (terminskiUgovorRow.IsOdradioIDNull())
+            {
+                uvjet += " AND OdradioID IS NULL";
+            }
+            else
+            {
+                uvjet += " AND OdradioID=" + terminskiUgovorRow.OdradioID;
+            }
             if (terminskiUgovorRow.IsKlijentIDNull())
             {
                 uvjet += " AND KlijentID IS NULL";
