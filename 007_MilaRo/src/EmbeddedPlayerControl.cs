@@ -56,6 +56,7 @@ namespace MilaRo {
 		private readonly Bitmap _backgroundBitmap;
 
 		private FfmpegStreamingDecoder _decoder;
+		private BufferedAudioFile _buffered;
 		private WeightedOverlapAddAudioFile _wola;
 		private Timer _timer;
 		private bool _isPaused;
@@ -513,12 +514,14 @@ namespace MilaRo {
 			if (!string.Equals(playbackPath, _filePath, StringComparison.OrdinalIgnoreCase))
 				Log.Info("PlayHook: video item -> playing extract {0}", playbackPath);
 
+			_buffered?.Close();
 			_decoder = CreateDecoder();
 			_decoder.Open(playbackPath);
 
 			// Pipeline order: decoder, buffer, (cutlist,) WOLA, output. The WOLA stage exposes the
 			// pre-processing window that the spectrum display reads.
 			var buffered = new BufferedAudioFile(16384, 16);
+			_buffered = buffered;
 			buffered.Attach(_decoder);
 			buffered.Open(string.Empty);
 
@@ -648,6 +651,8 @@ namespace MilaRo {
 
 			// fazni timing seek-a: open/seek/buffer/wola/play (ms)
 			var sw = System.Diagnostics.Stopwatch.StartNew();
+			// The previous chain's read-ahead worker is joined before its decoder is closed.
+			_buffered?.Close();
 			_decoder = CreateDecoder();
 			_decoder.Open(playbackPath);
 			double openMs = sw.Elapsed.TotalMilliseconds; sw.Restart();
@@ -657,6 +662,7 @@ namespace MilaRo {
 			double seekMs = sw.Elapsed.TotalMilliseconds; sw.Restart();
 
 			var buffered = new BufferedAudioFile(16384, 16);
+			_buffered = buffered;
 			buffered.Attach(_decoder);
 			buffered.Open(string.Empty);
 			double bufferMs = sw.Elapsed.TotalMilliseconds; sw.Restart();
@@ -909,6 +915,9 @@ namespace MilaRo {
 			{
 				// Stops any playback and disposes the output device when the control is disposed.
 				ReleaseOutput();
+				_buffered?.Close();
+				_timer?.Stop();
+				_timer?.Dispose();
 			}
 			base.Dispose(disposing);
 		}
