@@ -23,6 +23,9 @@ public partial class JingleButtons2020 : UserControl
 {
     private static readonly NLog.Logger Log = NLog.LogManager.GetCurrentClassLogger();
 
+    [DllImport("Gdi32.dll", EntryPoint = "DeleteObject")]
+    private static extern bool DeleteObject(IntPtr hObject);
+
     IResourceManager2020 _rm;
 
     #region Member variables necessary for painting
@@ -220,10 +223,12 @@ public partial class JingleButtons2020 : UserControl
         using(Bitmap bitmap = new Bitmap(200, 200, PixelFormat.Format24bppRgb)) {
             using(Graphics graphics = Graphics.FromImage(bitmap)) {
                 IntPtr graphicsHdc = graphics.GetHdc(); 
-                IntPtr prevFont = Win32.SelectObject(graphicsHdc, FontToMeasure.ToHfont());
+                IntPtr hFont = FontToMeasure.ToHfont();
+                IntPtr prevFont = Win32.SelectObject(graphicsHdc, hFont);
                 Win32.SIZE size;
                 Win32.GetTextExtentPoint32(graphicsHdc, Text, Text.Length, out size);
                 Win32.SelectObject(graphicsHdc, prevFont); //deselect font
+                DeleteObject(hFont);
                 graphics.ReleaseHdc();
                 return new Size(size.cx, size.cy);
             } 
