@@ -68,7 +68,8 @@ public partial class OneJingleButton2020 : UserControl
             buttonImage = _normal;
 
         // The image is stretched to the whole client area.
-        e.Graphics.DrawImage(buttonImage, r);
+        if (buttonImage != null)
+            e.Graphics.DrawImage(buttonImage, r);
         r.Inflate(-6, -11);
     }
 
