@@ -119,7 +119,17 @@ namespace RenreTra
                     // Apply color matrix if specified
                     if (bitmapValues.Length > 1)
                     {
-                        ApplyColorMatrix(ref Bitmap, bitmapValues);
+                        try
+                        {
+                            ApplyColorMatrix(ref Bitmap, bitmapValues);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(ex, "Failed to apply color matrix to FBR bitmap: {0}", bitmapPath);
+                            Bitmap.Dispose();
+                            Bitmap = null;
+                            return false;
+                        }
                     }
                     return true;
                 }
@@ -148,7 +158,9 @@ namespace RenreTra
             catch(Exception ex)
             {
                 // Missing files, unreadable images and tint parse errors all end here and return
-                // false.
+                // false. A bitmap already loaded is released, so its file is no longer locked.
+                Bitmap?.Dispose();
+                Bitmap = null;
                 Logger.Error(ex, "Failed to load bitmap from file: {0} (resolved from '{1}')",
                     Path.IsPathRooted(bitmapPath) ? bitmapPath : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, bitmapPath), bitmapPath);
                 return false;
@@ -173,6 +185,7 @@ namespace RenreTra
             // Create a copy of the bitmap to preserve original
             Bitmap tempBmp = (Bitmap)bitmap.Clone();
             Graphics bmpGraph = Graphics.FromImage(tempBmp);
+            bmpGraph.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
             
             // Color matrix calculation combining all operations
             ColorMatrix finalColorMatrix = CMCreator.GetColorMatrix(red, green, blue, saturation, brightness);
