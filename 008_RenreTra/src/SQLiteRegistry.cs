@@ -128,7 +128,7 @@ public class SQLiteRegistry
 
     public bool Read(string key, out byte[] buffer)
     {
-	    string prefixedKey = keyPrefix + key;
+	    string prefixedKey = (keyPrefix + key).Replace("SOFTWARE\\BelveTro\\", "");
 	    buffer = null;
 
 	    try
@@ -170,7 +170,7 @@ public class SQLiteRegistry
 
     public bool DeleteValue(string key)
     {
-	    string prefixedKey = keyPrefix + key;
+	    string prefixedKey = (keyPrefix + key).Replace("SOFTWARE\\BelveTro\\", "");
 	    try
 	    {
 		    using (SQLiteCommand command = new SQLiteCommand("DELETE FROM registry WHERE key = @key", db))
