@@ -18,9 +18,8 @@ namespace RenreTra.Settings
 
         private readonly string connectionString; // Connection string for SQLite database
         /// <summary>
-        /// Collects indexed entries across a read, keyed by section name. It is never cleared, so a
-        /// second ReadSettings on the same instance appends to the earlier entries and builds
-        /// duplicate list items.
+        /// Collects indexed entries across a read, keyed by section name. It is cleared at the
+        /// start of each ReadSettings so earlier reads leave no entries behind.
         /// </summary>
         private Dictionary<string, List<KeyValuePair<string, string>>> dictIndexedEntries = new Dictionary<string, List<KeyValuePair<string, string>>>();
 
@@ -61,6 +60,7 @@ namespace RenreTra.Settings
         {
             BelveTroSettings settings = new BelveTroSettings();
             var propertyInfoMap = GetSettingsProperties();
+            dictIndexedEntries.Clear();
 
             using (var connection = new SQLiteConnection(connectionString))
             {
@@ -204,12 +204,11 @@ namespace RenreTra.Settings
                         // exactly or the entry is ignored.
                         var property = Regex.Replace(entry.Key, @"\d+", string.Empty);
 
-                        // FadeOut is matched by prefix and parsed with int.Parse, unlike the other
-                        // int fields, so a non-numeric or empty value throws here instead of
-                        // falling back.
+                        // FadeOut is matched by prefix and parsed like the other int fields, so a
+                        // non-numeric or empty value falls back.
                         if (entry.Key.StartsWith("FadeOut"))
                         {
-                            libraryButton.FadeOut = int.Parse(entry.Value);
+                            libraryButton.FadeOut = Utils.SafeParse<int>(entry.Value);
                             continue;
                         }
 
@@ -361,6 +360,7 @@ namespace RenreTra.Settings
             // A passed-in connection is reused so nested sections share it; only the connection
             // created here belongs to this call.
             SQLiteConnection connection = conn ?? new SQLiteConnection(connectionString);
+            using var ownedConnection = conn == null ? connection : null;
             if (connection.State != ConnectionState.Open)
                 connection.Open();
 
