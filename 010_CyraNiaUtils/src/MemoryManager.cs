@@ -13,12 +13,12 @@ namespace CyraNia.Utils
         {
             public uint Length;
             public uint MemoryLoad;
-            public uint TotalPhysical;
-            public uint AvailablePhysical;
-            public uint TotalPageFile;
-            public uint AvailablePageFile;
-            public uint TotalVirtual;
-            public uint AvailableVirtual;
+            public UIntPtr TotalPhysical;
+            public UIntPtr AvailablePhysical;
+            public UIntPtr TotalPageFile;
+            public UIntPtr AvailablePageFile;
+            public UIntPtr TotalVirtual;
+            public UIntPtr AvailableVirtual;
             public uint AvailableExtendedVirtual;
         }
 
@@ -55,12 +55,12 @@ namespace CyraNia.Utils
                     // Estimates used memory from available memory and load percent: 4 GB free at
                     // 50% load gives 4 GB used. A load of 100 divides by zero, giving infinity
                     // rather than an exception.
-                    double actualAvailableMem = (double)statex.AvailablePhysical * statex.MemoryLoad / (100 - statex.MemoryLoad);
+                    double actualAvailableMem = (double)statex.AvailablePhysical.ToUInt64() * statex.MemoryLoad / (100 - statex.MemoryLoad);
 
                     //moja nadogradnja - cili memorija (used + a Physical)
                     double totalMemory = 0;
                     // Used plus available approximates total physical memory.
-                    totalMemory = actualAvailableMem + statex.AvailablePhysical;
+                    totalMemory = actualAvailableMem + statex.AvailablePhysical.ToUInt64();
 
                     // Divides bytes by 1024, then by 1000 twice, so e.g. 8,000,000,000 bytes
                     // prints about 7.81 GB.
@@ -100,7 +100,7 @@ namespace CyraNia.Utils
                     GlobalMemoryStatus(out statex); //popunjavanje strukture statex
 
                     // Same used-memory estimate as TotalMemory, in bytes.
-                    double os = (double)statex.AvailablePhysical * statex.MemoryLoad / (100 - statex.MemoryLoad);
+                    double os = (double)statex.AvailablePhysical.ToUInt64() * statex.MemoryLoad / (100 - statex.MemoryLoad);
 
                     result = Math.Round(os / 1024 / 1024, 2) + " MB";
                 }
