@@ -94,7 +94,14 @@ namespace CalneRaNet
             // demand by EnsureLibraryCache.
             _libraryCacheTimer = new System.Threading.Timer(_ =>
             {
-                RefreshLibraryCache();
+                try
+                {
+                    RefreshLibraryCache();
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "DbPlayItemSource: timed library cache refresh failed");
+                }
             }, null, LibraryCacheRefreshIntervalMs, LibraryCacheRefreshIntervalMs);
         }
 
