@@ -58,9 +58,11 @@ namespace CalneRaNet.ResourceManager
             {
                 if (!string.IsNullOrWhiteSpace(str) && !str.StartsWith(";"))
                 {
-                    // A line with no '=' throws here. Only the text between the first and second
+                    // A line with no '=' is skipped. Only the text between the first and second
                     // '=' is used as the value, so a value that itself holds '=' is cut short.
                     string[] strArray = str.Split('=');
+                    if (strArray.Length < 2)
+                        continue;
                     string key, subKey;
                     string str1 = strArray[1];
                     GetKeySubKey(strArray[0], out key, out subKey);
@@ -331,11 +333,11 @@ namespace CalneRaNet.ResourceManager
         {
             try
             {
-                using (MemoryStream ms = new MemoryStream(data))
+                MemoryStream ms = new MemoryStream(data);
                 {
                     // The final true validates the image data. GDI+ normally needs the source
-                    // stream kept open for the image's lifetime; here the stream is disposed when
-                    // this method returns.
+                    // stream kept open for the image's lifetime; here the stream is left open
+                    // and is reclaimed with the image.
                     return Image.FromStream(ms, true, true);
                 }
             }
