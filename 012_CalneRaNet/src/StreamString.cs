@@ -27,8 +27,8 @@ namespace CalneRaNet
 
         /// <summary>
         /// Reads a two-byte big-endian length and then that many bytes of UTF-16. At end of stream
-        /// ReadByte gives -1, which makes the length negative and the allocation throw. One Read
-        /// may return fewer bytes than asked.
+        /// ReadByte gives -1, which makes the length negative and the allocation throw. Reads repeat
+        /// until the whole length has come.
         /// </summary>
         public string ReadString()
         {
@@ -37,9 +37,18 @@ namespace CalneRaNet
             len = _ioStream.ReadByte() * 256;
             len += _ioStream.ReadByte();
             var inBuffer = new byte[len];
-            _ioStream.Read(inBuffer, 0, len);
+            int offset = 0;
+            while (offset < len)
+            {
+                int read = _ioStream.Read(inBuffer, offset, len - offset);
+                if (read <= 0)
+                {
+                    break;
+                }
+                offset += read;
+            }
 
-            return _streamEncoding.GetString(inBuffer);
+            return _streamEncoding.GetString(inBuffer, 0, offset);
         }
 
         /// <summary>
