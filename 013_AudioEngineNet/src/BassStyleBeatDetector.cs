@@ -21,6 +21,7 @@ namespace AudioEngineNet
         private double _currentFrameStartTime = -1.0;
         private double _currentEnergySum;
         private int _channelsAccumulated;
+        private int _maxChannel = -1;  // Highest channel index seen in earlier calls
 
         public void Initialize(double sampleRate, int windowSize)
         {
@@ -31,6 +32,7 @@ namespace AudioEngineNet
             _beatTimes.Clear();
             _currentEnergySum = 0.0;
             _channelsAccumulated = 0;
+            _maxChannel = -1;
             _currentFrameStartTime = -1.0;
         }
 
@@ -64,13 +66,14 @@ namespace AudioEngineNet
             _currentEnergySum += energy;
             _channelsAccumulated++;
 
-            // Channel 1 is treated as the last channel, so a mono stream that only sends channel 0
-            // is flushed only when the next frame begins.
-            if (channel == 1) // Last channel
+            // The highest channel index seen in earlier frames is treated as the last channel, so
+            // the first frame is flushed only when the next frame begins.
+            if (channel == _maxChannel) // Last channel
             {
                 ProcessFrame();
                 _channelsAccumulated = 0; // Reset for next frame
             }
+            if (channel > _maxChannel) _maxChannel = channel;
         }
 
         private void ProcessFrame()
@@ -100,7 +103,7 @@ namespace AudioEngineNet
             double variance = 0.0;
             foreach (double pastEnergy in _energyHistory)
             {
-                variance += Math.Pow(pastEnergy - localAvgEnergy, 2.0);
+                variance += Math.Pow(pastEnergy * pastEnergy - localAvgEnergy, 2.0);
             }
             variance = _energyHistory.Count > 0 ? variance / _energyHistory.Count : 0.0;
 
