@@ -28,6 +28,8 @@ namespace AudioEngineNet
             _sampleRate = sampleRate;
             _windowSize = windowSize;
             _prevFrameEnergy = 0.0;
+            _fluxList.Clear();
+            _onsetTimes.Clear();
             ResetFrameState();
         }
 
