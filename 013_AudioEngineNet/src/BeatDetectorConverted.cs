@@ -28,6 +28,7 @@ namespace AudioEngineNet
         private double _currentFrameStartTime = -1.0;
         private float[] _currentSpectrumSum = Array.Empty<float>(); // Store accumulated spectrum for current frame
         private int _channelsAccumulated = 0;  // Track how many channels we've accumulated
+        private int _maxChannel = -1;  // Highest channel index seen in earlier calls
         private const double RefractoryPeriod = 0.35; // Minimum time between beats (350ms)
 
         public void Initialize(double sampleRate, int windowSize)
@@ -50,6 +51,7 @@ namespace AudioEngineNet
             _lastBeatTime = -1000.0;
             _beatTimes.Clear();
             _channelsAccumulated = 0;
+            _maxChannel = -1;
             _currentFrameStartTime = -1.0;
         }
 
@@ -87,12 +89,13 @@ namespace AudioEngineNet
             _channelsAccumulated++;
 
             // Process when all channels of the frame are done
-            if (channel == 1) // Last channel
+            if (channel == _maxChannel) // Last channel
             {
                 ProcessFrame();
 
                 _channelsAccumulated = 0; // Reset for next frame
             }
+            if (channel > _maxChannel) _maxChannel = channel;
         }
 
         private void ProcessFrame()
