@@ -169,11 +169,13 @@ namespace AudioEngineNet
                 _cts.Dispose();
             _cts = new CancellationTokenSource();
 
-            // If the inner seek fails, no worker is restarted and Read will block on the empty
-            // queue until more data is added.
+            // If the inner seek fails, no worker is restarted and adding is completed, so Read
+            // returns a short count instead of blocking on the empty queue.
             if (!_innerFile.Seek(milliseconds))
             {
                 Log.Error("BufferedAudioFile: Seek on inner file failed at {0} ms.", milliseconds);
+                if (_bufferQueue != null && !_bufferQueue.IsAddingCompleted)
+                    _bufferQueue.CompleteAdding();
                 return false;
             }
             Log.Info("BufferedAudioFile: Inner file seek succeeded.");
