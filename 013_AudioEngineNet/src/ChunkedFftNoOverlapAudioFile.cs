@@ -89,19 +89,30 @@ namespace AudioEngineNet
 		// Directly handle FFT processing
 		private void PerformFftIfft(double[] blockData)
 		{
-			// Copy data to FFT input array
-			System.Runtime.InteropServices.Marshal.Copy(blockData, 0, _fftInput.Handle, blockData.Length);
+			int frames = (blockData.Length + _channels - 1) / _channels;
+			double[] channelData = new double[_blockSize];
+			for (int ch = 0; ch < _channels; ch++)
+			{
+				Array.Clear(channelData, 0, _blockSize);
+				for (int f = 0; f < frames && f * _channels + ch < blockData.Length; f++)
+					channelData[f] = blockData[f * _channels + ch];
 
-			// Forward FFT
-			_planFwd.Execute();
+				// Copy data to FFT input array
+				System.Runtime.InteropServices.Marshal.Copy(channelData, 0, _fftInput.Handle, _blockSize);
 
-			// Forward FFT done - no modifications
+				// Forward FFT
+				_planFwd.Execute();
 
-			// Perform IFFT
-			_planInv.Execute();
+				// Forward FFT done - no modifications
 
-			// Copy back to block data
-			System.Runtime.InteropServices.Marshal.Copy(_fftInput.Handle, blockData, 0, blockData.Length);
+				// Perform IFFT
+				_planInv.Execute();
+
+				// Copy back to block data
+				System.Runtime.InteropServices.Marshal.Copy(_fftInput.Handle, channelData, 0, _blockSize);
+				for (int f = 0; f < frames && f * _channels + ch < blockData.Length; f++)
+					blockData[f * _channels + ch] = channelData[f];
+			}
 		}
 
 		// Simple data conversion functions
