@@ -25,6 +25,7 @@ namespace AudioEngineNet
         private readonly int _chunkByteSize;  // bytes read from inner file each iteration
         private double[] _overlapData;        // accumulates leftover from previous chunk
         private double[] _overlapWeight;      // to accumulate synthesis windows
+        private double[] _inputHistory;       // previous input samples for the next analysis frame
 
         public FFTAudioFile(IAudioFile innerFile, int windowSize, double overlapFactor,
                                    double[] analysisWindow, double[] synthesisWindow)
@@ -146,6 +147,7 @@ namespace AudioEngineNet
                 // _windowSize.
                 _overlapData = new double[_windowSize * _channels];
                 _overlapWeight = new double[_windowSize * _channels];
+                _inputHistory = new double[_windowSize * _channels];
             }
 
             // Convert how many samples we can produce (this chunk) => at most HopSize
@@ -204,6 +206,16 @@ namespace AudioEngineNet
                 }
             }
 
+            // Shift the remaining overlap forward for the next frame
+            for (int c = 0; c < _channels; c++)
+            {
+                int baseIdx = c * _windowSize;
+                Array.Copy(_overlapData, baseIdx + samplesToProcess, _overlapData, baseIdx, _windowSize - samplesToProcess);
+                Array.Copy(_overlapWeight, baseIdx + samplesToProcess, _overlapWeight, baseIdx, _windowSize - samplesToProcess);
+                Array.Clear(_overlapData, baseIdx + _windowSize - samplesToProcess, samplesToProcess);
+                Array.Clear(_overlapWeight, baseIdx + _windowSize - samplesToProcess, samplesToProcess);
+            }
+
             // Return how many bytes of 16-bit output we actually wrote
             return bytesProduced;
         }
@@ -211,17 +223,17 @@ namespace AudioEngineNet
         private double[] PrepareAnalysisInput(byte[] chunk, int channel, int samplesToProcess)
         {
             // We'll build a "windowSize" array:
-            // - The first part is the leftover from _overlapData
+            // - The first part is the previous input from _inputHistory
             // - The second part is new from chunk, windowed
             double[] analysisIn = new double[_windowSize];
 
-            // The window starts with windowSize - hop leftover values from the overlap buffer,
+            // The window starts with windowSize - hop previous input values from the history buffer,
             // followed by new input.
             int overlapStart = _windowSize - _hopSize;
             // Copy leftover
             for (int i = 0; i < overlapStart; i++)
             {
-                analysisIn[i] = _overlapData[channel * _windowSize + i];
+                analysisIn[i] = _inputHistory[channel * _windowSize + i];
             }
 
             // Fill new samples
@@ -240,6 +252,9 @@ namespace AudioEngineNet
                     analysisIn[overlapStart + n] = 0.0;
                 }
             }
+
+            // Keep the unwindowed tail as history for the next frame
+            Array.Copy(analysisIn, samplesToProcess, _inputHistory, channel * _windowSize, overlapStart);
 
             // Apply analysis window
             for (int i = 0; i < _windowSize; i++)
@@ -281,20 +296,16 @@ namespace AudioEngineNet
                 outputData[i] *= _synthesisWindow[i];
             }
 
-            // The first HopSize samples in outputData are "ready" output. 
-            // The leftover (overlapRemainder..end) go back into _overlapData.
+            // The first HopSize samples of the accumulation are "ready" output. 
+            // The rest stays in _overlapData for the following frames.
 
             // Add them to _overlapData
-            for (int i = 0; i < samplesToProcess; i++)
+            for (int i = 0; i < _windowSize; i++)
             {
                 int idx = channel * _windowSize + i;
                 _overlapData[idx] += outputData[i];
                 _overlapWeight[idx] += _synthesisWindow[i];
             }
-
-            // Move the leftover for next iteration
-            Array.Copy(outputData, samplesToProcess, _overlapData, channel * _windowSize, overlapRemainder);
-            Array.Copy(_synthesisWindow, samplesToProcess, _overlapWeight, channel * _windowSize, overlapRemainder);
         }
 
         public override int Open(string path)
