@@ -30,8 +30,8 @@ namespace AudioEngineNet
         public static Func<int, int, double> sqrtHannWindow = (i, n) => Math.Sqrt(0.5 * (1 - Math.Cos(2 * Math.PI * i / (n - 1)))); // Square root of Hann window
         public static Func<int, int, double> squaredHannWindow = (i, n) => 0.25 * (1 - Math.Cos(2 * Math.PI * i / (n - 1))) * (1 - Math.Cos(2 * Math.PI * i / (n - 1))); // Squared Hann window
         /// <summary>
-        /// The peak is about 2, not 1. For example, with n = 5, i = 2 gives 4*2/4 = 2.
+        /// The peak is about 1. For example, with n = 5, i = 2 gives 2*2/4 = 1.
         /// </summary>
-        public static Func<int, int, double> triangularWindow = (i, n) => i < n / 2 ? 4.0 * i / (n - 1) : 4.0 * (n - i - 1) / (n - 1); // Triangular window
+        public static Func<int, int, double> triangularWindow = (i, n) => i < n / 2 ? 2.0 * i / (n - 1) : 2.0 * (n - i - 1) / (n - 1); // Triangular window
     }
 }
