@@ -23,6 +23,8 @@ namespace AudioEngineNet
 
         // Buffer za overlap-add svih kanala (blok po kanalu)
         private double[] _overlapBuffer;
+        // Neobrađeni ulaz prethodnog bloka (blok po kanalu)
+        private double[] _inputHistory;
 
         public FftWithOverlapAndWindowAudioFile(IAudioFile innerFile, int windowSize, int hopSize,
                                                 double[] analysisWindow, double[] synthesisWindow)
@@ -66,6 +68,7 @@ namespace AudioEngineNet
             // Allocated on the first Read as one block of _windowSize per channel. It persists
             // across calls, so the tail of one read feeds the next.
             if (_overlapBuffer == null) _overlapBuffer = new double[_windowSize * _channels];
+            if (_inputHistory == null) _inputHistory = new double[_windowSize * _channels];
 
             int totalOut = 0;
             while (totalOut < count)
@@ -84,7 +87,7 @@ namespace AudioEngineNet
                 // Konvertuj u double
                 double[] newSamples = ByteArrayToDouble(inBytes, actuallyRead);
 
-                // Priprema bloka (stari podaci iz OLA bufferja + novi uzorci)
+                // Priprema bloka (neobrađeni ulaz prethodnog bloka + novi uzorci)
                 double[] blockData = PrepareBlock(newSamples);
 
                 // Analysis window
@@ -122,23 +125,27 @@ namespace AudioEngineNet
             // Pomakni stare podatke za window - hop (za sve kanale)
             double[] blockData = new double[_windowSize * _channels];
             // The first windowSize - hopSize values of each channel block are copied from the
-            // overlap buffer into the head of the new block.
+            // previous block's raw input into the head of the new block.
             int preserveLen = _windowSize - _hopSize;
             for (int ch = 0; ch < _channels; ch++)
             {
                 for (int i = 0; i < preserveLen; i++)
-                    blockData[ch * _windowSize + i] = _overlapBuffer[ch * _windowSize + i];
+                    blockData[ch * _windowSize + i] = _inputHistory[ch * _windowSize + i];
             }
 
             // Dodaj nove uzorke iza sačuvanih podataka
             for (int i = 0; i < newSamples.Length; i++)
             {
-                // New samples start after preserveLen * _channels. Any that fall past the end of
-                // the block are dropped by the check below.
-                int pos = (preserveLen * _channels) + i;
+                // Interleaved frames are split by channel: each sample goes after preserveLen in
+                // its own channel block. Any that fall past the end of the block are dropped by the check below.
+                int pos = (i % _channels) * _windowSize + preserveLen + (i / _channels);
                 if (pos < blockData.Length)
                     blockData[pos] = newSamples[i];
             }
+
+            // Neobrađeni rep svakog kanala postaje početak sljedećeg bloka
+            for (int ch = 0; ch < _channels; ch++)
+                Array.Copy(blockData, ch * _windowSize + _hopSize, _inputHistory, ch * _windowSize, preserveLen);
 
             return blockData;
         }
@@ -147,13 +154,14 @@ namespace AudioEngineNet
         {
             for (int ch = 0; ch < _channels; ch++)
             {
-                // Overlap add: prvih _hopSize ide odmah na izlaz
-                for (int i = 0; i < _hopSize; i++)
-                    _overlapBuffer[ch * _windowSize + i] += blockData[ch * _windowSize + i];
-
-                // Ostatak držimo u overlap bufferu
+                // Ostatak prethodnih blokova pomakni za _hopSize (prvi hop je već zapisan)
                 int shiftLen = _windowSize - _hopSize;
-                Array.Copy(blockData, ch * _windowSize + _hopSize, _overlapBuffer, ch * _windowSize, shiftLen);
+                Array.Copy(_overlapBuffer, ch * _windowSize + _hopSize, _overlapBuffer, ch * _windowSize, shiftLen);
+                Array.Clear(_overlapBuffer, ch * _windowSize + shiftLen, _hopSize);
+
+                // Overlap add: prvih _hopSize ide odmah na izlaz, ostatak držimo u overlap bufferu
+                for (int i = 0; i < _windowSize; i++)
+                    _overlapBuffer[ch * _windowSize + i] += blockData[ch * _windowSize + i];
             }
         }
         // --- Zapiši _hopSize uzoraka na izlaz i očisti OLA buffer po kanalima ---
@@ -191,7 +199,9 @@ namespace AudioEngineNet
         // --- FFT i IFFT ---
         private void PerformFftIfft(double[] blockData)
         {
-            System.Runtime.InteropServices.Marshal.Copy(blockData, 0, _fftInput.Handle, _windowSize);
+            for (int ch = 0; ch < _channels; ch++)
+            {
+            System.Runtime.InteropServices.Marshal.Copy(blockData, ch * _windowSize, _fftInput.Handle, _windowSize);
 
             _planFwd.Execute();
 
@@ -199,16 +209,17 @@ namespace AudioEngineNet
             // _windowSize. Read divides by it afterwards.
             _planInv.Execute();
 
-            System.Runtime.InteropServices.Marshal.Copy(_fftInput.Handle, blockData, 0, _windowSize);
+            System.Runtime.InteropServices.Marshal.Copy(_fftInput.Handle, blockData, ch * _windowSize, _windowSize);
+            }
         }
 
         // --- Primijeni window (analysis ili synthesis, mora biti lengtha _windowSize) ---
         private void ApplyWindow(double[] data, double[] window)
         {
-            // Multiplies only over the shorter of the two lengths. Values beyond the window length
-            // are left unweighted.
-            for (int i = 0, n = Math.Min(data.Length, window.Length); i < n; i++)
-                data[i] *= window[i];
+            // The window is applied to every block of window length, so each channel block is
+            // weighted.
+            for (int i = 0; i < data.Length; i++)
+                data[i] *= window[i % window.Length];
         }
 
         // --- Konverzija ---
