@@ -64,14 +64,21 @@ namespace AudioEngineNet
 
                 double[] blockData = ByteArrayToDouble(inBytes, actuallyRead);
 
-                ApplyWindow(blockData, _analysisWindow);
+                int frames = blockData.Length / _channels;
+                double[] channelData = new double[frames];
+                for (int ch = 0; ch < _channels; ch++)
+                {
+                    for (int f = 0; f < frames; f++) channelData[f] = blockData[f * _channels + ch];
 
-                PerformFftIfft(blockData);
+                    ApplyWindow(channelData, _analysisWindow);
 
-                ApplyWindow(blockData, _synthesisWindow);
+                    PerformFftIfft(channelData);
 
-                // Undoes the factor of N that the unscaled FFTW forward/inverse pair introduces.
-                for (int i = 0; i < blockData.Length; i++) blockData[i] /= _blockSize;
+                    ApplyWindow(channelData, _synthesisWindow);
+
+                    // Undoes the factor of N that the unscaled FFTW forward/inverse pair introduces.
+                    for (int f = 0; f < frames; f++) blockData[f * _channels + ch] = channelData[f] / _blockSize;
+                }
 
                 byte[] outBytes = DoubleArrayToByteArray(blockData, actuallyRead);
                 // Output never exceeds the bytes actually read, so the caller gets the same count
