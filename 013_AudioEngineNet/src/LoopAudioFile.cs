@@ -49,6 +49,7 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
     private volatile bool _keepPreparing;
     private ConcurrentQueue<string> _segmentQueue = new ConcurrentQueue<string>();
     private AutoResetEvent _segmentAvailable = new AutoResetEvent(false);
+    private volatile string _failedSegment;
 
     private AudioEngineNet.CutlistFile nextSegment;
     private SegmentConfig nextSegmentConfig;
@@ -154,6 +155,7 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
                 if (decodedFile.Open(configEntry.AudioFilePath) != 1)
                 {
                     Log.Error($"Failed to open audio file for segment '{segmentName}'.");
+                    _failedSegment = segmentName;
                     continue;
                 }
 
@@ -168,6 +170,7 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
 
                 lock (_lock)
                 {
+                    nextSegment?.Close();
                     nextSegment = segment;
                     nextSegmentConfig = configEntry;
                 }
@@ -189,16 +192,18 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
         if (config == null)
             return -1;
 
+        _failedSegment = null;
         _segmentQueue.Enqueue(segmentName);
         _segmentAvailable.Set();
 
         // With nothing playing, the caller blocks until the worker has prepared this exact
-        // segment. Polling stops only on success or when Close clears _keepPreparing.
+        // segment. Polling stops on success, when the audio thread has taken a segment, when
+        // preparing this segment fails, or when Close clears _keepPreparing.
         if (currentSegment == null)
         {
             bool segmentStarted = false;
             // Wait until the background thread has prepared the segment.
-            while (_keepPreparing && !segmentStarted)
+            while (_keepPreparing && !segmentStarted && currentSegment == null && _failedSegment != segmentName)
             {
                 lock (_lock)
                 {
@@ -324,6 +329,7 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
                 {
                     if (nextSegment != null)
                     {
+                        currentSegment.Close();
                         currentSegment = nextSegment;
                         ActiveSegment = nextSegmentConfig;
                         currentSegment.GetFormat(out _waveFormat);
@@ -354,6 +360,7 @@ public class LoopAudioFile : AudioEngineNet.AudioFileBase
                     }
                     else
                     {
+                        currentSegment.Close();
                         currentSegment = null;
                         ActiveSegment = null;
                         break;
