@@ -39,6 +39,7 @@ namespace AudioEngineNet
 
             _audioFiles.Add(audioFile);
             _waveFormat = format;
+            _isOpened = true;
         }
 
         public override int Open(string path)
