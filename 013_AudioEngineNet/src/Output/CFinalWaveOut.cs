@@ -874,7 +874,7 @@ public class CFinalWaveOut : IAudioOut
                     // whatever level is set at that moment.
                     old_sample_left = (short)(old_sample_left * _currentFadeMultiplier);
                     old_sample_right = (short)(old_sample_right * _currentFadeMultiplier);
-                    tickSampleCount = 2; // 2 kanala
+                    tickSampleCount = 1; // 1 frame (2 kanala)
                 }
 
                 // Position level
@@ -984,6 +984,7 @@ public class CFinalWaveOut : IAudioOut
         if (_mmres != MMSYSERR_NOERROR)
         {
             _hStop.Set();
+            return;
         }
 
         _nNextToWriteTo++;

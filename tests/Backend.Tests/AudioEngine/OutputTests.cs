@@ -66,10 +66,10 @@ namespace Backend.Tests.AudioEngine
 
                     short[] decoded = TestAudio.Decode(_a.Mp3);
                     short[] played = PlayedWav(outDir.Path);
-                    // The fade started at about 0.4 s plus the queued buffers; in stereo it steps once
-                    // per channel, so it takes 0.5 s.
+                    // The fade started at about 0.4 s plus the queued buffers; it steps once per frame,
+                    // so it takes the default 1 s.
                     int frames = played.Length / 2;
-                    Assert.InRange(frames, (int)(0.9 * 44100), (int)(1.2 * 44100));
+                    Assert.InRange(frames, (int)(1.4 * 44100), (int)(1.7 * 44100));
                     Assert.InRange(elapsed, frames * 1000L / 44100 - 50, frames * 1000L / 44100 + 1000);
                     // Before the fade: the decoded samples, left at half volume.
                     for (int i = 0; i < 8000; i++)
