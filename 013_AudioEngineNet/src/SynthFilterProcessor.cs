@@ -69,7 +69,7 @@ namespace AudioEngineNet
                 // Guard protiv division by zero
                 double freqForLowPass = freq / fc;
                 // The floor keeps bin 0's ratio positive, and its gain stays about 1.
-                if (freqForLowPass < 1e-12)
+                if (!(freqForLowPass >= 1e-12))
                     freqForLowPass = 1e-12;
 
                 // 1. Glavni low-pass stage (monotono opada ka višim frekvencijama)
