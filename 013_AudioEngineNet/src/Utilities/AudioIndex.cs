@@ -250,7 +250,7 @@ namespace AudioEngineNet.Utilities
         public static AudioIndex CreateFromWaveData(byte[] waveData, WaveInfo waveInfo)
         {
             // Calculate window size in bytes
-            int windowSizeBytes = (int)(waveInfo.SamplingFrequency * WINDOW_DURATION_MS * waveInfo.Channels * 2 / 1000);
+            int windowSizeBytes = (int)((int)(waveInfo.SamplingFrequency * WINDOW_DURATION_MS / 1000) * waveInfo.Channels * 2);
             if (windowSizeBytes <= 0)
                 throw new ArgumentException("Izračunata veličina bloka je neispravna.");
 
@@ -402,6 +402,11 @@ namespace AudioEngineNet.Utilities
                 {
                     e[k] = (double)Samples[start + k].Energy;
                 }
+                double mean = e.Average();
+                for (int k = 0; k < windowLen; k++)
+                {
+                    e[k] -= mean;
+                }
 
                 double r0 = 0.0;
                 for (int k = 0; k < windowLen; k++)
@@ -432,8 +437,8 @@ namespace AudioEngineNet.Utilities
                     {
                         r += e[k] * e[k + lag];
                     }
-                    // Normalized by zero-lag energy, so the score is at most 1 for these
-                    // non-negative energies. Ties keep the shortest lag.
+                    // Normalized by zero-lag energy, so the score is at most 1.
+                    // Ties keep the shortest lag.
                     double normalized = r / r0;
 
                     if (normalized > bestScore)
