@@ -26,7 +26,12 @@ namespace AudioEngineNet
         private fftw_plan _ifftPlan;
 
         private double[] _overlapData;
+        private double[] _inputHistory;
         private int _samplesToDiscard;
+        // Bytes of the last hop that did not fit the caller's buffer; the next Read returns them first.
+        private byte[] _pending;
+        private int _pendingOffset;
+        private int _pendingCount;
 
         private readonly IFrequencyDomainProcessor _freqProcessor;
         private double _currentTimeSec;
@@ -182,8 +187,17 @@ namespace AudioEngineNet
             // channel c starting at c * _windowSize.
             if (_overlapData == null)
                 _overlapData = new double[_windowSize * _channels];
+            if (_inputHistory == null)
+                _inputHistory = new double[_windowSize * _channels];
 
             int totalOutput = 0;
+            if (_pendingCount > 0)
+            {
+                totalOutput = Math.Min(_pendingCount, (int)count);
+                Buffer.BlockCopy(_pending, _pendingOffset, buffer, 0, totalOutput);
+                _pendingOffset += totalOutput;
+                _pendingCount -= totalOutput;
+            }
             // Byte count of one hop of interleaved 16-bit frames. For example, a hop of 256 in
             // stereo is 256*2*2 = 1024 bytes.
             int maxFrameFloats = _hopSize * 2 * _channels;
@@ -194,7 +208,7 @@ namespace AudioEngineNet
                     _frameIndex++;
 
                 int bytesRemaining = (int)count - totalOutput;
-                int bytesNeeded = Math.Min(bytesRemaining, maxFrameFloats);
+                int bytesNeeded = maxFrameFloats;
 
                 byte[] chunk = new byte[bytesNeeded];
                 int bytesRead = _innerFile.Read(chunk, (uint)bytesNeeded);
@@ -257,7 +271,7 @@ namespace AudioEngineNet
 
         /// <summary>
         /// Builds one window for a channel. The leading windowSize-hop samples come from this
-        /// channel's overlap row, followed by the new samples normalized to [-1, 1), with zero
+        /// channel's previous raw input, followed by the new samples normalized to [-1, 1), with zero
         /// padding after them.
         /// </summary>
         private double[] PrepareAnalysisBlock(byte[] chunk, int channel, int samplesPerChannel)
@@ -270,7 +284,7 @@ namespace AudioEngineNet
             for (int i = 0; i < overlapCount; i++)
             {
                 int srcIndex = channel * _windowSize + i;
-                analysisBlock[i] = _overlapData[srcIndex];
+                analysisBlock[i] = _inputHistory[srcIndex];
             }
 
             // Fill new samples
@@ -289,6 +303,12 @@ namespace AudioEngineNet
             for (int i = overlapCount + samplesPerChannel; i < _windowSize; i++)
             {
                 analysisBlock[i] = 0.0;
+            }
+
+            // Keep the raw tail of this block as the leading part of the next one
+            for (int i = 0; i < overlapCount; i++)
+            {
+                _inputHistory[channel * _windowSize + i] = analysisBlock[i + _hopSize];
             }
 
 
@@ -324,8 +344,7 @@ namespace AudioEngineNet
             // Trace only channel 0
             double[] frameTrace = _traceEnabled ? new double[_hopSize] : null;
 
-            bool outputFull = false;
-            for (int n = 0; n < _hopSize && !outputFull; n++)
+            for (int n = 0; n < _hopSize; n++)
             {
                 bool discard = false;
                 // While discarding, whole frames across all channels are computed but not written,
@@ -352,12 +371,16 @@ namespace AudioEngineNet
                     if (!discard)
                     {
                         int outIndex = outOffset + bytesWritten;
-                        // Stops when the next sample would overrun the free space. Samples of this
-                        // hop not yet written are lost, because the shift below still runs.
+                        // The rest of this hop, past the free space, is kept for the next Read.
                         if (outIndex + 2 > outOffset + framesNeeded)
                         {
-                            outputFull = true;
-                            break;
+                            if (_pending == null)
+                                _pending = new byte[_hopSize * 2 * _channels];
+                            if (_pendingCount == 0)
+                                _pendingOffset = 0;
+                            Buffer.BlockCopy(bytes, 0, _pending, _pendingOffset + _pendingCount, 2);
+                            _pendingCount += 2;
+                            continue;
                         }
                         Buffer.BlockCopy(bytes, 0, buffer, outIndex, 2);
                         bytesWritten += 2;
@@ -365,7 +388,7 @@ namespace AudioEngineNet
                 }
             }
 
-            if (!outputFull && _traceEnabled && frameTrace != null)
+            if (_traceEnabled && frameTrace != null)
                 TraceBuffer("HopOutput", 0, frameTrace, _hopSize);
 
             // Shifts every channel row left by one hop and zero-fills the tail, so the next frame
@@ -488,6 +511,9 @@ namespace AudioEngineNet
             // Reset overlap so we don’t bleed samples from old position
             if (_overlapData != null)
                 Array.Clear(_overlapData, 0, _overlapData.Length);
+            if (_inputHistory != null)
+                Array.Clear(_inputHistory, 0, _inputHistory.Length);
+            _pendingCount = 0;
 
             // After a seek the overlap history is empty, so the ramp-in is discarded again, just
             // as at construction.

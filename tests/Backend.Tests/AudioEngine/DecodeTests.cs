@@ -103,6 +103,17 @@ namespace Backend.Tests.AudioEngine
             wola.Close();
             Assert.False(inner.IsOpened);
             wola.Close();
+
+            // Reads of a size that is not a whole number of hops neither drop nor insert samples.
+            inner.Open(path);
+            wola = new WeightedOverlapAddAudioFile(inner, 1024, 0.5, FftTools.GenerateWindow(FftTools.hammingWindow, 1024), null);
+            wola.Open(string.Empty);
+            data = TestAudio.ReadAll(wola, 3840);
+            s = TestAudio.ToShorts(data, data.Length);
+            Assert.InRange(s.Length / 2, 3 * TestAudio.Rate - 1024, 3 * TestAudio.Rate);
+            for (int i = TestAudio.Rate / 2; i < s.Length / 2; i += 7)
+                Assert.InRange(s[i * 2 + 1] - pcm[i * 2 + 1], -2, 2);
+            wola.Close();
         }
 
         [Fact]
