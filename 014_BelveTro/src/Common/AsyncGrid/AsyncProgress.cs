@@ -41,14 +41,13 @@ namespace BelveTro.Common.AsyncGrid
                 lbMotion.Image = null;
             }
 
-            lbMotion.Image = BelveTro.Common.Properties.Resources.loader.Clone(new Rectangle(xPosition, 0, 45, 45), BelveTro.Common.Properties.Resources.loader.PixelFormat);
+            using (var loader = BelveTro.Common.Properties.Resources.loader)
+                lbMotion.Image = loader.Clone(new Rectangle(xPosition, 0, 45, 45), loader.PixelFormat);
         }
 
         public void Start()
         {
-            tmrTick.Start();
-
-            // Visibility is changed on the control's own thread when called from another thread.
+            // Visibility is changed, and the timer started, on the control's own thread when called from another thread.
             if (InvokeRequired)
             {
                 Invoke(new UpdateVisibleCallback(SetVisible), new object[] { true });
@@ -73,6 +72,8 @@ namespace BelveTro.Common.AsyncGrid
 
         private void SetVisible(bool visible)
         {
+            if (visible)
+                tmrTick.Start();
             Visible = visible;
         }
 
