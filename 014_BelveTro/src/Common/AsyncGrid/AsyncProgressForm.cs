@@ -12,6 +12,7 @@ namespace BelveTro.Common.AsyncGrid
 	public class AsyncProgressForm : Form
 	{
         System.Timers.Timer _timer = new System.Timers.Timer();
+        Bitmap _loader = BelveTro.Common.Properties.Resources.loader;
         private System.Windows.Forms.Label lbMotion;
         int xPosition = 0;
 
@@ -23,12 +24,16 @@ namespace BelveTro.Common.AsyncGrid
 
             // Ticks every 200 ms, so the 12-frame cycle (540 / 45) takes 2.4 s.
             _timer.Interval = 200;
+            _timer.SynchronizingObject = this;
             _timer.Start();
             _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
         }
 
         void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            if (IsDisposed)
+                return;
+
             // Same 45-pixel stepping as AsyncProgress, wrapping to 0 after the frame at 495.
             xPosition = xPosition + 45;
             if (xPosition >= 540)
@@ -40,7 +45,7 @@ namespace BelveTro.Common.AsyncGrid
                 lbMotion.Image = null;
             }
           
-            lbMotion.Image = BelveTro.Common.Properties.Resources.loader.Clone(new Rectangle(xPosition, 0, 45, 45), BelveTro.Common.Properties.Resources.loader.PixelFormat);
+            lbMotion.Image = _loader.Clone(new Rectangle(xPosition, 0, 45, 45), _loader.PixelFormat);
         }
     
 
@@ -81,6 +86,9 @@ namespace BelveTro.Common.AsyncGrid
 		{
 			if( disposing )
 			{
+				_timer.Stop();
+				_timer.Dispose();
+				_loader.Dispose();
 				if (components != null) 
 				{
 					components.Dispose();
@@ -93,8 +101,8 @@ namespace BelveTro.Common.AsyncGrid
     }
 
     /// <summary>
-    /// Shows one AsyncProgressForm inside Parent. The form is created together with this object, so
-    /// every Start shows that same instance.
+    /// Shows one AsyncProgressForm inside Parent. The form is created together with this object, and
+    /// created again when a Start follows a Stop that disposed it.
     /// </summary>
     public class AsyncProgressControl
     {
@@ -112,6 +120,14 @@ namespace BelveTro.Common.AsyncGrid
 
         private void ThreadStart()
         {
+            System.Windows.Forms.Control parent = _parent as System.Windows.Forms.Control;
+            if (parent != null && parent.InvokeRequired)
+            {
+                parent.Invoke(new MethodInvoker(ThreadStart));
+                return;
+            }
+            if (_frm.IsDisposed)
+                _frm = new AsyncProgressForm();
             // Size is taken from FormSize at the moment the thread runs, so set FormSize before
             // calling Start.
             _frm.Size = _formSize;
