@@ -19,6 +19,8 @@ namespace BelveTro.Common
             _text = text;
             _value = value;
             _checked = checkState;
+            _owner = owner;
+            SetOwner();
         }
 
         public string Text
@@ -55,7 +57,7 @@ namespace BelveTro.Common
         {
             if (_owner != null)
             {
-                CheckedListBox cl = null;
+                CheckedListBox cl = _owner as CheckedListBox;
                 if (cl != null)
                 {
                     cl.ItemCheck += cl_ItemCheck;
