@@ -20,7 +20,7 @@ namespace BelveTro.Common
                 {
                      binnaryNum = binnaryNum.Insert(0, "0");
                 }
-                tmp = decimal.Floor(tmp);
+                tmp = decimal.Truncate(tmp);
                 kraj = tmp == 0 ? true : false;
             }
             return binnaryNum;
