@@ -33,7 +33,7 @@ namespace BelveTro.Common
 			try
 			{
 				_adapters.Transaction = tran;
-				System.Data.DataSet ds = Parameters.GetChanges();
+				System.Data.DataSet ds = Parameters.GetChanges() ?? Parameters.Clone();
 				bool cancel = false;
 				foreach (DataRow row in ds.Tables["Params"].Rows)
 				{
