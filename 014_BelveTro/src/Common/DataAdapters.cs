@@ -90,7 +90,7 @@ namespace BelveTro.Common
 			// 
 			// sqlConnection1
 			// 
-			this.sqlConnection1.ConnectionString = "workstation id=\"workstation2.example\";packet size=4096;user id=sa;data source=\"dbserver.example\";persist security info=True;initial catalog=FireNews;password=<password>";
+			this.sqlConnection1.ConnectionString = "workstation id=\"workstation2.example\";packet size=4096;integrated security=SSPI;data source=\"dbserver.example\";persist security info=False;initial catalog=FireNews";
 			// 
 			// commandGetParameters
 			// 
