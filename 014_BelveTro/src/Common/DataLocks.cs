@@ -25,7 +25,7 @@ namespace BelveTro.Common
                 }
                 catch (Exception e)
                 {
-                    if (counter > 1)
+                    if (counter > 0)
                         throw new Exception("Klapa " + counter.ToString() + "\n"+e.Message, e);
                     counter++;
                     continue;
@@ -138,7 +138,7 @@ namespace BelveTro.Common
                     catch (Exception e)
                     {
 
-                        if (counter > 1)
+                        if (counter > 0)
                             throw new Exception("Puca kod pokušaja otključavanja (comm_LOCKS).", e);
                         counter++;
                     }
