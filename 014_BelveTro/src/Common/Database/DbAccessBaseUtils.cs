@@ -122,9 +122,9 @@ namespace BelveTro.Common.Database
             get { return _trans; }
             set
             {
-                // Replacing the transaction rolls back the previous one, including when null is
-                // assigned.
-                if (_trans != null)
+                // Replacing the transaction rolls back the previous one if it is still open,
+                // including when null is assigned.
+                if (_trans != null && _trans.Connection != null)
                     _trans.Rollback();
                 _trans = value;
                 _outerTransaction = true;
