@@ -17,7 +17,7 @@ namespace BelveTro.Common
 		public static extern int GetModuleHandle(string lpModuleName);
 		[DllImport("Shell32.dll")] 
 		public static extern IntPtr ExtractIcon(Int32 hInst, string FileName, Int32 nIconIndex);	
-		[DllImport("Shell32.dll")] 
+		[DllImport("User32.dll")] 
 		public static extern Int32 DestroyIcon(IntPtr hIcon);
 	 
 	 
@@ -29,7 +29,7 @@ namespace BelveTro.Common
 		public static Bitmap GetIconImage(string fileName)
 		{
 			int index = fileName.LastIndexOf(".");
-			string fnExt = fileName.Remove(0, index);
+			string fnExt = index >= 0 ? fileName.Remove(0, index) : String.Empty;
 			Icon myIcon;
 
 			if(fnExt == ".exe")
@@ -42,7 +42,7 @@ namespace BelveTro.Common
 				RegistryKey myReg = Registry.ClassesRoot.OpenSubKey(fnExt);
 			
 				//key of the default icon, e.g: <HKEY_CLASSES_ROOT\Word.Document.8\DefaultIcon>
-				if (myReg != null)
+				if (myReg != null && myReg.GetValue("") != null)
 				{
 					string regKeyValue = myReg.GetValue("").ToString();
 					myReg = Registry.ClassesRoot.OpenSubKey(regKeyValue);
@@ -50,10 +50,10 @@ namespace BelveTro.Common
 					if (myReg!=null)
 					{
 						myReg = myReg.OpenSubKey("DefaultIcon");
-						if (myReg!=null)
+						if (myReg!=null && myReg.GetValue("") != null)
 						{
 							string[] regVal = myReg.GetValue("").ToString().Split(',');
-							myIcon = Icon.FromHandle(ExtractIcon(GetModuleHandle(String.Empty), regVal[0], Convert.ToInt32(regVal[1])));
+							myIcon = Icon.FromHandle(ExtractIcon(GetModuleHandle(String.Empty), regVal[0], regVal.Length > 1 ? Convert.ToInt32(regVal[1]) : 0));
 							return BitmapFromIcon(ref myIcon);	
 						}
 							
@@ -75,7 +75,9 @@ namespace BelveTro.Common
 		private static Bitmap BitmapFromIcon(ref Icon icon)
 		{
 			Bitmap bmp = icon.ToBitmap();
+			IntPtr hIcon = icon.Handle;
 			icon.Dispose();
+			DestroyIcon(hIcon);
 			return bmp;
 		}
 	}
