@@ -28,7 +28,7 @@ namespace BelveTro.Common
                     {
                         // The offline flag is compared as text, so "True" in any letter case
                         // counts as offline.
-                        if (prnObj["WorkOffline"].ToString().ToLower().Equals("true") || prnObj["PrinterStatus"].Equals(7))
+                        if (prnObj["WorkOffline"].ToString().ToLower().Equals("true") || Convert.ToInt32(prnObj["PrinterStatus"]) == 7)
                         {
                             ret = false; //printer not physically connected
                         }
