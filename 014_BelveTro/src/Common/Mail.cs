@@ -55,10 +55,12 @@ namespace BelveTro.Common
         /// </summary>
         public bool SendMail(string To, string Subject, string Message, string[] Attachments, bool HTML, string From, string FromDisplay, string ReplyTo)
         {
+            MailMessage msg = null;
+            SmtpClient smtp = null;
             try
             {
                 var Attach = default(Attachment);
-                var msg = new MailMessage(From, To);
+                msg = new MailMessage(From, To);
                 msg.Subject = Subject;
                 msg.Body = Message;
                 if (Attachments != null)
@@ -74,7 +76,7 @@ namespace BelveTro.Common
                 {
                     msg.Headers.Add("Reply-To", ReplyTo);
                 }
-                var smtp = new SmtpClient(_server);
+                smtp = new SmtpClient(_server);
 
                 // Credentials and SSL are switched on together, and only when both the user name
                 // and the password are non-empty.
@@ -94,6 +96,11 @@ namespace BelveTro.Common
                     System.Windows.Forms.MessageBox.Show("Neispravan mail server ili nemate prava pristupa tj. slanja mailova preko istog.", "Greška", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 }
                 return false;
+            }
+            finally
+            {
+                if (msg != null) msg.Dispose();
+                if (smtp != null) smtp.Dispose();
             }
             return true;
         }
@@ -140,6 +147,8 @@ namespace BelveTro.Common
                     // Binds the handler list as it is at this moment. A handler must already be
                     // subscribed, and handlers added later miss this message.
                     smtp.SendCompleted += this.SendAsyncCompleted.Invoke;
+                    var sentMsg = msg;
+                    smtp.SendCompleted += (s, e) => { sentMsg.Dispose(); smtp.Dispose(); };
 
                     smtp.SendAsync(msg, null);
                 }
