@@ -35,9 +35,9 @@ namespace BelveTro.Common
             get { return _trans; }
             set
             {
-                // Assigning a transaction rolls back the one held before, so its uncommitted work
-                // is discarded. Assigning null also rolls back.
-                if (_trans != null)
+                // Assigning a transaction rolls back the one held before if it is still open, so
+                // its uncommitted work is discarded. Assigning null also rolls back.
+                if (_trans != null && _trans.Connection != null)
                     _trans.Rollback();
                 _trans = value;
                 // Set even for a null value, so after any assignment the transaction counts as
