@@ -60,7 +60,8 @@ namespace BelveTro.Common
 		}
 
 		public SqlParser( string OriginalQuery) {
-			_originalQuery = OriginalQuery;
+			_originalQuery = OriginalQuery.Replace("\n", " ");
+			_originalQuery = _originalQuery.Replace("\r", " ");
 			GetColumns(_originalQuery);			
 		}
 
@@ -252,7 +253,7 @@ namespace BelveTro.Common
 
 			foreach (string part in FilterWhereParts)
 			{
-				if(part.IndexOf(" OR ",0,7 ) == -1 && part != FilterWhereParts[0] )
+				if(part.IndexOf(" OR ",0,Math.Min(7, part.Length) ) == -1 && part != FilterWhereParts[0] )
 				{
 					WhereClause += " AND ";
 				}
@@ -309,7 +310,8 @@ namespace BelveTro.Common
 				}
 			}
 
-			Columnss.Remove(Columnss.Length - 2, 2);
+			string trimmedColumns = Columnss.ToString().TrimEnd();
+			Columnss.Length = trimmedColumns.Length - 1;
 
 			string LastPart = Query.Substring(Query.LastIndexOf(" FROM "));
 
@@ -324,11 +326,11 @@ namespace BelveTro.Common
 			string FirstPart = _originalQuery.Substring(0, _originalQuery.IndexOf(_firstColumn));
 			string Columnss = "";
 
-			if (!_columnTable.ContainsKey(_idColumn))
+			if (_columnTable.ContainsKey(_idColumn))
 			{
 				Columnss = _columnTable[_idColumn] + " AS " + _idColumn + ", ";
 			}
-			if (_usageCountColumn != "" && !_columnTable.ContainsKey(_usageCountColumn))
+			if (_usageCountColumn != "" && _columnTable.ContainsKey(_usageCountColumn))
 			{
 				Columnss += _columnTable[_usageCountColumn] + " AS " + _usageCountColumn + ", ";
 			}
