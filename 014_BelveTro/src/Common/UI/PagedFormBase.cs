@@ -141,8 +141,8 @@ namespace BelveTro.Common.UI
             }
 
             // Pulls the visible page's edits so HasChanges sees them. This is skipped when
-            // DialogResult is already Cancel.
-            if (this.DialogResult != DialogResult.Cancel)
+            // DialogResult is already Cancel, unless the Cancel button started the exit.
+            if (this.DialogResult != DialogResult.Cancel || this._cmdCancelClicked)
                 this.UpdateDataFromVisiblePage(false);
 
 
@@ -164,6 +164,7 @@ namespace BelveTro.Common.UI
             }
 
             this._cmdCancelClicked = false;
+            this._cmdESCClicked = false;
             // None stops a modal form from closing on the pending result.
             this.DialogResult = DialogResult.None;
 
@@ -341,6 +342,7 @@ namespace BelveTro.Common.UI
             _cmdApplyClicked = true;
             // Apply has no DialogResult, so the form stays open.
             UpdateDataFromVisiblePage(true);
+            _cmdApplyClicked = false;
         }
 
         [CategoryAttribute("Window Style")]
