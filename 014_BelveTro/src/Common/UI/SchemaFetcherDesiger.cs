@@ -88,6 +88,14 @@ namespace BelveTro.Common.UI
 							IDesignerHost dh = (IDesignerHost)GetService(typeof(IDesignerHost));
 							// Existing tables are cleared first, so the DataSet ends up holding
 							// only the tables of the fetched schema.
+							foreach (DataTable oldTable in new ArrayList(selectedDataset.Tables))
+							{
+								foreach (DataColumn oldColumn in new ArrayList(oldTable.Columns))
+									if (oldColumn.Site != null)
+										dh.DestroyComponent(oldColumn);
+								if (oldTable.Site != null)
+									dh.DestroyComponent(oldTable);
+							}
 							selectedDataset.Tables.Clear();
 								foreach (DataTable newTable in newDataSet.Tables)
 								{
