@@ -374,8 +374,8 @@ namespace BelveTro
         /// <summary>
         /// The order of steps matters. The old connection is closed, a new one is built from the
         /// configuration and opened, DbConfig is loaded, and only then is the state logger
-        /// attached. Any failure while building or opening is rethrown under the message that
-        /// CheckDatabase tests first.
+        /// attached. Any failure while building or opening is rethrown wrapped, and CheckDatabase
+        /// reads the message of the wrapped exception.
         /// </summary>
         private static void OpenDatabase()
         {
@@ -530,6 +530,23 @@ namespace BelveTro
             var conn = new SqlConnection(_connString);
             conn.Open();
 
+            try
+            {
+                using (SqlCommand cmd = conn.CreateCommand())
+                {
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.CommandText = @"sys.sp_setapprole";
+                    cmd.Parameters.AddWithValue("@rolename", appRole);
+                    cmd.Parameters.AddWithValue("@password", appRolePassword);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch
+            {
+                conn.Dispose();
+                throw;
+            }
+
             return conn;
         }
 
@@ -559,14 +576,16 @@ namespace BelveTro
             catch (Exception ex)
             {
                 LogException(ex);
+                string innerMsg = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
 
                 // The tests run in this order and the first match wins. They rely on English SQL
-                // Server message text two levels down the InnerException chain and on this class's
-                // own messages.
+                // Server message text one or two levels down the InnerException chain and on this
+                // class's own messages.
                 if ((ex.InnerException != null &&
                     ex.InnerException.InnerException != null &&
                     ex.InnerException.InnerException.Message.StartsWith("Cannot open database")) ||
-                    ex.Message.StartsWith("Ne mogu se spojiti na bazu podataka ili baza podataka nije definirana"))
+                    innerMsg.StartsWith("Cannot open database") ||
+                    innerMsg.StartsWith("Ne mogu se spojiti na bazu podataka ili baza podataka nije definirana"))
                 {
                     return DatabaseState.NoDatabase;
                 }
@@ -574,21 +593,23 @@ namespace BelveTro
                 if ((ex.InnerException != null &&
                     ex.InnerException.InnerException != null &&
                     ex.InnerException.InnerException.Message.StartsWith("Could not find file")) ||
-                    ex.Message.StartsWith("Ne postoji konfiguracijska datoteka"))
+                    innerMsg.StartsWith("Ne postoji konfiguracijska datoteka"))
                 {
                     return DatabaseState.NoConfigFile;
                 }
 
-                if (ex.InnerException != null &&
+                if ((ex.InnerException != null &&
                     ex.InnerException.InnerException != null &&
-                    ex.InnerException.InnerException.Message.StartsWith("Login failed for user"))
+                    ex.InnerException.InnerException.Message.StartsWith("Login failed for user")) ||
+                    innerMsg.StartsWith("Login failed for user"))
                 {
                     return DatabaseState.LoginFailed;
                 }
 
-                if (ex.InnerException != null &&
+                if ((ex.InnerException != null &&
                     ex.InnerException.InnerException != null &&
-                    ex.InnerException.InnerException.Message.StartsWith("An error has occurred while establishing a connection to the server."))
+                    ex.InnerException.InnerException.Message.StartsWith("An error has occurred while establishing a connection to the server.")) ||
+                    innerMsg.StartsWith("An error has occurred while establishing a connection to the server."))
                 {
                     return DatabaseState.NoServer;
                 }
