@@ -248,10 +248,10 @@ namespace BelveTro.UI
 			}
 			// Corners are drawn before the edges here. The top, left and right loops stop at the
 			// neighbouring corner, so those corners stay uncovered.
-			e.Graphics.DrawImage(OriginalSizeBitmap(_TopLeft), 0, 0);
-			e.Graphics.DrawImage(OriginalSizeBitmap(_TopRight), this.ClientSize.Width - _TopRight.Width, 0);
-			e.Graphics.DrawImage(OriginalSizeBitmap(_BottomLeft), 0, this.ClientSize.Height - _BottomLeft.Height);
-			e.Graphics.DrawImage(OriginalSizeBitmap(_BottomRight), this.ClientSize.Width - _BottomRight.Width, this.ClientSize.Height - _BottomRight.Height);
+			e.Graphics.DrawImage(_TopLeft, 0, 0);
+			e.Graphics.DrawImage(_TopRight, this.ClientSize.Width - _TopRight.Width, 0);
+			e.Graphics.DrawImage(_BottomLeft, 0, this.ClientSize.Height - _BottomLeft.Height);
+			e.Graphics.DrawImage(_BottomRight, this.ClientSize.Width - _BottomRight.Width, this.ClientSize.Height - _BottomRight.Height);
 
 			int dx2 = _TopLeft.Width;
 			int dy2 = 0;
