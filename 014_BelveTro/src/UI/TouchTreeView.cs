@@ -273,7 +273,7 @@ namespace BelveTro.UI
                     {
                         _rootNodes = _nodes;
                         _verticalIndexSelected = -1;
-                        _rootIndexSelected = 0;
+                        _rootIndexSelected = _nodes.IndexOf(value);
                         _rootParentNode = null;
                     }
                     else
@@ -1590,7 +1590,7 @@ namespace BelveTro.UI
                                 data._nodePointMover.CurrentPosition.X,
                                 data._nodePointMover.CurrentPosition.Y,
                                 data._widthMover.CurrentPosition,
-                                ItemHeight, selected ? ItemType.childSelected : ItemType.childSelected);
+                                ItemHeight, selected ? ItemType.childSelected : ItemType.childUnselected);
 
                             // determine node visibility
                             Rectangle bounds = Rectangle.Intersect(
@@ -2016,8 +2016,8 @@ namespace BelveTro.UI
             if (GetRootNodeIndex(coordinates.X, out index, out clickedNode))
             {
                 //below the top part are children
-                int itemHit = (coordinates.Y + _marginTop + verticalMover.CurrentPosition - ItemHeight) / ItemHeight;
-                if (itemHit < clickedNode.Nodes.Count)
+                int itemHit = (coordinates.Y - _marginTop + verticalMover.CurrentPosition - ItemHeight) / ItemHeight;
+                if (coordinates.Y >= _marginTop && itemHit < clickedNode.Nodes.Count)
                 {
                     node = clickedNode.Nodes[itemHit];
                     holdingCollection = clickedNode.Nodes;
