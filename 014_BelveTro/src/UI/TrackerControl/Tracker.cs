@@ -258,6 +258,9 @@ namespace BelveTro.UI.TrackerControl
 			set
 			{
 				_min = value;
+				int previous = _value;
+				FixValue();
+				if (_value != previous) NotifyValueChanged();
 				this.Refresh();
 			}
 		}
@@ -271,6 +274,9 @@ namespace BelveTro.UI.TrackerControl
 			set
 			{
 				_max = value;
+				int previous = _value;
+				FixValue();
+				if (_value != previous) NotifyValueChanged();
 				this.Refresh();
 			}
 		}
