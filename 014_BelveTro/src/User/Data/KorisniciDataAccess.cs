@@ -108,8 +108,8 @@ namespace BelveTro.User.Data
         public KorisniciData.UserKeysRow PronadjiKey(string Key)
         {
             KorisniciData.UserKeysRow keyRow = null;
-                if (_korisniciDataSet.UserKeys.Select("Name=" + Key).Length > 0)
-                    keyRow = _korisniciDataSet.UserKeys.Select("Name=" + Key)[0] as KorisniciData.UserKeysRow;
+                if (_korisniciDataSet.UserKeys.Select("Name='" + Key.Replace("'", "''") + "'").Length > 0)
+                    keyRow = _korisniciDataSet.UserKeys.Select("Name='" + Key.Replace("'", "''") + "'")[0] as KorisniciData.UserKeysRow;
             return keyRow;
         }
         //Setiranje vrijednosti...ne setiram primarni ključ... uglavnom...
@@ -324,8 +324,10 @@ namespace BelveTro.User.Data
                     userKeys.Rows.Add(reader.GetInt32(0), reader.GetString(1));
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.Error(e);
+                throw;
             }
             finally
             {
@@ -377,8 +379,10 @@ namespace BelveTro.User.Data
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.Error(e);
+                throw;
             }
         }
         public void GetKorisniciData()
