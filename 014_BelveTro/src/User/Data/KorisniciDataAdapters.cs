@@ -92,6 +92,9 @@ namespace BelveTro.User.Data
                 UserKeyRingAdapter.Transaction = value;
                 DenyKeyRingAdapter.Transaction = value;
                 GrupeKeysAdapter.Transaction = value;
+                EntitetiAdapter.Transaction = value;
+                CompanyAdapter.Transaction = value;
+                VrsteIzvjestaja.Transaction = value;
             }
         }
     }
