@@ -55,7 +55,7 @@ namespace BelveTro.User
 				{
 					_keyring.Add(new UserKey(companyID, key));
 					// Any "admin" key, in any case and any company, makes the user admin for all
-					// companies, and nothing shown ever clears the flag.
+					// companies, and the flag stays set until the keyring is cleared.
 					if (key.ToLower() == "admin") _isAdmin = true;
 				}
 			}
@@ -66,10 +66,19 @@ namespace BelveTro.User
             /// <param name="key"></param>
 			public static void Delete(int companyID, string key)
 			{
-				if (!_keyring.Contains(new UserKey(companyID, key)))
+				if (_keyring.Exists(k => k.CompanyID == companyID && k.Key == key))
 				{
-					_keyring.Remove(new UserKey(companyID, key));
+					_keyring.RemoveAll(k => k.CompanyID == companyID && k.Key == key);
 				}
+			}
+
+			/// <summary>
+			/// Prazni keyring
+			/// </summary>
+			public static void Clear()
+			{
+				_keyring.Clear();
+				_isAdmin = false;
 			}
 
 			/// <summary>
@@ -383,9 +392,12 @@ namespace BelveTro.User
         {
 			_connection = Database;
 			InitializeComponent();
-			// Designer commands keep pointing at the connection object InitializeComponent made,
-			// and this only replaces the field.
+			// The designer commands are pointed at the given connection as well.
 			database = Database; //reference
+			sqlSelectCommand1.Connection = database;
+			sqlInsertCommand1.Connection = database;
+			sqlUpdateCommand1.Connection = database;
+			sqlDeleteCommand1.Connection = database;
         }
 		#endregion PublicConstructors
 		#region Public Properties
@@ -470,8 +482,17 @@ namespace BelveTro.User
 			command.CommandText = "SELECT ISNULL((select distinct 1 from user_USER_GROUPS " + 
 				"WHERE UserID = " + _userID.ToString() + " AND CompanyID = " + CompanyID.ToString() +
 				"), 0) as UserRight";
-			// The query yields 1 if the user has any group in that company and 0 otherwise.
-			return (bool)Convert.ToBoolean(command.ExecuteScalar());
+			bool localflag = database.State != ConnectionState.Open;
+			if (localflag) database.Open();
+			try
+			{
+				// The query yields 1 if the user has any group in that company and 0 otherwise.
+				return (bool)Convert.ToBoolean(command.ExecuteScalar());
+			}
+			finally
+			{
+				if (localflag) database.Close();
+			}
 		}
 
 		/// <summary>
@@ -551,6 +572,7 @@ namespace BelveTro.User
 				_status = UserStatus.UserOK;
 
 				//dohvatanje keyringa
+				UserKeyring.Clear();
 				DataTable keyring = dataAccess.GetUserKeys(_userID);
 				// Column 0 is the company ID and column 1 is the key name.
 				foreach (DataRow row in keyring.Rows)
@@ -681,9 +703,10 @@ namespace BelveTro.User
 			}
 
 			Users.userRow user = users.user[0];
+			string pw = user.IsPasswordNull() ? "" : user.Password;
 
             // This is the same acceptance rule as in Logon, tested against the row just read.
-            if (oldpassword == "" && user.Password == "" || CheckPassword(oldpassword, user.Password) && oldpassword != "" ^ user.Password == "")
+            if (oldpassword == "" && pw == "" || CheckPassword(oldpassword, pw) && oldpassword != "" ^ pw == "")
             {
                 if (password != "")
                 {
@@ -699,9 +722,18 @@ namespace BelveTro.User
 			command.CommandType = CommandType.StoredProcedure;
 
 			command.Parameters.AddWithValue("@userID", user.UserID);
-			command.Parameters.AddWithValue("@password", user.Password);
+			command.Parameters.AddWithValue("@password", user.IsPasswordNull() ? (object)DBNull.Value : user.Password);
 
-			command.ExecuteNonQuery();
+			bool localflag = database.State != ConnectionState.Open;
+			if (localflag) database.Open();
+			try
+			{
+				command.ExecuteNonQuery();
+			}
+			finally
+			{
+				if (localflag) database.Close();
+			}
 
 			return true;
 			}
