@@ -83,6 +83,10 @@ namespace BelveTro.User
             // attributes) up to the tables they point to.
             try
             {
+                // Rows keep their change state until the commit succeeds, so a rolled back save
+                // can be sent again.
+                SetAcceptChangesDuringUpdate(false);
+
                 //update promjena brisanje
                 _adapters.Keyring.Update(UserData.KeyRing.Select("", "", DataViewRowState.Deleted));
                 _adapters.DenyKeyring.Update(UserData.DenyKeyring.Select("", "", DataViewRowState.Deleted));
@@ -122,8 +126,25 @@ namespace BelveTro.User
                 Logger.Info(e.Message);
                 transaction.Rollback();
             }
+            finally
+            {
+                SetAcceptChangesDuringUpdate(true);
+            }
 			
 			return result;
+        }
+
+        private void SetAcceptChangesDuringUpdate(bool value)
+        {
+            _adapters.Attrib.AcceptChangesDuringUpdate = value;
+            _adapters.Keys.AcceptChangesDuringUpdate = value;
+            _adapters.Groups.AcceptChangesDuringUpdate = value;
+            _adapters.GroupKeys.AcceptChangesDuringUpdate = value;
+            _adapters.Users.AcceptChangesDuringUpdate = value;
+            _adapters.Userattrib.AcceptChangesDuringUpdate = value;
+            _adapters.Keyring.AcceptChangesDuringUpdate = value;
+            _adapters.DenyKeyring.AcceptChangesDuringUpdate = value;
+            _adapters.UserGroups.AcceptChangesDuringUpdate = value;
         }
 
         /// <summary>
