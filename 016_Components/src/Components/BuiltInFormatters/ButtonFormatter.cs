@@ -37,6 +37,7 @@ namespace BelveTro.ControlPanel.Components.BuiltInFormatters
 			btn.Font = new System.Drawing.Font("Myriad Web", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(238)));
 			btn.HotTracking = true;
 			btn.ShowFocusRect = false;
+			btn.Appearance = btnAppearance;
 		}
 
 		#endregion
