@@ -115,8 +115,16 @@ namespace BelveTro.ControlPanel.Components
 		{
 			ArrayList typeList = new ArrayList();
 
-			// Load or type-resolution failures are not caught here and end the scan.
-			Type[] exportedTypes = Assembly.LoadFile(AssemblyFile).GetTypes();
+			// Files that fail to load or resolve their types yield no formatters.
+			Type[] exportedTypes;
+			try
+			{
+				exportedTypes = Assembly.LoadFile(AssemblyFile).GetTypes();
+			}
+			catch
+			{
+				return new Type[0];
+			}
 
 			foreach (Type type in exportedTypes)
 				if ((type.GetConstructor(new Type[] {}) != null) && (type.GetInterface(TypeToGet.FullName) != null))
