@@ -89,9 +89,12 @@ namespace PlanBrowser
             {
                 using (var sr = new StringReader(schemaXml))
                 {
-                    // The schema is applied after the rows are loaded. An empty schema string
-                    // leaves the table exactly as GetTableByToken returned it.
-                    data.ReadXmlSchema(sr);
+                    // The rows are loaded into a new table built from the schema. An empty schema
+                    // string leaves the table exactly as GetTableByToken returned it.
+                    DataTable typed = new DataTable();
+                    typed.ReadXmlSchema(sr);
+                    typed.Load(data.CreateDataReader());
+                    data = typed;
                 }
             }
 
@@ -305,11 +308,11 @@ namespace PlanBrowser
 
             Type t = value.GetType();
 
-            // short and long are also labelled xsd:int. A long outside int range still carries all
-            // its digits.
+            // short is also labelled xsd:int. A long is labelled xsd:long and carries all its
+            // digits.
             if (t == typeof(int) || t == typeof(short) || t == typeof(long))
             {
-                sb.AppendLine("<anyType xsi:type=\"xsd:int\">" + SecurityElement.Escape(Convert.ToString(value, CultureInfo.InvariantCulture)) + "</anyType>");
+                sb.AppendLine("<anyType xsi:type=\"" + (t == typeof(long) ? "xsd:long" : "xsd:int") + "\">" + SecurityElement.Escape(Convert.ToString(value, CultureInfo.InvariantCulture)) + "</anyType>");
                 return;
             }
 
