@@ -342,15 +342,15 @@ namespace PlanBrowser
             BlokReklama blokReklama = new BlokReklama();
             BlokReklama.EmitiranjeDataTable emitiranja = blokReklama.Emitiranje;
 
-            // The start jingle is added before the spots. If no spots qualify, the count check
-            // below still sees this jingle row, so the check only returns early when the start
-            // jingle is also missing.
+            // The start jingle is added before the spots. The count check below compares against
+            // the rows present before the spots, so a block with no qualifying spots is not sent.
             if (jingleStart != null && jingleStart != "")
             {
                 Log.Debug("BLOCK CLICK: adding start jingle '{0}'", jingleStart);
                 AddJingle(jingleStart, emitiranja);
             }
 
+            int jingleRowCount = emitiranja.Count;
             int reklamaUBloku = model.GetReklamaUBloku(termin.TerminID, blok);
 
             Log.Debug("BLOCK CLICK: reklamaU_Bloku={0}", reklamaUBloku);
@@ -466,14 +466,14 @@ namespace PlanBrowser
             }
 
             // ABORT if no emitiranja rows are available to send
-            if (emitiranja.Count == 0)
+            if (emitiranja.Count == jingleRowCount)
             {
                 Log.Debug("BLOCK CLICK: no emitiranja to send, exiting");
                 return;
             }
 
-            // The end jingle is added only when at least one row already exists. A block that
-            // would contain nothing but a closing jingle is therefore never sent.
+            // The end jingle is added only when at least one spot row exists. A block that would
+            // contain nothing but jingles is therefore never sent.
             if (jingleEnd != null && jingleEnd != "")
             {
                 Log.Debug("BLOCK CLICK: adding end jingle '{0}'", jingleEnd);
@@ -1151,9 +1151,9 @@ namespace PlanBrowser
             if (IsPaused || !CanConnect)
             {
                 // While paused or disconnected, plays go into a buffer and are replayed on the
-                // next RefreshData. Add throws if the same stavkaID is buffered twice before that
-                // replay.
-                _playedBuffer.Add(stavkaID, StartTime);
+                // next RefreshData. A second play of the same stavkaID before that replay
+                // overwrites the first.
+                _playedBuffer[stavkaID] = StartTime;
                 return;
             }
             else
@@ -1218,6 +1218,7 @@ namespace PlanBrowser
             catch (Exception ex)
             {
                 Log.Error(ex, "MarkPlayed failed. StavkaID={0}, StartTime={1}", stavkaID, StartTime);
+                _playedBuffer[stavkaID] = StartTime;
             }
         }
 
@@ -1356,11 +1357,10 @@ namespace PlanBrowser
         {
             Log.Debug("CheckForChanges pozvan");
 
-            // No database check runs while a refresh is running or pending, while paused, or while
-            // the database is known to be unreachable. The last case means CanConnect never
-            // returns to true through this path; only a refresh started elsewhere can restore the
-            // connection state.
-            if (IsRefreshing || ShouldRefresh || IsPaused || !CanConnect)
+            // No database check runs while a refresh is running or pending, or while paused. The
+            // check still runs while the database is unreachable, so a successful query restores
+            // the connection state.
+            if (IsRefreshing || ShouldRefresh || IsPaused)
             {
                 return;
             }
@@ -1539,19 +1539,20 @@ namespace PlanBrowser
         }
 
         /// <summary>
-        /// Every buffered entry is replayed and then the whole buffer is cleared, including entries
-        /// that failed. If a replay meets the pause or disconnected state again, it re-adds its own
-        /// entry, and the Clear that follows drops it.
+        /// The buffer is cleared and every buffered entry is replayed. If a replay meets the pause
+        /// or disconnected state again, or its write fails, it re-adds its own entry for the next
+        /// replay.
         /// </summary>
         private void MarkPlayed(Dictionary<int, DateTime> bufferedData)
         {
-            // The buffer is copied with ToArray because MarkPlayed(int, DateTime) removes entries
-            // from it during the loop.
-            foreach (var item in bufferedData.ToArray())
+            // The buffer is copied with ToArray and cleared before the loop, because
+            // MarkPlayed(int, DateTime) may add entries to it during the loop.
+            var items = bufferedData.ToArray();
+            _playedBuffer.Clear();
+            foreach (var item in items)
             {
                 MarkPlayed(item.Key, item.Value);
             }
-            _playedBuffer.Clear();
         }
 
         private void timerShutDownCheck_Tick(object sender, EventArgs e)

@@ -115,6 +115,35 @@ namespace Backend.Tests.PlanBrowser
         }
 
         [Fact]
+        public void Pause_BuffersRepeatedPlays_ResumeWritesThem()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                var viewer = new PlanEmitiranjaViewer();
+                try
+                {
+                    viewer.Initialize();
+                    viewer.RunWithoutBelveTro = true;
+                    viewer.InitializeIPC();
+                    viewer.Show();
+                    MethodInfo pauza = typeof(PlanEmitiranjaViewer).GetMethod("cmdStopReset_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                    var model = (PlanEmitiranjaModel)typeof(PlanEmitiranjaViewer).GetField("_planModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                    pauza.Invoke(viewer, new object[] { null, EventArgs.Empty });
+                    viewer.MarkPlayed(12, DateTime.Today.AddMinutes(30));
+                    viewer.MarkPlayed(12, DateTime.Today.AddMinutes(31));
+                    Assert.False(model.GetStavkaPlanaById(12).Emitirana);
+                    pauza.Invoke(viewer, new object[] { null, EventArgs.Empty });
+                    Assert.True(model.GetStavkaPlanaById(12).Emitirana);
+                }
+                finally
+                {
+                    viewer.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void Http_PlaybackMarksSpotAired_ListedSpotLeftOutOfBlock_BadRequestAnswersError()
         {
             using (var dir = new TempDir())
@@ -145,17 +174,19 @@ namespace Backend.Tests.PlanBrowser
                         Assert.False(model.GetStavkaPlanaById(11).Emitirana);
 
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/showtime?time=" + danas + ".06.10.00"));
-                        // A spot on the playout list is left out of the block sent on a click, and is back once deleted from it.
+                        // A block whose only spot is on the playout list is not sent on a click; once the spot is deleted from it, it is.
                         XNamespace ns = "http://tempuri.org/BlokReklama.xsd";
                         Func<string[]> klikNaPrviBlok = () =>
                         {
+                            string blokXml = global::RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"));
+                            if (File.Exists(blokXml)) File.Delete(blokXml);
                             viewer.Invoke((MethodInvoker)(() => Ui.Click(((Control)typeof(PlanEmitiranjaViewer).GetField("blokContainer", BindingFlags.NonPublic | BindingFlags.Instance)
                                 .GetValue(viewer)).Controls.Cast<BlokControl>().Single(c => c.Blok == 1))));
-                            return XDocument.Load(global::RenreTra.DataPaths.AddFilenameToDataPath(Path.Combine("ipc", "ad_block.xml"))).Root
+                            return !File.Exists(blokXml) ? new string[0] : XDocument.Load(blokXml).Root
                                 .Elements(ns + "Emitiranje").Select(r => (string)r.Element(ns + "EmitiranjeID")).ToArray();
                         };
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/addtolist?id=11"));
-                        Assert.Equal(new[] { "-1", "-1" }, klikNaPrviBlok());
+                        Assert.Empty(klikNaPrviBlok());
                         Assert.Equal("<OK />", web.DownloadString("http://127.0.0.1:4569/deletefromlist?id=11"));
                         Assert.Equal(new[] { "-1", "11", "-1" }, klikNaPrviBlok());
                         Assert.StartsWith("<Error>", web.DownloadString("http://127.0.0.1:4569/playback?id=12&time=" + danas));
