@@ -53,6 +53,7 @@ namespace PlanBrowser
             try
             {
                 _planModel = planModel;
+                _selectedTermin = 0;
                 Controls.Clear();
                 Log.Debug("SetPlan - Controls cleared, starting data processing");
 

@@ -144,6 +144,31 @@ namespace Backend.Tests.PlanBrowser
         }
 
         [Fact]
+        public void SlotList_ReloadedWithFewerSlots_StillSelectsOnClick()
+        {
+            using (var dir = new TempDir())
+            {
+                WritePlan(dir);
+                File.WriteAllText(dir.File("dva.xml"),
+@"<testplan company='7' datum='danas'>
+  <termin od='00:00' do='12:00' naziv='Jutro' />
+  <termin od='12:00' do='24:00' naziv='Popodne' />
+</testplan>");
+                var dva = new PlanEmitiranjaLoader(DatabaseTestPlan.Load(dir.File("dva.xml"))).LoadPlanForDate(DateTime.Today);
+                var jedan = new PlanEmitiranjaLoader(Program.Database).LoadPlanForDate(DateTime.Today);
+                var termini = new TerminContainer();
+                var klik = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
+                MethodInfo onMouseClick = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                termini.SetPlan(dva);
+                onMouseClick.Invoke(termini.Controls[1], new object[] { klik });
+                termini.SetPlan(jedan);
+                onMouseClick.Invoke(termini.Controls[0], new object[] { klik });
+                Assert.True(((TerminCtl)termini.Controls[0]).Selected);
+                termini.Dispose();
+            }
+        }
+
+        [Fact]
         public void Http_PlaybackMarksSpotAired_ListedSpotLeftOutOfBlock_BadRequestAnswersError()
         {
             using (var dir = new TempDir())
