@@ -84,7 +84,7 @@ namespace BelveTro.ControlPanel
 			if ((string)c.Tag == "") 
 			{
 				// No context code, so just show the index
-				HtmlHelp(this.Handle, MainForm.HelpFile, 1, 0);
+				HtmlHelp(this.Handle, MainForm.HelpFile, MainForm.HH_DISPLAY_TOC, 0);
 			}
 			else
 			{
