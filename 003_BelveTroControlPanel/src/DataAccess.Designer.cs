@@ -412,22 +412,22 @@ namespace BelveTro.ControlPanel
                 {
                     try
                     {
-                        string rem1 = resMan1.GetString("language");
-                        string rem2 = resMan1.GetString("SkinName");
-                        string rem3 = resMan1.GetString("LangAbbrev");
-                        if (!string.IsNullOrEmpty(rem2) && !string.IsNullOrEmpty(rem1) && !string.IsNullOrEmpty(rem3))
+                        string languageName = resMan1.GetString("language");
+                        string skinName = resMan1.GetString("SkinName");
+                        string langAbbrev = resMan1.GetString("LangAbbrev");
+                        if (!string.IsNullOrEmpty(skinName) && !string.IsNullOrEmpty(languageName) && !string.IsNullOrEmpty(langAbbrev))
                         {
                             dsValues.LanguageRow lr = ds.Language.NewLanguageRow();
-                            lr.TextLanguage = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(rem1);
-                            lr.LangAbbrev = rem3;
-                            if (ds.Language.Select("TextLanguage='" + rem1.Replace("'", "''") + "'").Length == 0) 
+                            lr.TextLanguage = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(languageName);
+                            lr.LangAbbrev = langAbbrev;
+                            if (ds.Language.Select("TextLanguage='" + languageName.Replace("'", "''") + "'").Length == 0) 
                             {
                                 ds.Language.Rows.Add(lr);
                             }
                             dsValues.SkinRow sr = ds.Skin.NewSkinRow();
-                            sr.LangValue = rem3;
+                            sr.LangValue = langAbbrev;
                             sr.PathSkin = pf;
-                            sr.TextSkin = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(rem2);
+                            sr.TextSkin = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(skinName);
                             ds.Skin.Rows.Add(sr);
                         }
                     }

@@ -328,14 +328,14 @@ namespace BelveTro.ControlPanel
 
         private void lblPlayer_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            int idi = int.Parse(e.Data.GetData("System.Int32").ToString());
+            int deviceIndex = int.Parse(e.Data.GetData("System.Int32").ToString());
             Infragistics.Win.Misc.UltraLabel lbl = (Infragistics.Win.Misc.UltraLabel)sender;
             // Label names end in the player digit 1 to 4; taking 1 away gives the 0-based key used
             // in assignedDevices. Example: lblPlayer3 → 2.
             int player = int.Parse(lbl.Name.Substring(lbl.Name.Length -1,1)) -1;
             if (e.Data.GetDataPresent("System.Int32", false))
             {
-                assignedDevices[player] = idi;
+                assignedDevices[player] = deviceIndex;
                 // A player that has an output stops taking drops, so it cannot be given a second
                 // one until it is dragged to the recycle label.
                 lbl.AllowDrop = false;
@@ -368,10 +368,10 @@ namespace BelveTro.ControlPanel
 
         private void lblRecycle_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            int idi = int.Parse(e.Data.GetData("System.Int32").ToString());
-            // idi is the player number from lblPlayer_MouseDown here; FindPlayer maps it back to
+            int playerNumber = int.Parse(e.Data.GetData("System.Int32").ToString());
+            // playerNumber is the player number from lblPlayer_MouseDown here; FindPlayer maps it back to
             // the label so it can take drops again.
-            Infragistics.Win.Misc.UltraLabel lbl = FindPlayer(idi);
+            Infragistics.Win.Misc.UltraLabel lbl = FindPlayer(playerNumber);
 
             if (e.Data.GetDataPresent("System.Int32", false))
             {
@@ -436,7 +436,7 @@ namespace BelveTro.ControlPanel
 			{
 				switch (item)
 				{
-					case 1:
+					case (int) DataAccess.enum_ButtonType.SimpleButton:
 						// "Jednostavan gumb":
 						txtStartButtonDir.Enabled = false;
 						txtButtonDir.Enabled = false;
@@ -447,7 +447,7 @@ namespace BelveTro.ControlPanel
 						cmbButtonCategory.Enabled = true;
 						cmbButtonPic.Enabled = true;
 						break;
-					case 2:
+					case (int) DataAccess.enum_ButtonType.ShowCutLists:
 						// "Gumb od izbornika softpedala":
 						cmbButtonPic.Enabled = true;
 						txtStartButtonDir.Enabled = false;
@@ -456,7 +456,7 @@ namespace BelveTro.ControlPanel
 						txtButtonDir.Text = "";
 						cmbButtonCategory.Enabled = false;
 						break;
-					case 3:
+					case (int) DataAccess.enum_ButtonType.ShowFilesToPlay:
 						// "Gumb sa prikazom datoteka":
 						cmbButtonCategory.Enabled = true;
 						cmbButtonPic.Enabled = true;

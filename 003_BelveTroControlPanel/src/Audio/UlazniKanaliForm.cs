@@ -161,7 +161,7 @@ namespace BelveTro.ControlPanel.Audio
             this.Controls.Add(this.ultraGroupBox2);
             this.Name = "UlazniKanaliForm";
             this.Text = "Audio - Kanali";
-            this.Load += new System.EventHandler(this.KanaliForm_Load);
+            this.Load += new System.EventHandler(this.UlazniKanaliForm_Load);
             this.Controls.SetChildIndex(this.ultraGroupBox1, 0);
             this.Controls.SetChildIndex(this.ultraGroupBox2, 0);
             ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox1)).EndInit();
@@ -189,7 +189,7 @@ namespace BelveTro.ControlPanel.Audio
 			this.channel4.DataBindings.Add("Text", this.dsSettings, "WaveInput.Channel3Name");
 		}
 
-		private void KanaliForm_Load(object sender, System.EventArgs e)
+		private void UlazniKanaliForm_Load(object sender, System.EventArgs e)
 		{
 			// Refills dsValues.WaveInDevices, so the counts below reflect the recording devices
 			// present when the form loads. The rows merged in from an earlier visit are dropped

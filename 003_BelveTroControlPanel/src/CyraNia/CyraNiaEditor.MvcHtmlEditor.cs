@@ -144,7 +144,7 @@ namespace BelveTro.ControlPanel.CyraNia
         #endregion
 
         #region Eventi
-        private void ultraButton1_Click(object sender, EventArgs e)
+        private void btnTest_Click(object sender, EventArgs e)
         {
             // An empty connection string is rejected without trying to connect. The test runs
             // silently because its own messages are suppressed.
@@ -439,7 +439,7 @@ namespace BelveTro.ControlPanel.CyraNia
 			this.btnTest.Size = new System.Drawing.Size(72, 23);
 			this.btnTest.TabIndex = 0;
 			this.btnTest.Text = "Provjera";
-			this.btnTest.Click += new System.EventHandler(this.ultraButton1_Click);
+			this.btnTest.Click += new System.EventHandler(this.btnTest_Click);
 			// 
 			// ultraGroupBox4
 			// 

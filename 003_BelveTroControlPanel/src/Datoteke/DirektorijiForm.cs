@@ -190,7 +190,7 @@ namespace BelveTro.ControlPanel.Datoteke
             this.hiddenTextEditor.TabIndex = 58;
             this.hiddenTextEditor.Text = "ultraTextEditor1";
             this.hiddenTextEditor.Visible = false;
-            this.hiddenTextEditor.ValueChanged += new System.EventHandler(this.ultraTextEditor1_ValueChanged);
+            this.hiddenTextEditor.ValueChanged += new System.EventHandler(this.hiddenTextEditor_ValueChanged);
             // 
             // hiddenCbSelectPlaylistFolder
             // 
@@ -512,7 +512,7 @@ namespace BelveTro.ControlPanel.Datoteke
         /// The hidden editor is the folder column's picker, so its value goes into the active
         /// folder cell.
         /// </summary>
-        private void ultraTextEditor1_ValueChanged(object sender, EventArgs e)
+        private void hiddenTextEditor_ValueChanged(object sender, EventArgs e)
         {
             grdPlaylistFolders.ActiveCell.Value = hiddenTextEditor.Value;            
         }
