@@ -89,12 +89,9 @@ namespace BelveTro.ControlPanel
 			{
 				if (Key == KTF.Key)
 				{
-					Form retVal;
 					Type myType = Type.GetType(KTF.FormType);
 
-					retVal = myType.GetConstructor(Type.EmptyTypes).Invoke(null) as Form;
-
-					return (retVal);
+					return myType.GetConstructor(Type.EmptyTypes).Invoke(null) as Form;
 				}
 			}
 			return null;

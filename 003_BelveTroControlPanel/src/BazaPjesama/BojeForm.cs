@@ -304,8 +304,8 @@ namespace BelveTro.ControlPanel.BazaPjesama
                 {                                                                               
                     btmnew = new Bitmap(27, 19);
                     (Graphics.FromImage(btmnew)).DrawImage(btm, new Rectangle(0, 0, 27, 19), 1, 2 + (i * 23), 27, 19, GraphicsUnit.Pixel);
-                    cmbColorDefault.Rows[i].Appearance.Image = (object)btmnew;
-                    gridCombo.Rows[i].Appearance.Image = (object)btmnew;
+                    cmbColorDefault.Rows[i].Appearance.Image = btmnew;
+                    gridCombo.Rows[i].Appearance.Image = btmnew;
                 }
             }
             // The grid rows are built from the stored comma lists only when the table is empty.

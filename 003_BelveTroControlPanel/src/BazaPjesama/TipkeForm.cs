@@ -1005,36 +1005,36 @@ namespace BelveTro.ControlPanel.BazaPjesama
 		{
 			Bitmap image;
 			if (Program.RM.LoadBitmap(out image, "libBack.normal"))
-				this.pictureBox1.Image = (Image)image;
+				this.pictureBox1.Image = image;
 			Bitmap bitmap;
 			if (Program.RM.LoadBitmap(out bitmap, "empty_button.normal"))
 			{
-				lblButton0.Appearance.Image = cmbButtonPic.Rows[0].Appearance.Image = (object)bitmap;
+				lblButton0.Appearance.Image = cmbButtonPic.Rows[0].Appearance.Image = bitmap;
 			}
 			Bitmap bitmap1;
 			if (Program.RM.LoadBitmap(out bitmap1, "direct.normal"))
 			{
-				lblButton1.Appearance.Image = cmbButtonPic.Rows[1].Appearance.Image = (object)bitmap1;
+				lblButton1.Appearance.Image = cmbButtonPic.Rows[1].Appearance.Image = bitmap1;
 			}
 			Bitmap bitmap2;
 			if (Program.RM.LoadBitmap(out bitmap2, "music.normal"))
 			{
-				lblButton2.Appearance.Image = cmbButtonPic.Rows[2].Appearance.Image = (object)bitmap2;
+				lblButton2.Appearance.Image = cmbButtonPic.Rows[2].Appearance.Image = bitmap2;
 			}
 			Bitmap bitmap3;
 			if (Program.RM.LoadBitmap(out bitmap3, "jingles.normal"))
 			{
-				lblButton3.Appearance.Image = cmbButtonPic.Rows[3].Appearance.Image = (object)bitmap3;
+				lblButton3.Appearance.Image = cmbButtonPic.Rows[3].Appearance.Image = bitmap3;
 			}
 			Bitmap bitmap4;
 			if (Program.RM.LoadBitmap(out bitmap4, "news.normal"))
 			{
-				lblButton4.Appearance.Image = cmbButtonPic.Rows[4].Appearance.Image = (object)bitmap4;
+				lblButton4.Appearance.Image = cmbButtonPic.Rows[4].Appearance.Image = bitmap4;
 			}
 			Bitmap bitmap5;
 			if (Program.RM.LoadBitmap(out bitmap5, "spots.normal"))
 			{
-				lblButton5.Appearance.Image = cmbButtonPic.Rows[5].Appearance.Image = (object)bitmap5;
+				lblButton5.Appearance.Image = cmbButtonPic.Rows[5].Appearance.Image = bitmap5;
 			}
 			// The look columns may be missing from older settings, so they are added as strings.
 			// Existing rows get "" and not DBNull.
@@ -1043,23 +1043,23 @@ namespace BelveTro.ControlPanel.BazaPjesama
 			this.EnsureStringColumn(ButtonIconColumn);
 			// Selects button 0 and filters the view to its row before binding, so the first bound
 			// values belong to that button.
-			this.lblButton_Click((object)this.lblButton0, (EventArgs)null);
-			this.cmbButtonPic.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXIndex"));
-			this.cmbButtonCategory.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXCategoryID"));
-			this.cmbButtonCategory2.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXCategoryID"));
-			this.cmbButtonCategory3.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXCategoryID"));
+			this.lblButton_Click(this.lblButton0, null);
+			this.cmbButtonPic.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXIndex"));
+			this.cmbButtonCategory.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXCategoryID"));
+			this.cmbButtonCategory2.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXCategoryID"));
+			this.cmbButtonCategory3.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXCategoryID"));
 			try
 			{
-				this.cmbButtonType.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXCommandType"));
+				this.cmbButtonType.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXCommandType"));
 			}
 			catch (Exception)
 			{
-				this.cmbButtonType.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXCommandType"));
+				this.cmbButtonType.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXCommandType"));
 			}
-			this.txtStartButtonDir.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXStartDirectory"));
-			this.txtLimitButtonDir.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "ButtonXLimitDirectory"));
-			this.ultraTextEditor1.DataBindings.Add(new Binding("Value", (object)this.dvButtons, "FadeOutX"));
-			this.txtButtonText.DataBindings.Add(new Binding("Value", (object)this.dvButtons, ButtonTextColumn));
+			this.txtStartButtonDir.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXStartDirectory"));
+			this.txtLimitButtonDir.DataBindings.Add(new Binding("Value", this.dvButtons, "ButtonXLimitDirectory"));
+			this.ultraTextEditor1.DataBindings.Add(new Binding("Value", this.dvButtons, "FadeOutX"));
+			this.txtButtonText.DataBindings.Add(new Binding("Value", this.dvButtons, ButtonTextColumn));
 			// Set only after all bindings exist, because ShowButtonLook and the preview read the
 			// current row through the bindings.
 			this.lookReady = true;
@@ -1321,7 +1321,7 @@ namespace BelveTro.ControlPanel.BazaPjesama
 			case 5:
 				return this.lblButton5;
 			default:
-				return (UltraLabel)null;
+				return null;
 			}
 		}
 

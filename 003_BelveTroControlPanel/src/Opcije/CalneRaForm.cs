@@ -353,7 +353,7 @@ namespace BelveTro.ControlPanel.Opcije
                     this.dsSettings.Options.Columns.Add(column.Key, column.Value);
                     // A new column is filled with 0 or "" in row 0 only. The loaders turn those
                     // into "Autor", "Created" and unchecked.
-                    this.dsSettings.Options.Rows[0][column.Key] = column.Value == typeof(int) ? (object)(int)0 : "";
+                    this.dsSettings.Options.Rows[0][column.Key] = column.Value == typeof(int) ? (object)0 : "";
                 }
             }
         }
@@ -428,8 +428,8 @@ namespace BelveTro.ControlPanel.Opcije
             this.dsSettings.Options.Rows[0]["FireExplorerDateField"] = this.cmbFireExplorerDateField.Value == null
                 ? "Created"
                 : this.cmbFireExplorerDateField.Value.ToString();
-            this.dsSettings.Options.Rows[0]["CalneRaLockSortDirection"] = this.cbCalneRaLockSortDirection.Checked ? (int)1 : (int)0;
-            this.dsSettings.Options.Rows[0]["CalneRaKeepSelectionAcrossCategories"] = this.cbCalneRaKeepSelectionAcrossCategories.Checked ? (int)1 : (int)0;
+            this.dsSettings.Options.Rows[0]["CalneRaLockSortDirection"] = this.cbCalneRaLockSortDirection.Checked ? 1 : 0;
+            this.dsSettings.Options.Rows[0]["CalneRaKeepSelectionAcrossCategories"] = this.cbCalneRaKeepSelectionAcrossCategories.Checked ? 1 : 0;
         }
     }
 }
