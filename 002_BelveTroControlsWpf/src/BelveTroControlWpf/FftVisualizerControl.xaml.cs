@@ -474,13 +474,13 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
                 {
                     // Each bar sits at its bin centre. With width 512 and 128 bins, bin 0 is at x
                     // = 2 and bin 127 at x = 510.
-                    xRounded = Math.Round((i + 0.5) * (_width / (double)fftCount));
+                    xRounded = Math.Round((i + 0.5) * (_width / fftCount));
                 }
                 else
                 {
                     // Bin centre in Hz. With Nyquist 22050 and 128 bins each bin is about 172.3 Hz
                     // wide, and bin 0 is at about 86.1 Hz.
-                    double frequency = (i + 0.5) * (nyquist / (double)fftCount);
+                    double frequency = (i + 0.5) * (nyquist / fftCount);
                     xRounded = MapFrequencyToX(frequency);
                     // Round the x-coordinate to the nearest full number.
                     xRounded = Math.Round(xRounded);
@@ -502,11 +502,11 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
                 double xRounded;
                 if (!IsLogFrequencyScale)
                 {
-                    xRounded = Math.Round((i + 0.5) * (_width / (double)fftCount));
+                    xRounded = Math.Round((i + 0.5) * (_width / fftCount));
                 }
                 else
                 {
-                    double frequency = (i + 0.5) * (nyquist / (double)fftCount);
+                    double frequency = (i + 0.5) * (nyquist / fftCount);
                     xRounded = MapFrequencyToX(frequency);
                     // Round the x-coordinate to the nearest full number.
                     xRounded = Math.Round(xRounded);

@@ -779,7 +779,7 @@ namespace AudioProcessing.Controls
 
         private void RenderTimeScale(DrawingContext drawingContext, double controlWidth, double controlHeight)
         {
-            double smallScaleWidth = 20; // Time scale height
+            double timeScaleHeight = 20;
             Pen tickPen = new Pen(TickBrush, 1);
 
             // Number of screen pixels per second based on the current zoom factor
@@ -820,7 +820,7 @@ namespace AudioProcessing.Controls
                 if (screenX < 0)
                     continue;
 
-                ticks.Add((screenX, controlHeight - smallScaleWidth, controlHeight));
+                ticks.Add((screenX, controlHeight - timeScaleHeight, controlHeight));
                 string holder;
                 // Times from one minute on are shown as m:ss, for example 125 s becomes 2:05.
                 // Shorter times are shown as whole seconds.
@@ -856,7 +856,7 @@ namespace AudioProcessing.Controls
                 double textX = label.x - ft.Width / 2;
                 // The label is centred vertically inside the 20 px ruler strip along the bottom
                 // edge, and centred horizontally on its tick.
-                double textY = controlHeight - smallScaleWidth + (smallScaleWidth - ft.Height) / 2;
+                double textY = controlHeight - timeScaleHeight + (timeScaleHeight - ft.Height) / 2;
                 drawingContext.DrawText(ft, new Point(textX, textY));
             }
         }
@@ -870,15 +870,15 @@ namespace AudioProcessing.Controls
             Random rnd = new Random();
             int count = 2000;
             SampleInfo[] samples = new SampleInfo[count];
-            byte maxEnergm = 0;
+            byte maxEnergy = 0;
             for (int i = 0; i < count; i++)
             {
                 byte energy = (byte)rnd.Next(30, 221);
                 samples[i].Energy = energy;
                 samples[i].Flags = 0;
-                if (energy > maxEnergm)
+                if (energy > maxEnergy)
                 {
-                    maxEnergm = energy;
+                    maxEnergy = energy;
                 }
             }
             return new AudioIndex(
@@ -886,7 +886,7 @@ namespace AudioProcessing.Controls
                 100,
                 100,
                 (uint)count,
-                maxEnergm,
+                maxEnergy,
                 count * 10,
                 samples);
         }
