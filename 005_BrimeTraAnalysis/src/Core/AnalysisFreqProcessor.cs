@@ -111,7 +111,7 @@ namespace BrimeTra.Analysis.Core
             // Never reads past the native array even if it is shorter than expected.
             int safeLength = Math.Min(nBins, fftOutput.Length);
             Complex[] result = new Complex[safeLength];
-            double* src = (double*)(void*)(IntPtr)fftOutput.Handle;
+            double* src = (double*)fftOutput.Handle;
             for (int i = 0; i < safeLength; i++)
             {
                 double re = src[i * 2];

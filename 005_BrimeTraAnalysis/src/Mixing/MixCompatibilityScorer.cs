@@ -90,8 +90,8 @@ namespace BrimeTra.Analysis.Mixing
                 // neutral 50.
                 if (a.ChromaGlobal != null && b.ChromaGlobal != null)
                 {
-                    double allTail = ChromaSimilarity.Cosine(a.ChromaGlobal, b.ChromaGlobal);
-                    return Math.Max(0, (int)(allTail * 100));
+                    double globalCosine = ChromaSimilarity.Cosine(a.ChromaGlobal, b.ChromaGlobal);
+                    return Math.Max(0, (int)(globalCosine * 100));
                 }
                 return 50;
             }

@@ -168,8 +168,7 @@ namespace BrimeTra.Analysis.Analyzers.Spectral
                 while (actualTempo > MaxBpm) actualTempo /= 2.0;
                 while (actualTempo < MinBpm) actualTempo *= 2.0;
 
-                double min = actualTempo;
-                for (double u = min; u <= MaxBpm; u *= 2.0)
+                for (double u = actualTempo; u <= MaxBpm; u *= 2.0)
                 {
                     if (u >= MinBpm) bpmUniverse.Add(u);
                 }

@@ -70,7 +70,7 @@ namespace BrimeTra.Analysis.Analyzers.Time
                 // 0.0316 linear is about −30 dBFS RMS.
                 if (rmsPerSecond[i] >= ContentThresholdLinear)
                 {
-                    CueInSec = (float)i;
+                    CueInSec = i;
                     break;
                 }
             }
