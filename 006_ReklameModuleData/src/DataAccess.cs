@@ -937,7 +937,7 @@ namespace ReklameModule.Data
             SqlTransaction Transaction = _connection.BeginTransaction();
             // The plan row is saved first, so plan items inserted below can refer to it. If the
             // plan is not in the dataset, FindByPlanEmitiranjaID returns null.
-            Terminski.PlanEmitiranjaRow PlanDeleted = (Terminski.PlanEmitiranjaRow)terminski.PlanEmitiranja.FindByPlanEmitiranjaID(PlanEmitiranjaID);
+            Terminski.PlanEmitiranjaRow PlanDeleted = terminski.PlanEmitiranja.FindByPlanEmitiranjaID(PlanEmitiranjaID);
             //Kod Update Plana Promjene na podstavke:
             terminski.Podstavka.ClearPodstavke(terminski);
             try
@@ -1389,7 +1389,7 @@ namespace ReklameModule.Data
             newRow.Naziv = CreateSifraDokumenta(newRow.CompanyID, "TERMUG", newRow.Datum.Year, SifraDokumentaState.DontIncrement, null);
             newRow.OdradioID = BelveTro.Context.User.UserID;
             terminski.TerminskiUgovor.AddTerminskiUgovorRow(newRow);
-            Terminski.REALIZATORIRow realizator = (Terminski.REALIZATORIRow)terminski.REALIZATORI.NewREALIZATORIRow();
+            Terminski.REALIZATORIRow realizator = terminski.REALIZATORI.NewREALIZATORIRow();
             // The realizator row refers to the temporary key of the new contract and is inserted
             // after it in UpdateTerminski.
             realizator.TerminskiUgovorID = newRow.TerminskiUgovorID;

@@ -278,7 +278,7 @@ namespace ReklameModule.Data {
                 }
                 sourceStavka = SourcePodstavka.StavkaTerminskogID;
                 JoinPodstavkeTermina(ntr);
-                NoviItem = Podstavka.Select("TerminID=" + newTerminID.ToString() + " AND StavkaTerminskogID=" + sourceStavka.ToString() as string,
+                NoviItem = Podstavka.Select("TerminID=" + newTerminID.ToString() + " AND StavkaTerminskogID=" + sourceStavka.ToString(),
                     "", System.Data.DataViewRowState.CurrentRows)[0];
                 RepositionTermin(ntr);
                 return ntr.TerminID;
@@ -390,7 +390,7 @@ namespace ReklameModule.Data {
                 }
                 sourceStavka = SourcePodstavka.StavkaTerminskogID;
                 JoinPodstavkeTermina(ntr);
-                NoviItem = Podstavka.Select("TerminID=" + newTerminID.ToString() + " AND StavkaTerminskogID=" + sourceStavka.ToString() as string, "", System.Data.DataViewRowState.CurrentRows)[0];
+                NoviItem = Podstavka.Select("TerminID=" + newTerminID.ToString() + " AND StavkaTerminskogID=" + sourceStavka.ToString(), "", System.Data.DataViewRowState.CurrentRows)[0];
                 RepositionTermin(ntr);
                 return ntr.TerminID;
             }

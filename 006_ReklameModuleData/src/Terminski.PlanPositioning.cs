@@ -105,7 +105,7 @@ namespace ReklameModule.Data {
             foreach (PodstavkaRow podstavka in td.Podstavka.Select("TerminID="+TerminP.TerminID.ToString(), "PodStavkaID ASC", DataViewRowState.Added))
             {
                 if (!distinctPodstavke.ContainsKey(podstavka.StavkaTerminskogID))
-                    distinctPodstavke.Add(podstavka.StavkaTerminskogID, (PodstavkaRow)podstavka);
+                    distinctPodstavke.Add(podstavka.StavkaTerminskogID, podstavka);
             }
             
             foreach (var podstavka in oldPodstavke)
@@ -220,32 +220,32 @@ namespace ReklameModule.Data {
         /// <param name="TerminP">Termin koji je potrebno reposicionirati</param>
         public void RepositionTermin(TerminRow TerminP)
         {
-            List<StavkaPlanaRow> strisova = new List<StavkaPlanaRow>();
-            TerminP.GetStavkePlanaForTermin(strisova);
+            List<StavkaPlanaRow> stavke = new List<StavkaPlanaRow>();
+            TerminP.GetStavkePlanaForTermin(stavke);
 
             DateTime currPosition, blockStart;
             currPosition = PlanEmitiranja[0].Datum.Date + TerminP.VrijemeOd.TimeOfDay;
 
-            var blokStartMinute = BlokoviStartMinute(strisova);
+            var blokStartMinute = BlokoviStartMinute(stavke);
             float offsetSec = blokStartMinute.Count > 0 && blokStartMinute[0].HasValue ? blokStartMinute[0].Value : 0;
             blockStart = currPosition;
 
             currPosition = currPosition.AddMinutes(offsetSec);
 
-            for (int i = 0; i < strisova.Count; i++)
+            for (int i = 0; i < stavke.Count; i++)
             {
-                if (i > 0 && strisova[i].Blok != strisova[i - 1].Blok) //Blok promjena vrijeme se vraca na pocetak i pomjera za offset
+                if (i > 0 && stavke[i].Blok != stavke[i - 1].Blok) //Blok promjena vrijeme se vraca na pocetak i pomjera za offset
                 {
-                    if (blokStartMinute.Count > 0 && blokStartMinute.Count >= strisova[i].Blok)
+                    if (blokStartMinute.Count > 0 && blokStartMinute.Count >= stavke[i].Blok)
                     {
-                        float offsetMin = blokStartMinute[strisova[i].Blok - 1] != null ? blokStartMinute[strisova[i].Blok - 1].Value : 0;
+                        float offsetMin = blokStartMinute[stavke[i].Blok - 1] != null ? blokStartMinute[stavke[i].Blok - 1].Value : 0;
                         offsetSec = offsetMin;
                         if (offsetMin > 0)
                             currPosition = blockStart.AddMinutes(offsetSec);
                     }
                 }
-                strisova[i].Vrijeme = currPosition;
-                currPosition = strisova[i].EndTime;
+                stavke[i].Vrijeme = currPosition;
+                currPosition = stavke[i].EndTime;
             }
 
             RefreshItemBlokStatus();
@@ -265,11 +265,11 @@ namespace ReklameModule.Data {
 
 	            if (useCjenikDate)
 	            {
-		            var prijenik = Cjenik.Where(c => (c.CompanyID == BelveTro.ActiveCompany.CompanyID && CjenikInDateRange(c, dateFrom, dateTo))
+		            var cjenik = Cjenik.Where(c => (c.CompanyID == BelveTro.ActiveCompany.CompanyID && CjenikInDateRange(c, dateFrom, dateTo))
 			                                         ).OrderBy(c => c.DatumOd).FirstOrDefault();
-		            if (prijenik != null)
+		            if (cjenik != null)
 		            {
-			            var razredi = prijenik.GetCjenikRazrediRows();
+			            var razredi = cjenik.GetCjenikRazrediRows();
 			            
 				            if (razredi.Length > 0)
 				            {

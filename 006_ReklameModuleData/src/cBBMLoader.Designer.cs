@@ -694,7 +694,7 @@ namespace ReklameModule.Data
             }
             foreach (DataRow row in terminski.Podstavka.Select("brisati=true"))
             {
-                ((Terminski.PodstavkaRow)row).Delete();
+                row.Delete();
             }
             terminski.Podstavka.Columns.Remove("rijesen");
             terminski.Podstavka.Columns.Remove("brisati");
