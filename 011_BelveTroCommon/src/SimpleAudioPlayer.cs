@@ -143,11 +143,11 @@ namespace BelveTro.Common
 
 		private unsafe void InitSimpleAudioPlayer()
 		{
-			object obj = (lockObject = new object());
+			lockObject = new object();
 			isOpened = false;
 			// -1 means no seek has reported a landing position yet.
 			_lastSeekLandingMs = -1;
-			Monitor.Enter(obj);
+			Monitor.Enter(lockObject);
 			CFinalWaveOut* ptr2;
 			// The size given to new must equal the size later given to delete.
 			CFinalWaveOut* ptr = (CFinalWaveOut*)NativeMethods.@new(1216uL);
@@ -176,7 +176,7 @@ namespace BelveTro.Common
 			}
 			m_pWaveOut = ptr2;
 			NativeMethods.WaveOutInitialize(ptr2, 3, 32768);
-			Monitor.Exit(obj);
+			Monitor.Exit(lockObject);
 			GC.KeepAlive(this);
 		}
 
@@ -185,13 +185,13 @@ namespace BelveTro.Common
 		}
 
 		/// <summary>
-		/// With A_0 true, native resources are released first, and base disposal still runs if that
+		/// With disposing true, native resources are released first, and base disposal still runs if that
 		/// release throws. The finalizer path (false) never touches native state.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

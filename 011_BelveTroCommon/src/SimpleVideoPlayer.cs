@@ -107,16 +107,15 @@ namespace BelveTro.Common
 			// decoder, the call returns false and changes nothing.
 			if (ptr != null && !isOpened)
 			{
-				int num;
+				int inputCachingEnabled;
 				if (!enabled)
 				{
-					num = 0;
+					inputCachingEnabled = 0;
 				}
 				else
 				{
-					num = 1;
+					inputCachingEnabled = 1;
 				}
-				int inputCachingEnabled = num;
 				// The bool is passed to the native layer as 1 or 0.
 				bool result = NativeMethods.VideoDecoderSetInputCache(ptr, inputCachingEnabled, cacheSizeMb, blockSizeKb, readAheadMb) == 1;
 				Monitor.Exit(lockObject);
@@ -138,12 +137,12 @@ namespace BelveTro.Common
 
 		private unsafe void InitSimpleVideoPlayer()
 		{
-			object obj = (lockObject = new object());
+			lockObject = new object();
 			isOpened = false;
 			// No frame has been decoded yet, so GetPosition reads 0.
 			hasValidFrame = false;
 			_currentFrameTimestampMs = 0.0;
-			Monitor.Enter(obj);
+			Monitor.Enter(lockObject);
 			// In a designer host, no native decoder is created, so every decoder call takes its
 			// null branch.
 			if (!IsDesignMode())
@@ -180,7 +179,7 @@ namespace BelveTro.Common
 			{
 				m_pVideoDecoder = null;
 			}
-			Monitor.Exit(obj);
+			Monitor.Exit(lockObject);
 			GC.KeepAlive(this);
 		}
 
@@ -193,9 +192,9 @@ namespace BelveTro.Common
 		/// The finalizer path (false) leaves native state alone.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{
