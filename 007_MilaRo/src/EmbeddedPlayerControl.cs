@@ -206,8 +206,8 @@ namespace MilaRo {
 							return;
 						}
 
-						WaveInfo infoSetFile1 = new WaveInfo();
-						audioFile.GetInfo(out infoSetFile1);
+						WaveInfo info = new WaveInfo();
+						audioFile.GetInfo(out info);
 
 						WavFileWriter extractWriter = null;
 						string extractTargetPath = null;
@@ -222,7 +222,7 @@ namespace MilaRo {
 							{
 								extractTargetPath = VideoFileTypes.GetAudioExtractPath(filePath);
 								extractTmpPath = extractTargetPath + ".tmp";
-								extractWriter = CreateExtractWriter(infoSetFile1, extractTmpPath);
+								extractWriter = CreateExtractWriter(info, extractTmpPath);
 							}
 						}
 
@@ -269,7 +269,7 @@ namespace MilaRo {
 						Log.Info("AudioIndex: decoded {0} bytes for {1} (ReadAllBytes {2} ms)",
 							audioData.Length, filePath, readWatch.ElapsedMilliseconds);
 
-						index = AudioIndex.CreateFromWaveData(audioData, infoSetFile1);
+						index = AudioIndex.CreateFromWaveData(audioData, info);
 						Log.Info("AudioIndex: build complete for {0}. Samples={1}, TotalDurationMs={2}", filePath,
 							index.Samples != null ? index.Samples.Length : 0, index.TotalDuration);
 

@@ -253,7 +253,7 @@ namespace RenreTra
 
                     // Seek and read share one stream position, so two loads must not run at the
                     // same time.
-                    _fbrFileStream.Seek((long)dataOffset, SeekOrigin.Begin);
+                    _fbrFileStream.Seek(dataOffset, SeekOrigin.Begin);
 
                 // Read the bitmap data
                 byte[] bitmapData = new byte[bitmapEntry.dataSize];
@@ -326,7 +326,7 @@ namespace RenreTra
 		public Point GetPosition(string ResName)
 		{
 			var pos = new Point();
-			var ret = this.GetPosition(ref pos, ResName);
+			this.GetPosition(ref pos, ResName);
 			return pos;
 		}
 		public bool GetPosition(ref Point pos, string ResName)

@@ -78,7 +78,7 @@ namespace CyraNia.Utils
 
                 SmtpClient smtpClient = new SmtpClient(
                     configManager.SmtpServer,
-                    Convert.ToInt32(configManager.SmtpPort));
+                    configManager.SmtpPort);
                 // Timeout is in milliseconds: 60000 means one minute.
                 smtpClient.Timeout = 60000;
                 smtpClient.EnableSsl = configManager.SmtpSSL;
