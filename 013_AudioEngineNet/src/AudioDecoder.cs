@@ -114,7 +114,7 @@ namespace AudioEngineNet
         public AudioDecoder()
         {
             // Just in-order to invoke the static constructor
-            string version = ffmpeg.av_version_info();
+            ffmpeg.av_version_info();
         }
         /// <summary>
         /// Maps a channel count to an FFmpeg layout mask; unsupported counts give 0.

@@ -464,7 +464,7 @@ namespace AudioEngineNet
         private void WaveInCallback(IntPtr hWaveIn, uint uMsg, IntPtr dwInstance, IntPtr waveHeader, IntPtr dwParam2)
         {
             // Check if a buffer has been filled with input data
-            if (uMsg == 0x3C0/*WIM_DATA*/)
+            if (uMsg == (uint)Output.WaveMessage.WIM_DATA)
             {
                 // Read recorded data and update bytes recorded
                 WAVEHDR header = (WAVEHDR)Marshal.PtrToStructure(waveHeader, typeof(WAVEHDR));

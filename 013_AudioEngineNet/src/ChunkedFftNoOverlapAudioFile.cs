@@ -44,11 +44,11 @@ namespace AudioEngineNet
 			int totalBytesRead = 0;
 			// Each chunk holds blockSize 16-bit samples per channel, so blockSize × 2 bytes ×
 			// channels.
-			int samplesPerChunk = _blockSize * 2 * _channels;
+			int bytesPerChunk = _blockSize * 2 * _channels;
 
 			while (totalBytesRead < (int)count)
 			{
-				int bytesToRead = Math.Min((int)count - totalBytesRead, samplesPerChunk);
+				int bytesToRead = Math.Min((int)count - totalBytesRead, bytesPerChunk);
 				byte[] tempBuffer = new byte[bytesToRead];
 
 				int actualBytesRead = _innerFile.Read(tempBuffer, (uint)bytesToRead);

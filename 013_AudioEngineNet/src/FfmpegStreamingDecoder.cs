@@ -53,9 +53,9 @@ namespace AudioEngineNet
 			}
 			// The stream duration in milliseconds, for example 183.456789 s becomes 183456 ms, which
 			// is 183 s and 456 ms.
-			long num = (long)(GetEstimatedDurationSeconds() * 1000.0);
-			waveInfo.Seconds = (int)(num / 1000L);
-			waveInfo.Milliseconds = (int)(num % 1000L);
+			long durationMs = (long)(GetEstimatedDurationSeconds() * 1000.0);
+			waveInfo.Seconds = (int)(durationMs / 1000L);
+			waveInfo.Milliseconds = (int)(durationMs % 1000L);
 			// A byte length of -1 reports that the decoded size is not known ahead of time for a
 			// streaming source.
 			waveInfo.ByteLength = -1L;

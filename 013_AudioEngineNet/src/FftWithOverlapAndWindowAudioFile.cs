@@ -63,7 +63,7 @@ namespace AudioEngineNet
             if (!_innerFile.IsOpened) return -1;
             // This is a byte count: hop frames × 2 bytes × channels. For example, hop 256 in
             // stereo is 1024 bytes.
-            int samplesPerHop = _hopSize * 2 * _channels;
+            int bytesPerHop = _hopSize * 2 * _channels;
 
             // Allocated on the first Read as one block of _windowSize per channel. It persists
             // across calls, so the tail of one read feeds the next.
@@ -76,7 +76,7 @@ namespace AudioEngineNet
                 int needed = (int)count - totalOut;
                 // Each pass consumes at most one hop of input bytes, or less when the caller needs
                 // less.
-                int toRead = Math.Min(needed, samplesPerHop);
+                int toRead = Math.Min(needed, bytesPerHop);
 
                 byte[] inBytes = new byte[toRead];
                 int actuallyRead = _innerFile.Read(inBytes, (uint)toRead);

@@ -50,11 +50,11 @@ namespace AudioEngineNet
             int totalOut = 0;
             // A byte count: block frames × 2 bytes × channels. For example, 512 frames in stereo
             // is 2048 bytes.
-            int samplesPerBlock = _blockSize * 2 * _channels;
+            int bytesPerBlock = _blockSize * 2 * _channels;
             while (totalOut < count)
             {
                 int needed = (int)count - totalOut;
-                int toRead = Math.Min(needed, samplesPerBlock);
+                int toRead = Math.Min(needed, bytesPerBlock);
 
                 byte[] inBytes = new byte[toRead];
                 int actuallyRead = _innerFile.Read(inBytes, (uint)toRead);

@@ -77,10 +77,10 @@ namespace AudioEngineNet
             if (_hopSize <= 0)
                 throw new ArgumentException("hopSize computed to 0 or negative; check overlapFactor/windowSize");
 
-            _innerFile.GetInfo(out var windowInfo);
+            _innerFile.GetInfo(out var info);
             // Channel count comes from the inner file's info, while all byte math here assumes 2
             // bytes per sample.
-            _channels = windowInfo.Channels;
+            _channels = info.Channels;
 
             // Analysis window
             _analysisWindow = analysisWindow;
@@ -200,7 +200,7 @@ namespace AudioEngineNet
             }
             // Byte count of one hop of interleaved 16-bit frames. For example, a hop of 256 in
             // stereo is 256*2*2 = 1024 bytes.
-            int maxFrameFloats = _hopSize * 2 * _channels;
+            int bytesPerHop = _hopSize * 2 * _channels;
 
             while (totalOutput < count)
             {
@@ -208,7 +208,7 @@ namespace AudioEngineNet
                     _frameIndex++;
 
                 int bytesRemaining = (int)count - totalOutput;
-                int bytesNeeded = maxFrameFloats;
+                int bytesNeeded = bytesPerHop;
 
                 byte[] chunk = new byte[bytesNeeded];
                 int bytesRead = _innerFile.Read(chunk, (uint)bytesNeeded);
@@ -252,11 +252,10 @@ namespace AudioEngineNet
                     WeightedOverlapAdd(outputData, ch);
                 }
 
-                // The returned value is a byte count despite the variable name. It may be smaller
-                // than the bytes read, because the initial discard and the final buffer limit both
-                // trim it.
-                int framesWrittenThisIter = WriteHopToOutput(buffer, totalOutput, bytesRemaining);
-                totalOutput += framesWrittenThisIter;
+                // The returned value is a byte count. It may be smaller than the bytes read, because
+                // the initial discard and the final buffer limit both trim it.
+                int bytesWritten = WriteHopToOutput(buffer, totalOutput, bytesRemaining);
+                totalOutput += bytesWritten;
 
                 _currentTimeSec += (double)_hopSize / _waveFormat.SamplesPerSec;
 
@@ -291,10 +290,10 @@ namespace AudioEngineNet
             for (int n = 0; n < samplesPerChannel; n++)
             {
                 // Byte offset of sample n of this channel within the interleaved 16-bit chunk.
-                int idxStereo = (n * _channels + channel) * 2;
-                if (idxStereo + 2 <= chunk.Length)
+                int byteOffset = (n * _channels + channel) * 2;
+                if (byteOffset + 2 <= chunk.Length)
                 {
-                    short rawSample = BitConverter.ToInt16(chunk, idxStereo);
+                    short rawSample = BitConverter.ToInt16(chunk, byteOffset);
                     analysisBlock[overlapCount + n] = rawSample / 32768.0;
                 }
             }
@@ -338,7 +337,7 @@ namespace AudioEngineNet
         private int WriteHopToOutput(byte[] buffer, int outOffset, int bytesNeeded)
         {
             // Caps this hop's output at the bytes still free in the caller's buffer.
-            int framesNeeded = Math.Min(_hopSize * 2 * _channels, bytesNeeded);
+            int bytesToWrite = Math.Min(_hopSize * 2 * _channels, bytesNeeded);
             int bytesWritten = 0;
 
             // Trace only channel 0
@@ -372,7 +371,7 @@ namespace AudioEngineNet
                     {
                         int outIndex = outOffset + bytesWritten;
                         // The rest of this hop, past the free space, is kept for the next Read.
-                        if (outIndex + 2 > outOffset + framesNeeded)
+                        if (outIndex + 2 > outOffset + bytesToWrite)
                         {
                             if (_pending == null)
                                 _pending = new byte[_hopSize * 2 * _channels];

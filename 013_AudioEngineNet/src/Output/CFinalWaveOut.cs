@@ -172,25 +172,25 @@ public class CFinalWaveOut : IAudioOut
                 return false;
             }
 
-            WaveFormatEx pAudioFileFormatPtr;
+            WaveFormatEx format;
             // The format is checked after this for PCM (tag 1), for one or two channels, and for
             // 16 bits per sample (OUTPUT_BUFFERS_MAX is 16).
-            int nFormatResult = pAudioFile.GetFormat(out pAudioFileFormatPtr);
-            if (nFormatResult != 0 && nFormatResult != 1 && pAudioFileFormatPtr == null)
+            int nFormatResult = pAudioFile.GetFormat(out format);
+            if (nFormatResult != 0 && nFormatResult != 1 && format == null)
             {
                 _lastError = FWOError.Format;
                 return false;
             }
 
-            if (pAudioFileFormatPtr.FormatTag != 1
-                || (pAudioFileFormatPtr.Channels != 1 && pAudioFileFormatPtr.Channels != 2)
-                || pAudioFileFormatPtr.BitsPerSample != OUTPUT_BUFFERS_MAX)
+            if (format.FormatTag != 1
+                || (format.Channels != 1 && format.Channels != 2)
+                || format.BitsPerSample != OUTPUT_BUFFERS_MAX)
             {
                 _lastError = FWOError.Format;
                 return false;
             }
 
-            _pWaveFormat = pAudioFileFormatPtr;
+            _pWaveFormat = format;
             _pAudioFile = pAudioFile;
             _currentFadeMultiplier = 1.0;
             // Notify ramp about the sampling frequency
@@ -231,7 +231,7 @@ public class CFinalWaveOut : IAudioOut
             // handle file logging
             if (_logWaveFile.Length > 0)
             {
-                _writter.SetFormat(pAudioFileFormatPtr);
+                _writter.SetFormat(format);
                 _writter.CreateFile(_logWaveFile);
             }
 
@@ -525,8 +525,7 @@ public class CFinalWaveOut : IAudioOut
             waveOutGetPosition(_hDevice, ref mmtime, Marshal.SizeOf(typeof(MMTIME)));
             // The sample position is converted to milliseconds. For example, 96000 samples at
             // 48000 Hz gives 2000 ms.
-            var time = (int)((mmtime.uSamples / (float)_pWaveFormat.SamplesPerSec) * 1000f);
-            return time;
+            return (int)((mmtime.uSamples / (float)_pWaveFormat.SamplesPerSec) * 1000f);
         }
     }
 
@@ -720,7 +719,7 @@ public class CFinalWaveOut : IAudioOut
 
         // Notify callers
         if (_pAudioOutReport != null)
-            _pAudioOutReport.SoundDone((uint)_nDevice, _nChannel);
+            _pAudioOutReport.SoundDone(_nDevice, _nChannel);
 
         Log.Debug("playback thread exiting");
     }
@@ -934,7 +933,7 @@ public class CFinalWaveOut : IAudioOut
                 {
                     // An exponential step raises the per-tick factor to the number of ticks
                     // consumed.
-                    _currentFadeMultiplier *= Math.Pow(_fadeGeometricFactor, (double)tickSampleCount);
+                    _currentFadeMultiplier *= Math.Pow(_fadeGeometricFactor, tickSampleCount);
                     _fadeSamplesRemaining -= tickSampleCount;
                 }
 
