@@ -252,7 +252,7 @@ namespace CalneRaNet
             long decodedBytes = 0;
 
             // prag stalla: realtime trajanje jednog chunka (sizeof(chunk)/AvgBytesPerSec) u ms
-            double stallThresholdMs = 8192.0 * 1000.0 / bytesPerSec;
+            double stallThresholdMs = ChunkBytes * 1000.0 / bytesPerSec;
 
             double maxMs = -1;
             double maxAt = -1;

@@ -35,11 +35,11 @@ namespace CalneRaNet
 
             if (_title != null)
             {
-                Logger.Info("'{0}' used {1}ms", _title, (double)(double)_s.ElapsedMilliseconds);
+                Logger.Info("'{0}' used {1}ms", _title, (double)_s.ElapsedMilliseconds);
             }
             else
             {
-                Logger.Info("method '{0}' used {1}ms", _methodName, (double)(double)_s.ElapsedMilliseconds);
+                Logger.Info("method '{0}' used {1}ms", _methodName, (double)_s.ElapsedMilliseconds);
             }
         }
 

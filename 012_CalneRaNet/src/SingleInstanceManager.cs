@@ -490,8 +490,8 @@ namespace CalneRaNet
                 StreamString ss = new StreamString(pipeServer);
                 // The same 16-bit length framing as EncodeArgsMessage and WriteString, so new and
                 // legacy senders are both read.
-                string imageFilePath = ss.ReadString();
-                var args = imageFilePath.Split(new char[] { ',' });
+                string message = ss.ReadString();
+                var args = message.Split(new char[] { ',' });
 
                 //Drop option switches that were left without a value
                 args = ProgramPreProcessArgs(args);
@@ -597,21 +597,21 @@ namespace CalneRaNet
         /// <returns>Pre-processed arguments</returns>
         private string[] ProgramPreProcessArgs(string[] args)
         {
-            return ReflectiveCallToProgramPreProcessArgs(args);
+            return PreProcessArgs(args);
         }
 
-        private string[] ReflectiveCallToProgramPreProcessArgs(string[] args)
+        private string[] PreProcessArgs(string[] args)
 
         {
 
-            return ProgramPreProcessArgsReflectionHelper(args);
+            return RemoveDirOptionsWithoutValue(args);
 
         }
 
         /// <summary>
         /// Removes --limitdir and --startingdir when no value follows them.
         /// </summary>
-        private string[] ProgramPreProcessArgsReflectionHelper(string[] args)
+        private string[] RemoveDirOptionsWithoutValue(string[] args)
 
         {
 

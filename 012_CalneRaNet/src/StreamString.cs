@@ -32,9 +32,7 @@ namespace CalneRaNet
         /// </summary>
         public string ReadString()
         {
-            int len = 0;
-
-            len = _ioStream.ReadByte() * 256;
+            int len = _ioStream.ReadByte() * 256;
             len += _ioStream.ReadByte();
             var inBuffer = new byte[len];
             int offset = 0;
@@ -61,7 +59,7 @@ namespace CalneRaNet
             int len = outBuffer.Length;
             if (len > UInt16.MaxValue)
             {
-                len = (int)UInt16.MaxValue;
+                len = UInt16.MaxValue;
             }
 
             _ioStream.WriteByte((byte)(len / 256));

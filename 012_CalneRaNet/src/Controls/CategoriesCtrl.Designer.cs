@@ -76,7 +76,6 @@ namespace CalneRaNet.Controls
             buttons = new Button[cols * rows];
             itemsPerPage = cols * rows;
 
-            var currBtn = 0;
 
             int gapX = (this.Width / cols) - bmpCat.Width;
 
@@ -92,8 +91,8 @@ namespace CalneRaNet.Controls
                     NoFocusButton btn = new NoFocusButton();
 
                     btn.ForeColor = ResourceManager.GetColor("libitem.textcolor");
-                    btn.Left = (int)((gapX / 2) + i * (bmpCat.Width + gapX));
-                    btn.Top = (int)((gapY / 2) + j * (bmpCat.Height + gapY));
+                    btn.Left = (gapX / 2) + i * (bmpCat.Width + gapX);
+                    btn.Top = (gapY / 2) + j * (bmpCat.Height + gapY);
                     btn.Width = bmpCat.Width;
                     btn.Height = bmpCat.Height;
                     btn.FlatStyle = FlatStyle.Flat;
@@ -102,7 +101,6 @@ namespace CalneRaNet.Controls
                     this.Controls.Add(btn);
                     btn.Click += new System.EventHandler(Button_Click);
                     buttons[i * rows + j] = btn;
-                    currBtn++;
                 }
             }
 

@@ -133,7 +133,7 @@ namespace CalneRaNet.Controls
             get { return position; }
             // The page is redrawn only when the value really changes, so setting the same position
             // costs nothing.
-            set { bool fl = position != value; ; position = value; if (fl) DisplayItems(); }
+            set { bool changed = position != value; position = value; if (changed) DisplayItems(); }
         }
         /// <summary>
         /// Page is 1-based; for example, position 40 with 20 per page gives page 3. Before Init,

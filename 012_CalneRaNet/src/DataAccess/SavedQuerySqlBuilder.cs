@@ -118,9 +118,9 @@ namespace CalneRaNet.DataAccess
                         if (!IsNumber(item))
                             continue;
                         AddOneJoin(attrID, item);
-                        string sqlWhereAbraKadabra = "((VALUES" + attrID.ToString() + "_" + item + ".AttributeID)=" + attrID.ToString() + ") ";
-                        sqlWhereAbraKadabra = sqlWhereAbraKadabra + "AND ((VALUES" + attrID.ToString() + "_" + item + ".EnumVal)=" + item + ")";
-                        AddWithAnd(sqlWhereAbraKadabra);
+                        string wherePart = "((VALUES" + attrID.ToString() + "_" + item + ".AttributeID)=" + attrID.ToString() + ") ";
+                        wherePart = wherePart + "AND ((VALUES" + attrID.ToString() + "_" + item + ".EnumVal)=" + item + ")";
+                        AddWithAnd(wherePart);
                     }
 
                 }

@@ -60,7 +60,7 @@ namespace CalneRaNet.FileHandling
                 }
 
                 // TotalDuration is treated as milliseconds. Example: 215000 gives 215 seconds.
-                return TimeSpan.FromMilliseconds((double)info.TotalDuration);
+                return TimeSpan.FromMilliseconds(info.TotalDuration);
             }
             finally
             {
