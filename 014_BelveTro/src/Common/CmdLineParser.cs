@@ -29,10 +29,10 @@ namespace BelveTro.Common
                 {
                     // Prefix match, case-sensitive. Key "v" also matches "/verbose", and which key
                     // wins depends on Hashtable order.
-                    if (arguments[i].StartsWith((string)SwitchChar + switchName))
+                    if (arguments[i].StartsWith(SwitchChar + switchName))
                     {
                         // A valued switch whose default is bool is counted but left unchanged.
-                        if (arguments[i].StartsWith((string)(SwitchChar + switchName + ValueChar)))
+                        if (arguments[i].StartsWith(SwitchChar + switchName + ValueChar))
                         {
                             if (parsed[switchName].GetType() == typeof(string))
                             {

@@ -119,7 +119,7 @@ namespace BelveTro.Common
 
 		public static string FormatNumberToString(long Number)
 		{
-			return NumberToWords.EnglishFromNumber(Number);
+			return NumberToWords.CroatianFromNumber(Number);
 		}
 	}
 }

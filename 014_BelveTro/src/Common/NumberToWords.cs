@@ -11,7 +11,7 @@ namespace BelveTro.Common
         /// values below 10^15 fit, because groupCount 5 and up would index past the five-entry
         /// group tables.
         /// </summary>
-        public static string EnglishFromNumber(long number)
+        public static string CroatianFromNumber(long number)
         {
             if (number == 0)
                 return onesMappingJednina[number];

@@ -79,7 +79,6 @@ namespace BelveTro.Common
         /// </summary>
         public void CopyDataRows(DataRow[] from, DataRowCollection to)
         {
-            DataTable tbl = new DataTable();
             foreach (DataRow r in from)
             {
                 to.Add(r.ItemArray);

@@ -1208,19 +1208,19 @@ namespace BelveTro.UI
             //catch the bug - WATCH IT
             Trace.Assert(_rootNodes[_rootIndexSelected].Nodes.Count > _verticalIndexSelected, "zlo");
 
-            int dispWidth = Height - _marginTop - _marginBottom - ItemHeight;
+            int dispHeight = Height - _marginTop - _marginBottom - ItemHeight;
 
             int selectedOffset = _verticalIndexSelected * ItemHeight;
             int totalHeight = _rootNodes[_rootIndexSelected].Nodes.Count * ItemHeight;
-            if (selectedOffset + (ItemHeight / 2) > dispWidth / 2
+            if (selectedOffset + (ItemHeight / 2) > dispHeight / 2
                 &&
-                totalHeight > dispWidth)
+                totalHeight > dispHeight)
             {
                 // otherwise scroll up
-                if (totalHeight - selectedOffset < dispWidth / 2 + ItemHeight)
-                    return (totalHeight - dispWidth);
+                if (totalHeight - selectedOffset < dispHeight / 2 + ItemHeight)
+                    return (totalHeight - dispHeight);
 
-                return selectedOffset + (ItemHeight / 2) - dispWidth / 2;
+                return selectedOffset + (ItemHeight / 2) - dispHeight / 2;
             }
             else
                 return 0;

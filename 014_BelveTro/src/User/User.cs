@@ -94,7 +94,7 @@ namespace BelveTro.User
 				{
 					foreach (var row in _keyring)
 					{
-						if ((row as UserKey).Key.ToLower() == key.ToLower())
+						if (row.Key.ToLower() == key.ToLower())
 						{
 							return true;
 						}
@@ -105,7 +105,7 @@ namespace BelveTro.User
 
 				foreach (var row in _keyring)
 				{
-					if ((row as UserKey).CompanyID == companyID && (row as UserKey).Key.ToLower() == key.ToLower())
+					if (row.CompanyID == companyID && row.Key.ToLower() == key.ToLower())
 					{
 						return true;
 					}
@@ -487,7 +487,7 @@ namespace BelveTro.User
 			try
 			{
 				// The query yields 1 if the user has any group in that company and 0 otherwise.
-				return (bool)Convert.ToBoolean(command.ExecuteScalar());
+				return Convert.ToBoolean(command.ExecuteScalar());
 			}
 			finally
 			{

@@ -215,7 +215,6 @@ namespace BelveTro.Common.Database
         /// </summary>
         public void CopyDataRows(DataRow[] from, DataRowCollection to)
         {
-            DataTable tbl = new DataTable();
             foreach (DataRow r in from)
             {
                 to.Add(r.ItemArray);

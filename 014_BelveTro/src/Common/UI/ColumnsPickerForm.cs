@@ -107,7 +107,7 @@ namespace BelveTro.Common.UI
             this.cmdOK.Size = new System.Drawing.Size(60, 24);
             this.cmdOK.TabIndex = 0;
             this.cmdOK.Text = "Prihvati";
-            this.cmdOK.Click += new System.EventHandler(this.ultraButton1_Click);
+            this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
             this.cmdCancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom
                         | System.Windows.Forms.AnchorStyles.Left;
             this.cmdCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -147,7 +147,7 @@ namespace BelveTro.Common.UI
 		
 		}
 
-		private void ultraButton1_Click(object sender, System.EventArgs e)
+		private void cmdOK_Click(object sender, System.EventArgs e)
 		{
 			foreach (Infragistics.Win.UltraWinEditors.UltraCheckEditor ch in this.checks)
 			{

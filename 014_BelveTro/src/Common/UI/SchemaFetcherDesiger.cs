@@ -33,7 +33,7 @@ namespace BelveTro.Common.UI
 		{
 			SchemaFetcherForm scf = new SchemaFetcherForm();
 			// When the control is not on a form, the verb does nothing.
-			Form host = (Form)this.Control.FindForm();
+			Form host = this.Control.FindForm();
 			if (host == null)
 				return;
 			ISite hostSite = host.Site;
