@@ -85,22 +85,22 @@ public sealed class TabColorPalette
 
         List<TabColorEntry> entries = new();
         HashSet<string> seen = new(StringComparer.Ordinal);
-        foreach (PaletteColor palette in document.Colors)
+        foreach (PaletteColor color in document.Colors)
         {
             // A blank token, a blank name, a missing or non-#RRGGBB swatch, or a token already
             // seen (ordinal, so case-sensitive) fails the whole palette rather than skipping the
             // entry.
-            if (string.IsNullOrWhiteSpace(palette.Token)
-                || string.IsNullOrWhiteSpace(palette.Name)
-                || palette.Swatch is null
-                || !SwatchPattern.IsMatch(palette.Swatch)
-                || !seen.Add(palette.Token))
+            if (string.IsNullOrWhiteSpace(color.Token)
+                || string.IsNullOrWhiteSpace(color.Name)
+                || color.Swatch is null
+                || !SwatchPattern.IsMatch(color.Swatch)
+                || !seen.Add(color.Token))
             {
-                throw InvalidPalette("boja '" + palette.Token + "' nema ispravan token, ime ili swatch.");
+                throw InvalidPalette("boja '" + color.Token + "' nema ispravan token, ime ili swatch.");
             }
 
             // Swatches are stored upper-case, so "#a1b2c3" and "#A1B2C3" come back identical.
-            entries.Add(new TabColorEntry(palette.Token, palette.Name, palette.Swatch.ToUpperInvariant()));
+            entries.Add(new TabColorEntry(color.Token, color.Name, color.Swatch.ToUpperInvariant()));
         }
 
         return entries;
@@ -110,7 +110,7 @@ public sealed class TabColorPalette
     {
         // 502 marks the player's output as an upstream failure, not a fault in the request.
         return new BelveTroCommandException(
-            502,
+            StatusCodes.Status502BadGateway,
             "BelveTro je vratio neispravnu paletu boja jezičca: " + reason);
     }
 
