@@ -212,7 +212,7 @@ namespace PlanBrowser
         {
             if (OnBlockClicked != null)
             {
-                OnBlockClicked((TerminDto)_termin, ((BlokControl)sender).Blok);
+                OnBlockClicked(_termin, ((BlokControl)sender).Blok);
             }
         }
 

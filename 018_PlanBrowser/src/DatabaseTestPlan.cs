@@ -462,7 +462,7 @@ namespace PlanBrowser
                 && Convert.ToInt32(companyId, CultureInfo.InvariantCulture) == _companyId)
             {
                 // The VrstaPlana column takes the price class constant, which is also 1.
-                t.Rows.Add((int)PlanEmitiranjaId, _datum, _companyId, (int)CijenovniRazredId, _posljednjaIzmjena);
+                t.Rows.Add(PlanEmitiranjaId, _datum, _companyId, CijenovniRazredId, _posljednjaIzmjena);
             }
 
             return t;
@@ -475,7 +475,7 @@ namespace PlanBrowser
                 "CompanyID", typeof(int),
                 "Aktivan", typeof(bool));
 
-            t.Rows.Add((int)CjenikId, _companyId, true);
+            t.Rows.Add(CjenikId, _companyId, true);
             return t;
         }
 
@@ -486,7 +486,7 @@ namespace PlanBrowser
                 "CjenikID", typeof(int),
                 "CijenovniRazredID", typeof(int));
 
-            t.Rows.Add((int)CjenikId, (int)CjenikId, (int)CijenovniRazredId);
+            t.Rows.Add(CjenikId, CjenikId, CijenovniRazredId);
             return t;
         }
 
@@ -496,7 +496,7 @@ namespace PlanBrowser
                 "CijenovniRazredID", typeof(int),
                 "Naziv", typeof(string));
 
-            t.Rows.Add((int)CijenovniRazredId, "TestPlan");
+            t.Rows.Add(CijenovniRazredId, "TestPlan");
             return t;
         }
 
@@ -514,7 +514,7 @@ namespace PlanBrowser
             DateTime bazni = new DateTime(1900, 1, 1);
             foreach (TestTermin termin in _termini)
             {
-                t.Rows.Add((int)termin.Id, (int)CijenovniRazredId, termin.Naziv,
+                t.Rows.Add(termin.Id, CijenovniRazredId, termin.Naziv,
                     bazni + termin.Od, bazni + termin.Do);
             }
 

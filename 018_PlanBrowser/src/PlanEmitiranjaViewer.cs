@@ -521,13 +521,13 @@ namespace PlanBrowser
         /// Builds one jingle row with EmitiranjeID -1, so it never matches a StavkaPlanaID. If the
         /// audio cannot be read, the row is silently not added.
         /// </summary>
-        private void AddJingle(string jingleStart, BlokReklama.EmitiranjeDataTable emitiranja)
+        private void AddJingle(string jinglePath, BlokReklama.EmitiranjeDataTable emitiranja)
         {
             BlokReklama.EmitiranjeRow jingleRow = emitiranja.NewEmitiranjeRow();
             jingleRow.EmitiranjeID = -1;
 
             // Apply replacement to jingle path
-            string jinglePathMapped = _pathReplacer.Apply(jingleStart);
+            string jinglePathMapped = _pathReplacer.Apply(jinglePath);
             // FileInfo is used only to get the file name for display. Constructing it does not
             // touch the disk.
             FileInfo file = new FileInfo(jinglePathMapped);
@@ -1390,8 +1390,7 @@ namespace PlanBrowser
                     // A refresh is needed when the database timestamp differs from the one loaded,
                     // or when the plan has no local timestamp. Comparing for inequality also
                     // catches timestamps that went backwards.
-                    bool newShouldRefresh = model.Plan.PosljednjaIzmjena == null || model.Plan.PosljednjaIzmjena.Value != lastChangeValue.Value;
-                    ShouldRefresh = newShouldRefresh;
+                    ShouldRefresh = model.Plan.PosljednjaIzmjena == null || model.Plan.PosljednjaIzmjena.Value != lastChangeValue.Value;
                     Log.Debug("CheckForChanges rezultat: baza vrijeme={0}, lokalno={1}, ShouldRefresh={2}", lastChangeValue.Value, model.Plan.PosljednjaIzmjena != null ? model.Plan.PosljednjaIzmjena.Value : DateTime.MinValue, ShouldRefresh);
                 }
                 else
