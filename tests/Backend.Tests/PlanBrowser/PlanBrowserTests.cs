@@ -72,6 +72,22 @@ namespace Backend.Tests.PlanBrowser
 
                 Assert.False(loader.LoadPlanForDate(DateTime.Today.AddDays(1)).HasPlan);
                 Assert.Empty(model.GetTerminiForActiveCjenik(8));
+
+                // After a reload with fewer slots, a click still selects its slot.
+                File.WriteAllText(dir.File("dva.xml"),
+@"<testplan company='7' datum='danas'>
+  <termin od='00:00' do='12:00' naziv='Jutro' />
+  <termin od='12:00' do='24:00' naziv='Popodne' />
+</testplan>");
+                var termini = new TerminContainer();
+                var klik = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
+                MethodInfo onMouseClick = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                termini.SetPlan(new PlanEmitiranjaLoader(DatabaseTestPlan.Load(dir.File("dva.xml"))).LoadPlanForDate(DateTime.Today));
+                onMouseClick.Invoke(termini.Controls[1], new object[] { klik });
+                termini.SetPlan(model);
+                onMouseClick.Invoke(termini.Controls[0], new object[] { klik });
+                Assert.True(((TerminCtl)termini.Controls[0]).Selected);
+                termini.Dispose();
             }
         }
 
@@ -106,27 +122,8 @@ namespace Backend.Tests.PlanBrowser
                     Assert.Equal(new[] { "0x00000065", "0x00000012", "0x00000065" }, rows.Select(r => (string)r.Element(ns + "Kategorije")));
                     Assert.Equal("Klijent B", (string)rows[1].Element(ns + "Narucitelj"));
                     Assert.Equal(dir.File("b.wav"), (string)rows[1].Element(ns + "FileName"));
-                }
-                finally
-                {
-                    viewer.Dispose();
-                }
-            }
-        }
 
-        [Fact]
-        public void Pause_BuffersRepeatedPlays_ResumeWritesThem()
-        {
-            using (var dir = new TempDir())
-            {
-                WritePlan(dir);
-                var viewer = new PlanEmitiranjaViewer();
-                try
-                {
-                    viewer.Initialize();
-                    viewer.RunWithoutBelveTro = true;
-                    viewer.InitializeIPC();
-                    viewer.Show();
+                    // Plays while paused, the same spot twice, are buffered and written on resume.
                     MethodInfo pauza = typeof(PlanEmitiranjaViewer).GetMethod("cmdStopReset_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                     var model = (PlanEmitiranjaModel)typeof(PlanEmitiranjaViewer).GetField("_planModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
                     pauza.Invoke(viewer, new object[] { null, EventArgs.Empty });
@@ -140,31 +137,6 @@ namespace Backend.Tests.PlanBrowser
                 {
                     viewer.Dispose();
                 }
-            }
-        }
-
-        [Fact]
-        public void SlotList_ReloadedWithFewerSlots_StillSelectsOnClick()
-        {
-            using (var dir = new TempDir())
-            {
-                WritePlan(dir);
-                File.WriteAllText(dir.File("dva.xml"),
-@"<testplan company='7' datum='danas'>
-  <termin od='00:00' do='12:00' naziv='Jutro' />
-  <termin od='12:00' do='24:00' naziv='Popodne' />
-</testplan>");
-                var dva = new PlanEmitiranjaLoader(DatabaseTestPlan.Load(dir.File("dva.xml"))).LoadPlanForDate(DateTime.Today);
-                var jedan = new PlanEmitiranjaLoader(Program.Database).LoadPlanForDate(DateTime.Today);
-                var termini = new TerminContainer();
-                var klik = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
-                MethodInfo onMouseClick = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                termini.SetPlan(dva);
-                onMouseClick.Invoke(termini.Controls[1], new object[] { klik });
-                termini.SetPlan(jedan);
-                onMouseClick.Invoke(termini.Controls[0], new object[] { klik });
-                Assert.True(((TerminCtl)termini.Controls[0]).Selected);
-                termini.Dispose();
             }
         }
 
