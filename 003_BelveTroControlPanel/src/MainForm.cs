@@ -369,8 +369,8 @@ namespace BelveTro.ControlPanel
         private void lblRecycle_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
             int playerNumber = int.Parse(e.Data.GetData("System.Int32").ToString());
-            // playerNumber is the player number from lblPlayer_MouseDown here; FindPlayer maps it back to
-            // the label so it can take drops again.
+            // playerNumber is the player number from lblPlayer_MouseDown here; FindPlayer maps it
+            // back to the label so it can take drops again.
             Infragistics.Win.Misc.UltraLabel lbl = FindPlayer(playerNumber);
 
             if (e.Data.GetDataPresent("System.Int32", false))

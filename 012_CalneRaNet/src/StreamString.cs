@@ -27,8 +27,8 @@ namespace CalneRaNet
 
         /// <summary>
         /// Reads a two-byte big-endian length and then that many bytes of UTF-16. At end of stream
-        /// ReadByte gives -1, which makes the length negative and the allocation throw. Reads repeat
-        /// until the whole length has come.
+        /// ReadByte gives -1, which makes the length negative and the allocation throw. Reads
+        /// repeat until the whole length has come.
         /// </summary>
         public string ReadString()
         {

@@ -137,7 +137,8 @@ namespace AudioEngineNet
             for (int i = 0; i < newSamples.Length; i++)
             {
                 // Interleaved frames are split by channel: each sample goes after preserveLen in
-                // its own channel block. Any that fall past the end of the block are dropped by the check below.
+                // its own channel block. Any that fall past the end of the block are dropped by
+                // the check below.
                 int pos = (i % _channels) * _windowSize + preserveLen + (i / _channels);
                 if (pos < blockData.Length)
                     blockData[pos] = newSamples[i];

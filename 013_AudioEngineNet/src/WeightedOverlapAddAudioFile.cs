@@ -28,7 +28,8 @@ namespace AudioEngineNet
         private double[] _overlapData;
         private double[] _inputHistory;
         private int _samplesToDiscard;
-        // Bytes of the last hop that did not fit the caller's buffer; the next Read returns them first.
+        // Bytes of the last hop that did not fit the caller's buffer; the next Read returns them
+        // first.
         private byte[] _pending;
         private int _pendingOffset;
         private int _pendingCount;
@@ -252,8 +253,8 @@ namespace AudioEngineNet
                     WeightedOverlapAdd(outputData, ch);
                 }
 
-                // The returned value is a byte count. It may be smaller than the bytes read, because
-                // the initial discard and the final buffer limit both trim it.
+                // The returned value is a byte count. It may be smaller than the bytes read,
+                // because the initial discard and the final buffer limit both trim it.
                 int bytesWritten = WriteHopToOutput(buffer, totalOutput, bytesRemaining);
                 totalOutput += bytesWritten;
 
@@ -270,8 +271,8 @@ namespace AudioEngineNet
 
         /// <summary>
         /// Builds one window for a channel. The leading windowSize-hop samples come from this
-        /// channel's previous raw input, followed by the new samples normalized to [-1, 1), with zero
-        /// padding after them.
+        /// channel's previous raw input, followed by the new samples normalized to [-1, 1), with
+        /// zero padding after them.
         /// </summary>
         private double[] PrepareAnalysisBlock(byte[] chunk, int channel, int samplesPerChannel)
         {

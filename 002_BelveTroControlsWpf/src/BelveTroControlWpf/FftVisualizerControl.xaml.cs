@@ -322,59 +322,59 @@ new PropertyMetadata(Brushes.Black, OnVisualizerBackgroundChanged));
 
             lock (_dataLock)
             {
-            int fftSize = _fftData.Length;
+                int fftSize = _fftData.Length;
 
-            // Initialize smoothed array if needed
-            if (_smoothedFFT.Length != fftSize)
-            {
-                // A change in length reseeds from the raw input without blending, so the first
-                // frame after a resize is unsmoothed.
-                _smoothedFFT = new Complex[fftSize];
-                for (int i = 0; i < fftSize; i++)
+                // Initialize smoothed array if needed
+                if (_smoothedFFT.Length != fftSize)
                 {
-                    _smoothedFFT[i] = new Complex(_fftData[i].Real, _fftData[i].Imaginary);
+                    // A change in length reseeds from the raw input without blending, so the first
+                    // frame after a resize is unsmoothed.
+                    _smoothedFFT = new Complex[fftSize];
+                    for (int i = 0; i < fftSize; i++)
+                    {
+                        _smoothedFFT[i] = new Complex(_fftData[i].Real, _fftData[i].Imaginary);
+                    }
                 }
-            }
-            else
-            {
-                // Smooth new data
-                for (int i = 0; i < fftSize; i++)
+                else
                 {
-                    // Exponential smoothing per component, with signs kept; magnitudes are taken
-                    // only when drawing.
-                    _smoothedFFT[i] = new Complex(
-                        SmoothingFactor * _smoothedFFT[i].Real + (1 - SmoothingFactor) * _fftData[i].Real,
-                        SmoothingFactor * _smoothedFFT[i].Imaginary + (1 - SmoothingFactor) * _fftData[i].Imaginary);
+                    // Smooth new data
+                    for (int i = 0; i < fftSize; i++)
+                    {
+                        // Exponential smoothing per component, with signs kept; magnitudes are taken
+                        // only when drawing.
+                        _smoothedFFT[i] = new Complex(
+                            SmoothingFactor * _smoothedFFT[i].Real + (1 - SmoothingFactor) * _fftData[i].Real,
+                            SmoothingFactor * _smoothedFFT[i].Imaginary + (1 - SmoothingFactor) * _fftData[i].Imaginary);
+                    }
                 }
-            }
 
-            // Initialize peak-hold arrays if needed
-            if (_peakHoldReal.Length != fftSize)
-            {
-                // Both peak arrays are reset together from the current smoothed magnitudes
-                // whenever the length changes.
-                _peakHoldReal = new double[fftSize];
-                _peakHoldImag = new double[fftSize];
-                for (int i = 0; i < fftSize; i++)
+                // Initialize peak-hold arrays if needed
+                if (_peakHoldReal.Length != fftSize)
                 {
-                    _peakHoldReal[i] = Math.Abs(_smoothedFFT[i].Real);
-                    _peakHoldImag[i] = Math.Abs(_smoothedFFT[i].Imaginary);
+                    // Both peak arrays are reset together from the current smoothed magnitudes
+                    // whenever the length changes.
+                    _peakHoldReal = new double[fftSize];
+                    _peakHoldImag = new double[fftSize];
+                    for (int i = 0; i < fftSize; i++)
+                    {
+                        _peakHoldReal[i] = Math.Abs(_smoothedFFT[i].Real);
+                        _peakHoldImag[i] = Math.Abs(_smoothedFFT[i].Imaginary);
+                    }
                 }
-            }
-            else
-            {
-                // Update peaks: new peak is max(current value, previous peak * DecayFactor)
-                for (int i = 0; i < fftSize; i++)
+                else
                 {
-                    double currentReal = Math.Abs(_smoothedFFT[i].Real);
-                    double currentImag = Math.Abs(_smoothedFFT[i].Imaginary);
-                    // Decay happens once per UpdateFftData call, not per render. A peak of 100
-                    // with no new signal falls to 99 after one call and to about 50 after 69
-                    // calls.
-                    _peakHoldReal[i] = Math.Max(currentReal, _peakHoldReal[i] * DecayFactor);
-                    _peakHoldImag[i] = Math.Max(currentImag, _peakHoldImag[i] * DecayFactor);
+                    // Update peaks: new peak is max(current value, previous peak * DecayFactor)
+                    for (int i = 0; i < fftSize; i++)
+                    {
+                        double currentReal = Math.Abs(_smoothedFFT[i].Real);
+                        double currentImag = Math.Abs(_smoothedFFT[i].Imaginary);
+                        // Decay happens once per UpdateFftData call, not per render. A peak of 100
+                        // with no new signal falls to 99 after one call and to about 50 after 69
+                        // calls.
+                        _peakHoldReal[i] = Math.Max(currentReal, _peakHoldReal[i] * DecayFactor);
+                        _peakHoldImag[i] = Math.Max(currentImag, _peakHoldImag[i] * DecayFactor);
+                    }
                 }
-            }
             }
             // Ensure visual is invalidated on the UI thread
             SafeInvalidateVisual();

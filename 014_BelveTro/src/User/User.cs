@@ -66,10 +66,7 @@ namespace BelveTro.User
             /// <param name="key"></param>
 			public static void Delete(int companyID, string key)
 			{
-				if (_keyring.Exists(k => k.CompanyID == companyID && k.Key == key))
-				{
-					_keyring.RemoveAll(k => k.CompanyID == companyID && k.Key == key);
-				}
+				_keyring.RemoveAll(k => k.CompanyID == companyID && k.Key == key);
 			}
 
 			/// <summary>

@@ -47,7 +47,8 @@ namespace BelveTro.Common.AsyncGrid
 
         public void Start()
         {
-            // Visibility is changed, and the timer started, on the control's own thread when called from another thread.
+            // Visibility is changed, and the timer started, on the control's own thread when called
+            // from another thread.
             if (InvokeRequired)
             {
                 Invoke(new UpdateVisibleCallback(SetVisible), new object[] { true });

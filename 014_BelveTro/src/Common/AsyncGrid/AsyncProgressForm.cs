@@ -101,8 +101,8 @@ namespace BelveTro.Common.AsyncGrid
     }
 
     /// <summary>
-    /// Shows one AsyncProgressForm inside Parent. The form is created together with this object, and
-    /// created again when a Start follows a Stop that disposed it.
+    /// Shows one AsyncProgressForm inside Parent. The form is created together with this object,
+    /// and created again when a Start follows a Stop that disposed it.
     /// </summary>
     public class AsyncProgressControl
     {
