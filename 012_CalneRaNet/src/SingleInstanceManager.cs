@@ -375,9 +375,9 @@ namespace CalneRaNet
 
                 try
                 {
-                    // Joined with commas and split again by the receiver, so an argument holding a
-                    // comma arrives as several arguments.
-                    byte[] encodedParam = EncodeArgsMessage(string.Join(",", argsParameter));
+                    // Each argument ends with a null character, which no command-line argument
+                    // holds, so an argument holding a comma arrives whole.
+                    byte[] encodedParam = EncodeArgsMessage(string.Join("\0", argsParameter) + "\0");
 
                     var write = pipeClient.BeginWrite(encodedParam, 0, encodedParam.Length, null, null);
                     // A write blocks once the pipe buffer is full and nobody reads, so it is
@@ -491,7 +491,11 @@ namespace CalneRaNet
                 // The same 16-bit length framing as EncodeArgsMessage and WriteString, so new and
                 // legacy senders are both read.
                 string message = ss.ReadString();
-                var args = message.Split(new char[] { ',' });
+                // Current senders end each argument with a null character; a legacy sender joins
+                // them with commas.
+                var args = message.IndexOf('\0') >= 0
+                    ? message.TrimEnd('\0').Split('\0')
+                    : message.Split(new char[] { ',' });
 
                 //Drop option switches that were left without a value
                 args = ProgramPreProcessArgs(args);

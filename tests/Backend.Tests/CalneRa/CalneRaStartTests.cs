@@ -127,7 +127,8 @@ namespace Backend.Tests.CalneRa
                 Ui.WaitFor(() => (first = Application.OpenForms.OfType<Main>().FirstOrDefault(m => m.IsHandleCreated)) != null);
                 try
                 {
-                    string dir = profile.Dir.Path;
+                    // A folder name with a comma is handed over whole.
+                    string dir = Directory.CreateDirectory(Path.Combine(profile.Dir.Path, "a,b")).FullName;
                     new SingleInstanceManager(new Options { StartingDir = dir }, new[] { "--startingdir", dir }, name).Execute();
                     Assert.Equal(dir, first.CurrentOptions.StartingDir);
                 }

@@ -1,10 +1,11 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace BelveTro.Common.Win32
 {
     internal struct COPYDATASTRUCT
     {
-        internal int dwData;
+        internal IntPtr dwData;
         internal int cbData;
 
         /// <summary>
@@ -16,7 +17,7 @@ namespace BelveTro.Common.Win32
 
         internal COPYDATASTRUCT(int dwData, string data)
         {
-            this.dwData = dwData;
+            this.dwData = (IntPtr)dwData;
             // The count adds one byte for the terminating null that the LPStr marshalling writes
             // after the characters, so for "abc" cbData is 4.
             this.cbData = data.Length + 1;
