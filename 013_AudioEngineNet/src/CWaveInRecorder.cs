@@ -51,6 +51,7 @@ namespace AudioEngineNet
         private int _bufferCount;
         private int _bufferSize;
         private int _currentReadBuffer;
+        private int _currentReadOffset;
         private int _currentWriteBuffer;
         private object _bufferLock;
         private long[] _bytesRecorded;
@@ -270,19 +271,25 @@ namespace AudioEngineNet
                 if (readCount <= 0)
                     return 0;
 
-                // Buffer i occupies bytes i x 8192 up to (i+1) x 8192 of the pinned array.
-                int offset = _bufferSize * _currentReadBuffer;
-                // Data is always copied from the start of the buffer's slot, even when part of it
-                // was read before.
+                // Buffer i occupies bytes i x 8192 up to (i+1) x 8192 of the pinned array. Copying
+                // goes on where the previous read of this buffer stopped.
+                int offset = _bufferSize * _currentReadBuffer + _currentReadOffset;
                 Array.Copy(_buffers, offset, buffer, 0, readCount);
 
                 // Change read buffer
                 _bytesRecorded[_currentReadBuffer] -= readCount;
+                _currentReadOffset += (int)readCount;
                 _bytesLeft -= readCount;
                 // The read index moves on only when the buffer is drained, following the order the
-                // device fills buffers in.
+                // device fills buffers in. Only then is the buffer given back to the device, so it
+                // is never refilled before it has been read.
                 if (_bytesRecorded[_currentReadBuffer] == 0)
+                {
+                    if (!_stopRecording.WaitOne(0))
+                        waveInAddBuffer(_hDevice, _waveHeaderPtrs[_currentReadBuffer], Marshal.SizeOf(typeof(WAVEHDR)));
                     _currentReadBuffer = (_currentReadBuffer + 1) % _bufferCount;
+                    _currentReadOffset = 0;
+                }
 
                 return (int)readCount;
             }
@@ -387,6 +394,7 @@ namespace AudioEngineNet
             // before a start.
             _isRecording = true;
             _currentReadBuffer = 0;
+            _currentReadOffset = 0;
             _currentWriteBuffer = 0;
 
             // Create recording thread
@@ -447,9 +455,12 @@ namespace AudioEngineNet
                 waveInClose(_hDevice);
                 _hDevice = IntPtr.Zero;
             }
-            // Read is not woken here, so a thread waiting in Monitor.Wait only sees _isRecording
-            // after another pulse.
-            _isRecording = false;
+            // A thread waiting in Read is woken, so it sees the stop and returns -1.
+            lock (_bufferLock)
+            {
+                _isRecording = false;
+                Monitor.PulseAll(_bufferLock);
+            }
             _buffers = null;
         }
 
@@ -472,15 +483,11 @@ namespace AudioEngineNet
                 int currentBuffer = header.dwUser.ToInt32();
                 lock (_bufferLock)
                 {
-                    // This assignment replaces the slot's count, and any part Read has not
-                    // consumed is dropped.
+                    // Read gives a buffer back to the device only once it is drained, so no unread
+                    // part is replaced here.
                     _bytesRecorded[currentBuffer] = header.dwBytesRecorded;
                     Monitor.PulseAll(_bufferLock);
                 }
-
-                // Reset, prepare and add buffer
-                if (_isRecording && !_stopRecording.WaitOne(0))
-                    waveInAddBuffer(hWaveIn, waveHeader, Marshal.SizeOf(typeof(WAVEHDR)));
 
                 // Fire event
                 _bufferDone.Set();

@@ -184,6 +184,15 @@ namespace Backend.Tests.AudioEngine
             Assert.Contains("Recording started...", text);
             Assert.Contains("total: 882000" + Environment.NewLine + "Recording finished", text);
             Assert.InRange(clock.ElapsedMilliseconds, 4800, 9000);
+
+            // A Read waiting for data returns when another thread closes the recorder.
+            var recorder = new CWaveInRecorder();
+            Assert.Equal(0, recorder.Open("wavein://1;2;44100;176400;4;16;0;0;5000"));
+            var reader = new Thread(() => { var data = new byte[8192]; while (recorder.Read(data, 8192) > 0) { } });
+            reader.Start();
+            Thread.Sleep(300);
+            recorder.Close();
+            Assert.True(reader.Join(2000));
         }
     }
 }
