@@ -146,12 +146,10 @@ namespace BelveTro.ControlPanel.Components
 			{
 			
 				// control supported ?
-				if (ControlToFormat.IsSubclassOf(lfmt.SupportedControl) &&
+				if (CanFormatControl(ControlToFormat, lfmt.SupportedControl) &&
 					Theme == lfmt.Theme &&
 					FormatType == lfmt.FormatType)
 				{
-					// Unlike FindFormatter, this needs a strict subclass, so the exact
-					// SupportedControl type does not match.
 					return lfmt.Formatter;
 				}
 

@@ -75,6 +75,7 @@ namespace Backend.Tests.SharedUI
             using (var editor = new UltraTextEditor())
             {
                 Assert.True(painter.CanExtend(editor));
+                Assert.NotNull(FormatManager.Registry.GetFormatterForControl(typeof(UltraTextEditor), "ControlPanel", "DirectoryPicker"));
                 Assert.False(painter.CanExtend(new Panel()));
                 painter.SetFormatType(editor, "DirectoryPicker");
                 Assert.Equal("DirectoryPicker", painter.GetFormatType(editor));
