@@ -197,14 +197,16 @@ namespace PlanBrowser
             sw.Stop();
             var calcSw = Stopwatch.StartNew();
 
-            // A failed decode yields 0. That 0 is cached, persisted and returned as a miss, not as
-            // Error.
+            // A failed decode yields 0. It is returned as Error and not cached, so the next call
+            // decodes the file again.
             int duration = CalculateWithSimpleAudioPlayer(mappedPath);
 
             calcSw.Stop();
             RecordMetrics(fileKey, false, calcSw.Elapsed);
             Log.Debug("Audio cache MISS for {0}: Duration={1}ms, SAP_Time={2}ms",
                 Path.GetFileName(mappedPath), duration, calcSw.Elapsed.TotalMilliseconds);
+            if (duration == 0)
+                return AccessResult.Error;
 
             // The entry stores the lowercased path, so the key rebuilt in AddToCache equals
             // cacheKey.

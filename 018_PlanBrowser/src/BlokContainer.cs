@@ -86,8 +86,8 @@ namespace PlanBrowser
             List<StavkaPlanaDto> stavkePlana = planModel.GetStavkePlanaForTermin(termin.TerminID);
             Log.Debug("SetTermin - Found {0} stavke plana for processing", stavkePlana.Count);
             
-            // Counters collect one block at a time. blok only moves on after a non-empty run has
-            // been turned into a tile.
+            // Counters collect one block at a time. A non-empty run is turned into a tile before
+            // blok moves on to the next item's block.
             byte blok = 1;
             int reklama = 0;
             int naPlaylisti = 0;
@@ -126,13 +126,13 @@ namespace PlanBrowser
                                 y = 1;
                                 x = x + 202;
                             }
-                            blok = sp.Blok;
                             reklama = 0;
                             naPlaylisti = 0;
                             odsviranih = 0;
                             trajanje = 0;
                             bezDatoteke = new string[0];
                         }
+                        blok = sp.Blok;
                     }
                     reklama++;
                     trajanje += sp.SpotDuration;

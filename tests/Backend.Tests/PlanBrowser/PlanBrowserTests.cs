@@ -88,6 +88,29 @@ namespace Backend.Tests.PlanBrowser
                 onMouseClick.Invoke(termini.Controls[0], new object[] { klik });
                 Assert.True(((TerminCtl)termini.Controls[0]).Selected);
                 termini.Dispose();
+
+                // A slot whose first block is empty shows its spots as one tile of block 2.
+                File.WriteAllText(dir.File("prazan.xml"),
+@"<testplan company='7' datum='danas'>
+  <termin od='00:00' do='24:00' naziv='Dan'>
+    <blok minuta='10' />
+    <blok minuta='30'>
+      <stavka id='21' naslov='A' audio='a.wav' trajanje='2000' />
+      <stavka id='22' naslov='B' audio='b.wav' trajanje='3000' />
+    </blok>
+  </termin>
+</testplan>");
+                PlanEmitiranjaModel prazan = new PlanEmitiranjaLoader(DatabaseTestPlan.Load(dir.File("prazan.xml"))).LoadPlanForDate(DateTime.Today);
+                var blokovi = new BlokContainer { StavkeOnPlaylist = new System.Collections.Generic.List<int>() };
+                blokovi.SetTermin(prazan, prazan.GetTerminiForActiveCjenik(7).Single());
+                var blok = (BlokControl)Assert.Single(blokovi.Controls.Cast<Control>());
+                Assert.Equal(2, blok.Blok);
+                Assert.Equal(2, blok.UkupnoSpotova);
+                blokovi.Dispose();
+
+                // A file that cannot be decoded is an error, not a cached zero length.
+                File.WriteAllText(dir.File("los.wav"), "nije zvuk");
+                Assert.True(AudioFileCache.Instance.GetDuration(dir.File("los.wav")).IsError);
             }
         }
 
