@@ -132,11 +132,11 @@ public sealed class BelveTroCommandRunner
         if (!lockTaken)
             throw Failure(StatusCodes.Status503ServiceUnavailable, "BelveTro trenutno radi drugu naredbu. Pokušajte ponovno.");
 
-        // Checked inside the gate so the --info pair is passed only when the executable recognises
-        // it; otherwise the output carries no info bytes.
-        var hasInfoMarker = infoMarker is not null && SupportsMarker(executablePath, identity, infoMarker);
         try
         {
+            // Checked inside the gate so the --info pair is passed only when the executable
+            // recognises it; otherwise the output carries no info bytes.
+            var hasInfoMarker = infoMarker is not null && SupportsMarker(executablePath, identity, infoMarker);
             return await RunExclusiveAsync(executablePath, commandSwitch, description,
                 leadingArguments, commandArguments, outputExtension, hasInfoMarker);
         }
