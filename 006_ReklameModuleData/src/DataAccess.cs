@@ -1287,6 +1287,7 @@ namespace ReklameModule.Data
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -1304,6 +1305,7 @@ namespace ReklameModule.Data
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 

@@ -261,8 +261,8 @@ namespace ReklameModule.Data {
             newStavkaTerminskog.SpotID = SpotID;
             newStavkaTerminskog.DatumOd = DateTime.Now.Date;
             newStavkaTerminskog.DatumDo = DateTime.Now.Date + new TimeSpan(7, 0, 0, 0);
-            newStavkaTerminskog.CjenikRazrediRow.CijenovniRazredID =
-                ((Terminski)Terminski.Table.DataSet).CijenovniRazred[0].CijenovniRazredID;
+            newStavkaTerminskog.CjenikRazrediRow =
+                ((Terminski)Terminski.Table.DataSet).CijenovniRazred[0].GetCjenikRazrediRows()[0];
             this.StavkaTerminskog.AddStavkaTerminskogRow(newStavkaTerminskog);
             return newStavkaTerminskog;
         }

@@ -520,7 +520,7 @@ namespace ReklameModule.Data
                 ret.DatumOd = Datum;
                 ret.TerminskiUgovorID = TerminskiUgovorID;
                 ret.BrojEmitiranja = 1;
-                ret.CjenikRazrediRow.CijenovniRazredRow = TerminRow.CijenovniRazredRow; ;
+                ret.CjenikRazrediRow = TerminRow.CijenovniRazredRow.GetCjenikRazrediRows()[0];
                 ret.RBR = 1;
                 terminski.StavkaTerminskog.AddStavkaTerminskogRow(ret);
             }
@@ -918,6 +918,8 @@ namespace ReklameModule.Data
                     throw new ArgumentException("nemoj mi slati direktorij sa \\ na kraju!");
                 }
                 _bbmRoot = value;
+                bbmRoot.ConnectionString = DBF_ConnectionString(_bbmRoot);
+                radioRoot.ConnectionString = DBF_ConnectionString(_bbmRoot + "\\RADIO");
             }
         }
 

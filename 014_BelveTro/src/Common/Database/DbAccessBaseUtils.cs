@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
+using System.Data.OleDb;
 using System.Data.SqlClient;
 
 namespace BelveTro.Common.Database
@@ -165,9 +166,9 @@ namespace BelveTro.Common.Database
             return id;
         }
 
-        public static SqlConnection OpenAccess2kDatabase(string DatabasePath)
+        public static OleDbConnection OpenAccess2kDatabase(string DatabasePath)
         {
-            SqlConnection dbConn = new SqlConnection();
+            OleDbConnection dbConn = new OleDbConnection();
 
             string ConnectionString =
                 "Provider=Microsoft.Jet.OLEDB.4.0;";
